@@ -1,0 +1,89 @@
+using System.CodeDom.Compiler;
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel.ProjectSystem;
+
+namespace ACP.Commands
+{
+	[GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
+	public class CreateACPParameterInvoker
+	{
+		public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container, string Name, bool IsOutput, string Source, string TypeName, object Value)
+		{
+			CreateACPParameterInvoker invoke = new CreateACPParameterInvoker();
+			invoke.SetContainer(Container);
+			invoke.SetName(Name);
+			invoke.SetIsOutput(IsOutput);
+			invoke.SetSource(Source);
+			invoke.SetTypeName(TypeName);
+			invoke.SetValue(Value);
+			return ((IQueryContext)context).InvokeAsync(Name, invoke._args);
+		}
+
+		public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string Name, bool IsOutput, string Source, string TypeName, object Value)
+		{
+			CreateACPParameterInvoker invoke = new CreateACPParameterInvoker();
+			invoke.SetContainer(Container);
+			invoke.SetName(Name);
+			invoke.SetIsOutput(IsOutput);
+			invoke.SetSource(Source);
+			invoke.SetTypeName(TypeName);
+			invoke.SetValue(Value);
+			((IQueryContext)context).InvokeAsync(Name, invoke._args).Wait();
+		}
+
+		public static CreateACPParameterInvoker Create()
+		{
+			return new CreateACPParameterInvoker();
+		}
+
+		public CreateACPParameterInvoker SetContainer(DataContainerReference Container)
+		{
+			this._args[@"Container"] = Container;
+			return this;
+		}
+
+		public CreateACPParameterInvoker SetName(string Name)
+		{
+			this._args[@"Name"] = Name;
+			return this;
+		}
+
+		public CreateACPParameterInvoker SetIsOutput(bool IsOutput)
+		{
+			this._args[@"IsOutput"] = IsOutput;
+			return this;
+		}
+
+		public CreateACPParameterInvoker SetSource(string Source)
+		{
+			this._args[@"Source"] = Source;
+			return this;
+		}
+
+		public CreateACPParameterInvoker SetTypeName(string TypeName)
+		{
+			this._args[@"TypeName"] = TypeName;
+			return this;
+		}
+
+		public CreateACPParameterInvoker SetValue(object Value)
+		{
+			this._args[@"Value"] = Value;
+			return this;
+		}
+
+		public void InvokeAndWait(IProtectedContext context)
+		{
+			((IQueryContext)context).InvokeAsync(Name, _args).Wait();
+		}
+
+		public CommandAsyncResult InvokeAsync(IProtectedContext context)
+		{
+			return ((IQueryContext)context).InvokeAsync(Name, _args);
+		}
+
+		private ArgumentDictionary _args = new ArgumentDictionary();
+
+		public static string Name = "CreateACPParameter";
+	}
+}

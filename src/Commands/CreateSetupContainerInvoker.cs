@@ -1,0 +1,53 @@
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel.ProjectSystem;
+
+namespace ACP.Commands
+{
+    [System.CodeDom.Compiler.GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
+    public class CreateSetupContainerInvoker
+    {
+        public static Ansys.Core.Commands.CommandAsyncResult InvokeAsync(Ansys.Core.Commands.IProtectedContext context , string Name, Ansys.Core.Commands.Output<Ansys.Core.DataModel.ProjectSystem.DataContainerReference> CreatedContainer)
+        {
+            var i = new CreateSetupContainerInvoker();
+            i.SetName(Name);
+            i.SetCreatedContainer(CreatedContainer);
+            return (context as Ansys.Core.Commands.IQueryContext).InvokeAsync(CreateSetupContainerInvoker.Name, i._args);
+        }
+        public static void InvokeAndWait(Ansys.Core.Commands.IProtectedContext context , string Name, Ansys.Core.Commands.Output<Ansys.Core.DataModel.ProjectSystem.DataContainerReference> CreatedContainer)
+        {
+            var i = new CreateSetupContainerInvoker();
+            i.SetName(Name);
+            i.SetCreatedContainer(CreatedContainer);
+            (context as Ansys.Core.Commands.IQueryContext).InvokeAsync(CreateSetupContainerInvoker.Name, i._args).Wait();
+        }
+
+        public static CreateSetupContainerInvoker Create()
+        {
+            return new CreateSetupContainerInvoker();
+        }
+
+        public static string Name="CreateSetupContainer";
+
+        private ArgumentDictionary _args = new ArgumentDictionary();
+        
+        public CreateSetupContainerInvoker SetName(string Name)
+        {
+            _args[@"Name"] = Name;
+            return this;
+        }
+        public CreateSetupContainerInvoker SetCreatedContainer(Ansys.Core.Commands.Output<Ansys.Core.DataModel.ProjectSystem.DataContainerReference> CreatedContainer)
+        {
+            _args[@"CreatedContainer"] = CreatedContainer;
+            return this;
+        }
+       public void InvokeAndWait(Ansys.Core.Commands.IProtectedContext context)
+        {
+            (context as Ansys.Core.Commands.IQueryContext).InvokeAsync(CreateSetupContainerInvoker.Name, _args).Wait();
+        }
+
+        public Ansys.Core.Commands.CommandAsyncResult InvokeAsync(Ansys.Core.Commands.IProtectedContext context)
+        {
+            return (context as Ansys.Core.Commands.IQueryContext).InvokeAsync(CreateSetupContainerInvoker.Name, _args);
+        }
+    }
+}
