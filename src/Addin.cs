@@ -6,29 +6,29 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 
-using Melmedex.UI.Interfaces;
+using Ansys.UI.Interfaces;
 
 using ACP.DataModel;
 using ACP.Migration;
-using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Utilities;
-using Melmedex.Addins.Infrastructure.WorkbenchServices.TransferDataConversion;
-using Melmedex.Addins.Infrastructure.WorkbenchUtilities;
-using Melmedex.Addins.Infrastructure.Xml;
-using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
-using Melmedex.Core.Addins;
-using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.FileManagement;
-using Melmedex.Core.Locale;
-using Melmedex.Core.Persistence;
-using Melmedex.Core.Persistence.Commands;
-using Melmedex.Core.Utilities;
-using Melmedex.UI;
-using Melmedex.Utilities;
+using Ansys.Addins.Infrastructure.DataTransfer;
+using Ansys.Addins.Infrastructure.StaticHelpers;
+using Ansys.Addins.Infrastructure.Utilities;
+using Ansys.Addins.Infrastructure.WorkbenchServices.TransferDataConversion;
+using Ansys.Addins.Infrastructure.WorkbenchUtilities;
+using Ansys.Addins.Infrastructure.Xml;
+using Ansys.Addins.Infrastructure.Xml.TemplatesLoader;
+using Ansys.Core.Addins;
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel;
+using Ansys.Core.DataModel.DataObjects;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.Core.FileManagement;
+using Ansys.Core.Locale;
+using Ansys.Core.Persistence;
+using Ansys.Core.Persistence.Commands;
+using Ansys.Core.Utilities;
+using Ansys.UI;
+using Ansys.Utilities;
 
 using NetMQ;
 
@@ -77,7 +77,7 @@ namespace ACP
             // command types those templates refer to already exist.
             context.CommandManager.RegisterAllFromAssembly(Assembly.GetAssembly(typeof(Addin)));
 
-            Melmedex.Core.Locale.TranslationFile.LoadTranslation("Addins/ACP");
+            Ansys.Core.Locale.TranslationFile.LoadTranslation("Addins/ACP");
             LoadTimeInitializer.RegisterCommandsAndQueries(context);
 
             // Binds the applicability filter to the setup container type name, so the key must
@@ -90,7 +90,7 @@ namespace ACP
             {
                 // load the TMPFOLDERACP templates
                 TemplateHandler = TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context,
-                       System.IO.Path.Combine(Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/ACP"), "ACPTemplates.xml"),
+                       System.IO.Path.Combine(Ansys.Utilities.ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/ACP"), "ACPTemplates.xml"),
                        new TemplatesLoader.SystemTemplateRegistrationPredicate(AddinIsRegistered));
             
                 // This must run after the templates load, because it looks for the

@@ -408,7 +408,7 @@ namespace ACP
         /// </summary>
         /// <param name="method"></param>
         /// <param name="args"></param>
-        public virtual void Notify(string method, object[] args)
+        public virtual void Notify(string method, params object[] args)
         {
 
             // No UniqueId is set and Guid.Empty is sent as the id frame, so any reply falls into

@@ -1,29 +1,29 @@
 using System;
 
 using ACP.DataModel;
-using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.WorkbenchServices.DataAccess;
-using Melmedex.Addins.Infrastructure.WorkbenchServices.ModalExecution;
-using Melmedex.Addins.Infrastructure.WorkbenchUtilities;
-using Melmedex.Addins.Infrastructure.Xml;
-using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.DataClass;
-using Melmedex.Core.Exceptions;
-using Melmedex.Core.FileManagement;
-using Melmedex.Core.Information;
-using Melmedex.Core.Locale;
-using Melmedex.Core.Persistence;
-using Melmedex.Core.Security;
-using Melmedex.Core.Utilities;
-using Melmedex.UI.Workbench.Shared.Infrastructure;
-using Melmedex.Utilities;
+using Ansys.Addins.Infrastructure.CommandUtilities;
+using Ansys.Addins.Infrastructure.StaticHelpers;
+using Ansys.Addins.Infrastructure.WorkbenchServices.DataAccess;
+using Ansys.Addins.Infrastructure.WorkbenchServices.ModalExecution;
+using Ansys.Addins.Infrastructure.WorkbenchUtilities;
+using Ansys.Addins.Infrastructure.Xml;
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel;
+using Ansys.Core.DataModel.DataObjects;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.Core.DataModel.ProjectSystem.DataClass;
+using Ansys.Core.Exceptions;
+using Ansys.Core.FileManagement;
+using Ansys.Core.Information;
+using Ansys.Core.Locale;
+using Ansys.Core.Persistence;
+using Ansys.Core.Security;
+using Ansys.Core.Utilities;
+using Ansys.UI.Workbench.Shared.Infrastructure;
+using Ansys.Utilities;
 
 using NetMQ.Core.Utils;
-using Melmedex.Core.Units;
+using Ansys.Core.Units;
 
 namespace ACP.Commands
 {
@@ -45,7 +45,7 @@ namespace ACP.Commands
             {
                 DataReference setup = (Utilities.GetSetupDataObjectFromContainerRef(context, containerReference)).GetDataReference();
                 ACPMode mode = DataModelHelper.GetProperty<ACPMode>(context, setup, "ACPMode");
-                if (mode == ACPMode.ManualMode)
+                if (mode == ACPMode.Shared)
                 {
                     DataReference reference = DataModelHelper.GetProperty<DataReference>(context, setup, "ACPPreFileReference");
                     if (reference != null)

@@ -5,18 +5,19 @@ using System.Diagnostics;
 using System.Linq;
 
 using ACP.DataModel;
-using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.WorkbenchServices.DataModelMapping;
-using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Information;
-using Melmedex.Core.Locale;
-using Melmedex.Core.Persistence;
-using Melmedex.Core.UI;
-using Melmedex.ParameterManager;
-using Melmedex.UI.Standard.Commands;
-using Melmedex.UI.Views;
+using Ansys.Addins.Infrastructure.StaticHelpers;
+using Ansys.Addins.Infrastructure.WorkbenchServices.DataModelMapping;
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel;
+using Ansys.Core.DataModel.DataObjects;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.Core.Information;
+using Ansys.Core.Locale;
+using Ansys.Core.Persistence;
+using Ansys.Core.UI;
+using Ansys.ParameterManager;
+using Ansys.UI.Standard.Commands;
+using Ansys.UI.Views;
 
 using Jayrock.Json;
 
@@ -79,11 +80,11 @@ namespace ACP.Commands
                         // Exit code -1 reports a failed batch run; every other code reports an
                         // unexpected termination.
                         case -1:
-                            Melmedex.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(Message.Format("ACP batch run terminated with errors"));
+                            Ansys.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(Message.Format("ACP batch run terminated with errors"));
                             ACPCommandHelpers.SetErrorDetectedState(container, context, ErrorState.Error);
                             break;
                         default:
-                            Melmedex.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(Message.Format("ACP terminated unexpectedly"));
+                            Ansys.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(Message.Format("ACP terminated unexpectedly"));
                             ACPCommandHelpers.SetErrorDetectedState(container, context, ErrorState.Error);
                             break;
                     }
@@ -115,15 +116,15 @@ namespace ACP.Commands
                     {
                         // When interactive, the save is posted to the UI thread; in batch mode it
                         // runs under the container write lock.
-                        if (Melmedex.UI.UIManager.IsRunningInteractively)
+                        if (Ansys.UI.UIManager.IsRunningInteractively)
                         {
-                            Melmedex.UI.UIManager.Instance.InvokeOperationAsync("Save", new View.OperationDelegate(() => { Melmedex.UI.UIManager.Instance.InvokeOperation(typeof(Melmedex.UI.Standard.SaveProjectOperation)); }), true);
+                            Ansys.UI.UIManager.Instance.InvokeOperationAsync("Save", new View.OperationDelegate(() => { Ansys.UI.UIManager.Instance.InvokeOperation(typeof(Ansys.UI.Standard.SaveProjectOperation)); }), true);
                         }
                         else
                         {
                             using (_container.LockForWrites(context))
                             {
-                                Melmedex.Core.Persistence.Commands.SaveCommand.InvokeAsync(context, null, true);
+                                Ansys.Core.Persistence.Commands.SaveCommand.InvokeAsync(context, null, true);
                             }
                         }
                     }
@@ -137,11 +138,11 @@ namespace ACP.Commands
                             // and any other container type is ignored.
                             if (context.Project.GetContainerType(container) == "ACP.Addin:SetupContainer")
                             {
-                                RefreshSetupCommand.InvokeAsync(context, container);
+                                RefreshSetupInvoker.InvokeAsync(context, container);
                             }
                             else if (context.Project.GetContainerType(container) == "ACP.Addin:ResultsContainer")
                             {
-                                RefreshResultsCommand.InvokeAsync(context, container);
+                                RefreshResultsInvoker.InvokeAsync(context, container);
                             }
                         }
                     }
@@ -224,7 +225,7 @@ namespace ACP.Commands
                     }
                     catch (Exception ex)
                     {
-                        Melmedex.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(ex.Message);
+                        Ansys.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(ex.Message);
                         ACPCommandHelpers.SetErrorDetectedState(container, context, DataModel.ErrorState.Error);
                     }
                     break;
@@ -232,11 +233,11 @@ namespace ACP.Commands
                     try
                     {
                         // parts[0] is the id of the parameter to delete.
-                        DeleteACPParameterCommand.InvokeAndWait(context, containerRef, (string)parts[0]);
+                        DeleteACPParameterInvoker.InvokeAndWait(context, containerRef, (string)parts[0]);
                     }
                     catch (Exception ex)
                     {
-                        Melmedex.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(ex.Message);
+                        Ansys.Addins.Infrastructure.StaticHelpers.ErrorHelper.PublishErrorMessage(ex.Message);
                         ACPCommandHelpers.SetErrorDetectedState(container, context, DataModel.ErrorState.Error);
                     }
                     break;

@@ -2,16 +2,16 @@
 using System;
 
 using ACP.DataModel;
-using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Xml.ExecutionSystem;
-using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.FileManagement;
-using Melmedex.Core.Persistence.DataModelMapping.Transaction;
-using Melmedex.Core.Utilities;
-using Melmedex.Utilities;
+using Ansys.Addins.Infrastructure.CommandUtilities;
+using Ansys.Addins.Infrastructure.StaticHelpers;
+using Ansys.Addins.Infrastructure.Xml.ExecutionSystem;
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel.DataObjects;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.Core.FileManagement;
+using Ansys.Core.Persistence.DataModelMapping.Transaction;
+using Ansys.Core.Utilities;
+using Ansys.Utilities;
 
 namespace ACP.Commands
 {
@@ -58,7 +58,7 @@ namespace ACP.Commands
             // before the command does anything.
             if (context.Project.GetContainerType(Container) != ContainerType)
             {
-                throw new ArgumentException(Melmedex.Core.Locale.Message.Format("The Container parameter must be of type {0}.  It is of type {1}",ContainerType, context.Project.GetContainerType(Container)));
+                throw new ArgumentException(Ansys.Core.Locale.Message.Format("The Container parameter must be of type {0}.  It is of type {1}",ContainerType, context.Project.GetContainerType(Container)));
             }
         }
     }

@@ -17,7 +17,7 @@ using ACP.DataModel;
 namespace ACP.Commands
 {
 	[DataContainerMethodForJournaling("ACP.Addin:SetupContainer", "Clean")]
-	[Command(Exposure = ExposureLevel.Advanced)]
+	[Command("CleanSetup", Exposure = ExposureLevel.Advanced)]
 	public partial class CleanSetupCommand : CleanCommand
 	{
 		#region Parameters

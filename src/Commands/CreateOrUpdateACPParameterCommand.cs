@@ -79,7 +79,7 @@ namespace ACP.Commands
             if (drParameter == null)
             {
                 // Name does not exist so go ahead and create it
-                CreateACPParameterCommand.InvokeAndWait(context, Container, this.Name, this.IsOutput, this.Source, this.TypeName, this.Value);
+                CreateACPParameterInvoker.InvokeAndWait(context, Container, this.Name, this.IsOutput, this.Source, this.TypeName, this.Value);
                 return;
             }
             // Else it does exist so we need to check properties.
@@ -100,8 +100,8 @@ namespace ACP.Commands
             // The name or the usage has changed, so remove the parameter and re-create it
             if (hasToReCreateParameter) // To set Usage, the entity needs its type to be changed. By deleting and re-creating parameter, type can be set during the creation
             {
-                DeleteACPParameterCommand.InvokeAndWait(context, Container, this.Name);
-                CreateACPParameterCommand.InvokeAndWait(context, Container, this.NewName, this.IsOutput, this.Source, this.TypeName, this.Value);
+                DeleteACPParameterInvoker.InvokeAndWait(context, Container, this.Name);
+                CreateACPParameterInvoker.InvokeAndWait(context, Container, this.NewName, this.IsOutput, this.Source, this.TypeName, this.Value);
                 return;
             }
 

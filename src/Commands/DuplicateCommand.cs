@@ -76,7 +76,7 @@ namespace ACP.Commands
             // WorkbenchFiles, which we need for moving files.
             Output<DataContainerReference> created = new Output<DataContainerReference>();
             // Any container type other than the setup one is created as a results container.
-            if (this.ContainerType == SetupContainerFramework.ContainerTypeName)
+            if (this.ContainerType == Constants.SetupContainerType)
             {
                 CreateSetupContainerCommand.InvokeAndWait(context, this.Name, created); 
             }
@@ -109,7 +109,7 @@ namespace ACP.Commands
             DataReference by = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "EngineeringDataTransfer", string.Empty);
             // Only setup containers carry a CompositeEngineeringData reference whose transfer file
             // is repointed to the copy; the write lock is required to set it.
-            if (this.ContainerType == SetupContainerFramework.ContainerTypeName)
+            if (this.ContainerType == Constants.SetupContainerType)
             {
                 using (context.ContainerWriteLock(destRef.Container))
                 {
@@ -140,7 +140,7 @@ namespace ACP.Commands
             // The returned reference is the fallback transfer file for setup data when no pre file
             // exists.
             DataReference reg = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "ACPFileReference", string.Empty);
-            if (this.ContainerType == SetupContainerFramework.ContainerTypeName)
+            if (this.ContainerType == Constants.SetupContainerType)
             {
                 DataReference pre = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "ACPPreFileReference", string.Empty);
                 using (context.ContainerWriteLock(destRef.Container))

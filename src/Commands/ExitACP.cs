@@ -7,8 +7,8 @@ using System.Diagnostics;
 namespace ACP.Commands
 {
     [Command("ExitACP", Namespace = "ACP", Exposure = Ansys.Core.DataSpecs.ExposureLevel.Internal)]
-    [DataContainerMethodForJournaling(SetupContainerFramework.ContainerTypeName, "ExitACP")]
-    [DataContainerMethodForJournaling(ResultsContainerFramework.ContainerTypeName, "ExitACP")]
+    [DataContainerMethodForJournaling(Constants.SetupContainerType, "ExitACP")]
+    [DataContainerMethodForJournaling(Constants.ResultsContainerType, "ExitACP")]
     public partial class ExitACP : ICommand
     {
         /// <summary>

@@ -177,7 +177,7 @@ namespace ACP.Commands
             }
 
             // Backup the old file
-            ACP.DataModel.Utilities.BackupFile(context, filePath);
+            ACP.DataModel.Utilities.BackupFile(context, filePath, false);
 
             // Create the a temporary file name that does not currently exist
             var workingDir = Path.GetDirectoryName(filePath);

@@ -16,7 +16,6 @@ using Ansys.Core.Units;
 using ACP.DataModel;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.Remoting.Contexts;
 
 namespace ACP.Commands
 {

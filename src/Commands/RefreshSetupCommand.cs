@@ -129,7 +129,7 @@ namespace ACP.Commands
             if (isSharedMode != isFinalSharedMode)
             {
                 context.SetProperty(wbpObject.GetDataReference(), "ACPMode",
-                    isFinalSharedMode ? ACPMode.Shared : ACPMode.None);
+                    isFinalSharedMode ? ACPMode.Shared : ACPMode.Pre);
 
                 if (isFinalSharedMode)
                 {

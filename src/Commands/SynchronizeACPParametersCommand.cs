@@ -14,7 +14,7 @@ namespace ACP.Commands
 	[Ansys.Core.Commands.Command("SynchronizeACPParameters", Namespace = "ACP", Exposure=Ansys.Core.DataSpecs.ExposureLevel.Internal)]
     [Ansys.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling("ACP.Addin:SetupContainer", "SynchronizeACPParameters")]
     [Ansys.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling("ACP.Addin:ResultsContainer", "SynchronizeACPParameters")]
-	public class SynchronizeACPParametersCommand
+	public class SynchronizeACPParametersCommand : Ansys.Core.Commands.ICommand
 	{
 	    /// <summary>
 	    /// Deletes every ParameterAdapter in the container whose name is not in parametersACPSide,
@@ -36,7 +36,7 @@ namespace ACP.Commands
 	            // deletes every parameter in the container.
 	            if (!parametersACPSide.Contains(parameter.Name))
 	            {
-                    DeleteACPParameterCommand.InvokeAndWait(context, Container, parameter.Name);
+                    DeleteACPParameterInvoker.InvokeAndWait(context, Container, parameter.Name);
 	            }
 	        }
 	    }

@@ -1,6 +1,5 @@
 using Ansys.Core.DataModel.DataObjects;
 using ACP.DataModel;
-using ACP.Helpers;
 using System;
 using System.Collections.Generic;
 
@@ -40,7 +39,7 @@ namespace ACP.Commands
             if (!IPC.Connections.ContainsKey(Container))
             {
                 processId = true;
-                StartACP.InvokeAndWait(context, Container, processId, mode);
+                StartACP.InvokeAndWait(context, Container, processId, mode, "");
             }
             try
             {

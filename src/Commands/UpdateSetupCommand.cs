@@ -40,7 +40,7 @@ namespace ACP.Commands
         {
             DataObjectContainer container = context.Project.GetContainerObject( Container, Addin.ContainerKey ) as DataObjectContainer;
             // Refresh runs first so the update works from current upstream data.
-            ACP.Commands.RefreshSetupCommand.InvokeAndWait( context, Container );
+            ACP.Commands.RefreshSetupInvoker.InvokeAndWait( context, Container );
 
             List<DataReference> cdbTransfers = null;
 

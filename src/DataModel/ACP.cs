@@ -15,9 +15,7 @@ using Ansys.ProjectSchematic.DataModel;
 using Ansys.UI.Toolkit;
 using Ansys.Utilities.Collections;
 using Ansys.ATK.AddInDevTools;
-using ACP.Extension;
 using Ansys.Core.Util;
-using ACP.Addin;
 using Ansys.Core.Util.EntityModel;
 
 namespace ACP.DataModel

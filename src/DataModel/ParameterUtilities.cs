@@ -52,7 +52,7 @@ namespace ACP.DataModel
 			}
 			foreach (var parRef in refSet)
 			{
-				DeleteACPParameterCommand.InvokeAndWait(context, container, parRef.Name);
+				DeleteACPParameterInvoker.InvokeAndWait(context, container, parRef.Name);
 			}
 		}
 	}

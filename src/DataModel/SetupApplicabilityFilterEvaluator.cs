@@ -1,6 +1,7 @@
 using Ansys.Addins.Infrastructure.Applicability;
 using Ansys.Addins.Infrastructure.StaticHelpers;
 using Ansys.Core.Commands;
+using Ansys.Core.DataModel;
 using Ansys.Core.DataModel.ProjectSystem;
 using Ansys.Core.DataSpecs;
 using System;

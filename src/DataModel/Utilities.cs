@@ -1022,7 +1022,7 @@ namespace ACP.DataModel
         /// <param name="location">The file path of the file to remove.</param>
         /// <param name="container">The container.</param>
         /// <param name="additionalExtensions">File extensions for files to delete. These must all be different from the existing extension.</param>
-        public static void UnregisterAndBackupFile(IFullContext context, string location, DataContainerReference container, IEnumerable<string> additionalExtensions)
+        public static void UnregisterAndBackupFile(IFullContext context, string location, DataContainerReference container, IEnumerable<string> additionalExtensions = null)
         {
             // With no location, nothing is unregistered or backed up.
             if (string.IsNullOrEmpty(location))
@@ -1067,7 +1067,7 @@ namespace ACP.DataModel
         /// <param name="file">The file to remove.</param>
         /// <param name="container">The container.</param>
         /// <param name="additionalExtensions">File extensions for files to delete. These must all be different from the existing extension.</param>
-        public static void UnregisterAndBackupFile(IFullContext context, DataReference file, DataContainerReference container, IEnumerable<string> additionalExtensions)
+        public static void UnregisterAndBackupFile(IFullContext context, DataReference file, DataContainerReference container, IEnumerable<string> additionalExtensions = null)
         {
             // This defaults to true so a dead or null reference, with no location, backs up
             // nothing but would remove if a location were known.

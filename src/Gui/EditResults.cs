@@ -98,7 +98,7 @@ namespace ACP.Gui
                     else
                     {
                         // Launch the refresh command for this container instead, it will load the contents of this results container
-                        RefreshResultsCommand.InvokeAndWait(context.CommandContext, containerRef);
+                        RefreshResultsInvoker.InvokeAndWait(context.CommandContext, containerRef);
                     }
                 }
 

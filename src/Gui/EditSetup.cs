@@ -97,7 +97,7 @@ namespace ACP.Gui
                     else
                     {
                         // Launch the refresh command for this container instead, it will load the contents of this setup container
-                        RefreshSetupCommand.InvokeAndWait(context.CommandContext, containerRef);
+                        RefreshSetupInvoker.InvokeAndWait(context.CommandContext, containerRef);
                     }
                 }
 

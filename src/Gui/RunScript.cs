@@ -84,12 +84,12 @@ namespace ACP.Gui
                 {
                     // The user is not prompted when history can be saved in a script.
                     // Launch the refresh command for this container instead, it will load the contents of this results container.
-                    RefreshSetupCommand.InvokeAndWait(context.CommandContext, containerRef);
+                    RefreshSetupInvoker.InvokeAndWait(context.CommandContext, containerRef);
                 }
 
                 // Always invoke the script. DataModel.GetObject('Results') may fail in the python scripts 
                 //(Possibly unexpected behavior) if the container being run does not have a corresponding acp-results file.
-                Commands.RunScript.InvokeAndWait(context.CommandContext, containerRef, filename);
+                RunScriptInvoker.InvokeAndWait(context.CommandContext, containerRef, filename);
             }
         }
 

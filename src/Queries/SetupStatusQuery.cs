@@ -1,5 +1,6 @@
 using ACP.DataModel;
 using Ansys.Core.Commands;
+using Ansys.Core.DataModel;
 using Ansys.Core.DataModel.ProjectSystem;
 using Ansys.Core.ProgressMonitoring;
 using Ansys.ProjectSchematic.Queries;
