@@ -1,0 +1,287 @@
+// Stand-in for the host framework's command system: contexts, command and query registration,
+// invocation by object or by name with [Parameter] binding, and the host's command helpers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Ansys.Core.DataModel;
+using Ansys.Core.DataModel.DataObjects;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.Core.DataSpecs;
+using Ansys.Core.ProgressMonitoring;
+
+namespace Ansys.Core.ProgressMonitoring
+{
+    public interface IProgressMonitor { }
+}
+
+namespace Ansys.Core.Commands
+{
+    using Project = Ansys.Core.DataModel.ProjectSystem.Project;
+
+    public interface ICommandBase { }
+    public interface ICommand : ICommandBase { void Execute(IFullContext context); }
+    public interface IQuery : ICommandBase { void Execute(IQueryContext context); }
+
+    public interface IReadLockContainer { IDisposable ContainerReadLock(DataContainerReference container); }
+    public interface IWriteLockContainer { IDisposable ContainerWriteLock(DataContainerReference container); }
+
+    public interface IQueryContext : IReadLockContainer
+    {
+        Project Project { get; }
+        FileManager FileManager { get; }
+        CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments);
+        CommandAsyncResult InvokeAsync(ICommandBase command);
+        CommandAsyncResult InvokeAsync(InvokeConfiguration configuration, ICommandBase command);
+        CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, ICommandBase command);
+        T GetProperty<T>(DataReference reference, string name);
+        object GetProperty(DataReference reference, string name);
+        void SetProperty(DataReference reference, string name, object value);
+        string GetContainerType(DataContainerReference container);
+        void InvokeMethodAndWait(DataReference entity, string method, ArgumentDictionary arguments);
+    }
+
+    public interface IProtectedContext : IQueryContext, IWriteLockContainer
+    {
+        void PretendToInvoke(ICommandBase command);
+    }
+
+    public interface IFullContext : IProtectedContext
+    {
+        IFullContext RootContext { get; }
+        void SetProperty<T>(DataReference reference, string name, T value);
+        void InvokeOperationAsync(string name, Action operation);
+        void InvokeWithValidArgs(string name, ArgumentDictionary arguments);
+    }
+
+    /// <summary>The one context of the stand-in host: everything runs at once, in process.</summary>
+    public class HostContext : IFullContext
+    {
+        public HostContext(Project project, CommandManager commands) { Project = project; Commands = commands; }
+
+        public Project Project { get; }
+        public CommandManager Commands { get; }
+        public FileManager FileManager => Project.FileManager;
+        public IFullContext RootContext => this;
+        /// <summary>Commands pretended to be invoked, as the journal records them.</summary>
+        public List<ICommandBase> Journal { get; } = new List<ICommandBase>();
+
+        public CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments) { Commands.Invoke(this, name, arguments); return CommandAsyncResult.Done; }
+        public CommandAsyncResult InvokeAsync(ICommandBase command) { Commands.Run(this, command); return CommandAsyncResult.Done; }
+        public CommandAsyncResult InvokeAsync(InvokeConfiguration configuration, ICommandBase command) => InvokeAsync(command);
+        public CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, ICommandBase command) => InvokeAsync(command);
+        public void InvokeWithValidArgs(string name, ArgumentDictionary arguments) => Commands.Invoke(this, name, arguments);
+        public void PretendToInvoke(ICommandBase command) => Journal.Add(command);
+        public void InvokeOperationAsync(string name, Action operation) => operation();
+
+        public void InvokeMethodAndWait(DataReference entity, string method, ArgumentDictionary arguments)
+        {
+            arguments = arguments ?? new ArgumentDictionary();
+            arguments["Entity"] = entity;
+            Commands.Invoke(this, Commands.FindMethod(entity, method), arguments);
+        }
+
+        public T GetProperty<T>(DataReference reference, string name) => reference.GetProperty<T>(this, name);
+        public object GetProperty(DataReference reference, string name) => Project.GetProperty(reference, name);
+        public void SetProperty(DataReference reference, string name, object value) => reference.SetProperty(this, name, value);
+        public void SetProperty<T>(DataReference reference, string name, T value) => reference.SetProperty(this, name, value);
+        public string GetContainerType(DataContainerReference container) => Project.GetContainerType(container);
+        public IDisposable ContainerReadLock(DataContainerReference container) => new Lock();
+        public IDisposable ContainerWriteLock(DataContainerReference container) => new Lock();
+
+        private sealed class Lock : IDisposable { public void Dispose() { } }
+    }
+
+    /// <summary>The context of the command being run, for code that is handed none.</summary>
+    public static class CurrentContext
+    {
+        public static HostContext Context { get; set; }
+        public static IFullContext AsCommandContext => Context;
+        public static IQueryContext AsQueryContext => Context;
+        public static IFullContext AsWriteContext => Context;
+    }
+
+    /// <summary>Knows every [Command] and [Query] by name and runs them.</summary>
+    public class CommandManager
+    {
+        private readonly Dictionary<string, Type> commands = new Dictionary<string, Type>();
+        private readonly List<Type> entityMethods = new List<Type>();
+
+        public void RegisterAllFromAssembly(Assembly assembly)
+        {
+            foreach (var type in assembly.GetTypes().Where(t => !t.IsAbstract))
+            {
+                var command = type.GetCustomAttribute<CommandAttribute>();
+                var query = type.GetCustomAttribute<QueryAttribute>();
+                var name = command?.Name ?? query?.Name ?? ((command != null || query != null) ? type.Name : null);
+                if (name == null) continue;
+                commands[name] = type;
+                var ns = command?.Namespace ?? query?.Namespace;
+                if (!string.IsNullOrEmpty(ns)) commands[ns + "." + name] = type;
+                if (type.GetCustomAttributes<DataEntityMethodAttribute>().Any()) entityMethods.Add(type);
+            }
+        }
+
+        public void UnregisterAllFromAssembly(Assembly assembly)
+        {
+            foreach (var key in commands.Where(c => c.Value.Assembly == assembly).Select(c => c.Key).ToList()) commands.Remove(key);
+            entityMethods.RemoveAll(t => t.Assembly == assembly);
+        }
+
+        public bool IsRegistered(string name) => commands.ContainsKey(name);
+
+        internal Type FindMethod(DataReference entity, string method) =>
+            entityMethods.FirstOrDefault(t => t.GetCustomAttributes<DataEntityMethodAttribute>().Any(a => a.EntityType == entity.Type && a.MethodName == method))
+            ?? throw new InvalidOperationException("No method " + method + " on entity type " + entity.Type);
+
+        public void Invoke(HostContext context, string name, ArgumentDictionary arguments)
+        {
+            if (!commands.TryGetValue(name, out var type)) throw new InvalidOperationException("No command or query named " + name);
+            Invoke(context, type, arguments);
+        }
+
+        /// <summary>Creates the command, binds its [Parameter] members from the arguments, runs it,
+        /// and hands the return values back through the Output objects of the arguments.</summary>
+        public void Invoke(HostContext context, Type type, ArgumentDictionary arguments)
+        {
+            var command = (ICommandBase)Activator.CreateInstance(type);
+            foreach (var member in ParameterMembers(type))
+            {
+                var attribute = member.GetCustomAttribute<ParameterAttribute>();
+                var memberType = PropertyValues.MemberType(member);
+                object value;
+                if (arguments != null && arguments.TryGetValue(member.Name, out var given) && given != null)
+                    value = memberType.IsInstanceOfType(given) ? given : PropertyValues.Convert(given, memberType);
+                else if (attribute.Default != null)
+                    value = PropertyValues.Convert(attribute.Default, memberType);
+                else if (IsOutput(memberType))
+                    value = Activator.CreateInstance(memberType);
+                else
+                    continue;
+                if (member is FieldInfo f) f.SetValue(command, value); else ((PropertyInfo)member).SetValue(command, value);
+            }
+            Run(context, command);
+        }
+
+        public void Run(HostContext context, ICommandBase command)
+        {
+            var previous = CurrentContext.Context;
+            CurrentContext.Context = context;
+            try
+            {
+                if (command is ICommand c) c.Execute(context);
+                else ((IQuery)command).Execute(context);
+            }
+            finally { CurrentContext.Context = previous; }
+        }
+
+        private static bool IsOutput(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Output<>);
+
+        private static IEnumerable<MemberInfo> ParameterMembers(Type type) =>
+            type.GetMembers(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => (m is FieldInfo || (m is PropertyInfo p && p.CanWrite)) && m.GetCustomAttribute<ParameterAttribute>() != null)
+                .GroupBy(m => m.Name).Select(g => g.First());
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class CommandAttribute : Attribute
+    {
+        public CommandAttribute() { }
+        public CommandAttribute(string name) { Name = name; }
+        public string Name { get; }
+        public string Namespace { get; set; }
+        public ExposureLevel Exposure { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class QueryAttribute : Attribute
+    {
+        public QueryAttribute() { }
+        public QueryAttribute(string name) { Name = name; }
+        public string Name { get; }
+        public string Namespace { get; set; }
+        public ExposureLevel Exposure { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true)]
+    public class ParameterAttribute : Attribute
+    {
+        public bool IsReturnValue { get; set; }
+        public bool IsOptional { get; set; }
+        public object Default { get; set; }
+    }
+
+    public class ArgumentDictionary : Dictionary<string, object>
+    {
+    }
+
+    /// <summary>The result of an invocation; the stand-in host runs everything at once.</summary>
+    public class CommandAsyncResult
+    {
+        internal static readonly CommandAsyncResult Done = new CommandAsyncResult();
+        public void Wait() { }
+    }
+
+    public class InvokeConfiguration
+    {
+        public bool WillBeWaitedFor { get; set; }
+        public IProgressMonitor ProgressMonitor { get; set; }
+        public InvokeConfiguration Clone() => (InvokeConfiguration)MemberwiseClone();
+    }
+
+    /// <summary>A return value of a command, set by the command and read by its caller.</summary>
+    public class Output<T>
+    {
+        private T value;
+        public bool IsSet { get; private set; }
+        public T Get() => value;
+        public T GetOnceSet() => value;
+        public void Set(T newValue) { value = newValue; IsSet = true; }
+        public void SetIfNotNull(T newValue) { if (newValue != null) Set(newValue); }
+        public static implicit operator T(Output<T> output) => output == null ? default(T) : output.value;
+    }
+
+    public static class Output
+    {
+        public static void SetIfNotNull<T>(Output<T> output, T value) => output?.Set(value);
+    }
+
+    /// <summary>A command split into argument validation and execution.</summary>
+    public abstract class CommandHelper : ICommand
+    {
+        public virtual void ValidateArguments(IFullContext context) { }
+        public abstract void ExecuteCommand(IFullContext context);
+
+        public void Execute(IFullContext context)
+        {
+            ValidateArguments(context);
+            ExecuteCommand(context);
+        }
+    }
+
+    /// <summary>An error whose message is meant for the user.</summary>
+    public class UserReadableFailureException : Exception
+    {
+        public UserReadableFailureException(string message) : base(message) { }
+        public UserReadableFailureException(string message, Exception inner) : base(message, inner) { }
+        public bool IncludeCallStack { get; private set; } = true;
+        public DataContainerReference DataContainerReference { get; private set; }
+        public Ansys.Core.Messaging.MessageType MessageType { get; private set; } = Ansys.Core.Messaging.MessageType.Error;
+        public UserReadableFailureException SetIncludeCallStack(bool include) { IncludeCallStack = include; return this; }
+        public UserReadableFailureException SetContext(object context) => this;
+        public UserReadableFailureException SetDataContainerReference(DataContainerReference container) { DataContainerReference = container; return this; }
+        public UserReadableFailureException SetMessageType(Ansys.Core.Messaging.MessageType type) { MessageType = type; return this; }
+    }
+
+    public static class ListOperations
+    {
+        public static bool IsEmpty<T>(IEnumerable<T> items) => items == null || !items.Any();
+        public static T First<T>(IEnumerable<T> items) => items.First();
+        public static T TryFirst<T>(IEnumerable<T> items) => items == null ? default(T) : items.FirstOrDefault();
+    }
+}
+
+namespace Ansys.Core.Messaging
+{
+    public enum MessageType { Error, ErrorClosed, Info, Information, Warning }
+}
