@@ -1241,7 +1241,7 @@ namespace ACP.DataModel
             DataContainerReference container,
             string cwd,
             string inputFile,
-            string newFileNameWithoutExt)
+            string newFileNameWithoutExt = null)
         {
             // The file is associated with the container only if copying and registration
             // succeeded.

@@ -38,7 +38,9 @@ namespace Ansys.Core.Commands
         object GetProperty(DataReference reference, string name);
         void SetProperty(DataReference reference, string name, object value);
         string GetContainerType(DataContainerReference container);
+        IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type);
         void InvokeMethodAndWait(DataReference entity, string method, ArgumentDictionary arguments);
+        void InvokeMethodAndWait(DataContainerReference container, string method, ArgumentDictionary arguments);
     }
 
     public interface IProtectedContext : IQueryContext, IWriteLockContainer
@@ -81,11 +83,16 @@ namespace Ansys.Core.Commands
             Commands.Invoke(this, Commands.FindMethod(entity, method), arguments);
         }
 
+        /// <summary>Runs a method of a container, as registered by its owner.</summary>
+        public void InvokeMethodAndWait(DataContainerReference container, string method, ArgumentDictionary arguments) =>
+            Commands.Invoke(this, Commands.FindContainerMethod(container, method), arguments ?? new ArgumentDictionary());
+
         public T GetProperty<T>(DataReference reference, string name) => reference.GetProperty<T>(this, name);
         public object GetProperty(DataReference reference, string name) => Project.GetProperty(reference, name);
         public void SetProperty(DataReference reference, string name, object value) => reference.SetProperty(this, name, value);
         public void SetProperty<T>(DataReference reference, string name, T value) => reference.SetProperty(this, name, value);
         public string GetContainerType(DataContainerReference container) => Project.GetContainerType(container);
+        public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type) => Project.GetDataReferencesByType(container, type);
         public IDisposable ContainerReadLock(DataContainerReference container) => new Lock();
         public IDisposable ContainerWriteLock(DataContainerReference container) => new Lock();
 
@@ -105,7 +112,6 @@ namespace Ansys.Core.Commands
     public class CommandManager
     {
         private readonly Dictionary<string, Type> commands = new Dictionary<string, Type>();
-        private readonly List<Type> entityMethods = new List<Type>();
 
         public void RegisterAllFromAssembly(Assembly assembly)
         {
@@ -116,22 +122,29 @@ namespace Ansys.Core.Commands
                 var name = command?.Name ?? query?.Name ?? ((command != null || query != null) ? type.Name : null);
                 if (name == null) continue;
                 commands[name] = type;
+                if (!commands.ContainsKey(type.Name)) commands[type.Name] = type;
                 var ns = command?.Namespace ?? query?.Namespace;
                 if (!string.IsNullOrEmpty(ns)) commands[ns + "." + name] = type;
-                if (type.GetCustomAttributes<DataEntityMethodAttribute>().Any()) entityMethods.Add(type);
             }
         }
 
         public void UnregisterAllFromAssembly(Assembly assembly)
         {
             foreach (var key in commands.Where(c => c.Value.Assembly == assembly).Select(c => c.Key).ToList()) commands.Remove(key);
-            entityMethods.RemoveAll(t => t.Assembly == assembly);
         }
+
+        private readonly Dictionary<(string, string), Type> containerMethods = new Dictionary<(string, string), Type>();
+
+        /// <summary>Makes a command a method of every container of a type, as the owner of that type does.</summary>
+        public void RegisterContainerMethod(string containerType, string method, Type command) => containerMethods[(containerType, method)] = command;
+
+        internal Type FindContainerMethod(DataContainerReference container, string method) =>
+            containerMethods.TryGetValue((container.Type, method), out var type) ? type : throw new InvalidOperationException("No method " + method + " on container type " + container.Type);
 
         public bool IsRegistered(string name) => commands.ContainsKey(name);
 
         internal Type FindMethod(DataReference entity, string method) =>
-            entityMethods.FirstOrDefault(t => t.GetCustomAttributes<DataEntityMethodAttribute>().Any(a => a.EntityType == entity.Type && a.MethodName == method))
+            entity.Target.GetType().GetCustomAttributes<DataEntityMethodAttribute>().FirstOrDefault(a => a.MethodName == method)?.Command
             ?? throw new InvalidOperationException("No method " + method + " on entity type " + entity.Type);
 
         public void Invoke(HostContext context, string name, ArgumentDictionary arguments)
@@ -249,6 +262,27 @@ namespace Ansys.Core.Commands
     /// <summary>A command split into argument validation and execution.</summary>
     public abstract class CommandHelper : ICommand
     {
+        /// <summary>The upstream containers, by data type, that changed since this container last took their data.</summary>
+        public static class GetModifiedUpstreamContainersQuery
+        {
+            public static void InvokeAndWait(IQueryContext context, DataContainerReference container, Output<Ansys.ProjectSchematic.SourceContainerDictionary> modified)
+            {
+                var result = new Ansys.ProjectSchematic.SourceContainerDictionary();
+                foreach (var pair in Ansys.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(context, container))
+                {
+                    var changed = pair.Value.Where(source => context.Project.TakeChange(container, source)).ToList();
+                    if (changed.Count > 0) result[pair.Key] = changed;
+                }
+                modified?.Set(result);
+            }
+        }
+
+        public static class GetSystemPropertiesForContainerInvoker
+        {
+            public static Ansys.ProjectSchematic.SystemPropertyDictionary InvokeAndWait(IQueryContext context, DataContainerReference container) =>
+                Ansys.Core.FileManagement.Queries.GetSystemPropertiesForContainerQuery.InvokeAndWait(context, container);
+        }
+
         public virtual void ValidateArguments(IFullContext context) { }
         public abstract void ExecuteCommand(IFullContext context);
 

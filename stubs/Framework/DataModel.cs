@@ -47,13 +47,13 @@ namespace Ansys.Core.DataModel
         public string ContainerTypes { get; set; }
     }
 
-    /// <summary>Declares a command as a method of an entity type, reached by InvokeMethodAndWait.</summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    /// <summary>Declares a command as a method of the entity class, reached by InvokeMethodAndWait.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public class DataEntityMethodAttribute : Attribute
     {
-        public DataEntityMethodAttribute(string entityType, string methodName) { EntityType = entityType; MethodName = methodName; }
-        public string EntityType { get; }
+        public DataEntityMethodAttribute(string methodName, Type command) { MethodName = methodName; Command = command; }
         public string MethodName { get; }
+        public Type Command { get; }
     }
 
     /// <summary>A reference to one entity of the data model.</summary>
@@ -172,7 +172,7 @@ namespace Ansys.Core.DataModel.DataObjects
         public virtual void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) { }
 
         /// <summary>Reads back the entries added by AugmentPersistedData.</summary>
-        public virtual void ProcessAugmentedPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) { }
+        public virtual void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) { }
 
         private void ApplySpecDefaults()
         {
@@ -274,10 +274,10 @@ namespace Ansys.Core.DataModel.DataObjects
         private readonly DataObjectContainer source;
         private readonly DataObjectContainer destination;
 
-        public StandardDataObjectReplicator(IFullContext context, DataContainerReference source, DataContainerReference destination)
+        public StandardDataObjectReplicator(DataObjectContainer source, DataObjectContainer destination, Ansys.Core.DataModel.ProjectSystem.Project project)
         {
-            this.source = (DataObjectContainer)source.ContainerObject;
-            this.destination = (DataObjectContainer)destination.ContainerObject;
+            this.source = source;
+            this.destination = destination;
         }
 
         public void LockAndReplicateAll(IFullContext context, object options)

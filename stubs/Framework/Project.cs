@@ -2,6 +2,7 @@
 // manager, and the schematic of systems and components that own the containers.
 using System;
 using System.Collections.Generic;
+using ReadOnlyCollection = System.Collections.ObjectModel.ReadOnlyCollection<Ansys.Core.DataModel.DataReference>;
 using System.IO;
 using System.Linq;
 using Ansys.Core.Commands;
@@ -77,13 +78,14 @@ namespace Ansys.Core.DataModel.ProjectSystem
         public IEnumerable<DataContainerReference> GetContainersByType(string type) => Containers.Where(c => c.Type == type).ToList();
         public DataContainerObject GetContainerObject(DataContainerReference container, ContainerKey key) => container.ContainerObject;
 
-        public IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container) =>
-            (container.ContainerObject as DataObjectContainer)?.GetAllDataObjects().Select(o => o.GetDataReference()).ToList() ?? new List<DataReference>();
+        public ReadOnlyCollection GetAllDataReferences(DataContainerReference container) =>
+            ((container.ContainerObject as DataObjectContainer)?.GetAllDataObjects().Select(o => o.GetDataReference()).ToList() ?? new List<DataReference>()).AsReadOnly();
 
-        public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type) =>
-            GetAllDataReferences(container).Where(r => r.Type == type).ToList();
+        public ReadOnlyCollection GetDataReferencesByType(DataContainerReference container, string type) =>
+            GetAllDataReferences(container).Where(r => r.Type == type).ToList().AsReadOnly();
 
         public object GetProperty(DataReference reference, string name) => reference.Target.GetProperty(name);
+        public void SetProperty(DataReference reference, string name, object value) => reference.Target.SetProperty(name, value);
 
         public ReadOnlyDictionary<string, object> GetProperties(DataReference reference)
         {
@@ -114,10 +116,25 @@ namespace Ansys.Core.DataModel.ProjectSystem
         /// <summary>Records what a container signalled; a modification clears its updated state.</summary>
         internal void SetContainerSignal(DataContainerReference container, string signal)
         {
+            if (signal != "Refreshed") versions[container] = Version(container) + 1;
             if (!signals.TryGetValue(container, out var set)) signals[container] = set = new HashSet<string>();
             if (signal == "Modified") { set.Remove("Updated"); set.Remove("OutputsGenerated"); }
             if (signal == "Updated" || signal == "OutputsGenerated") set.Remove("Modified");
             set.Add(signal);
+        }
+
+        private readonly Dictionary<DataContainerReference, int> versions = new Dictionary<DataContainerReference, int>();
+        private readonly Dictionary<(DataContainerReference, DataContainerReference), int> seen = new Dictionary<(DataContainerReference, DataContainerReference), int>();
+
+        /// <summary>How often a container has changed.</summary>
+        public int Version(DataContainerReference container) => versions.TryGetValue(container, out var v) ? v : 0;
+
+        /// <summary>Whether the source changed since the container last took its data, and notes that it now has.</summary>
+        public bool TakeChange(DataContainerReference container, DataContainerReference source)
+        {
+            var changed = !seen.TryGetValue((container, source), out var v) || v != Version(source);
+            seen[(container, source)] = Version(source);
+            return changed;
         }
 
         public bool HasSignal(DataContainerReference container, string signal) => signals.TryGetValue(container, out var set) && set.Contains(signal);
@@ -228,9 +245,9 @@ namespace Ansys.Core.FileManagement
 
     public static class FileReferenceEntityReader
     {
-        public static List<DataContainerReference> GetContainerAssociations(IQueryContext context, DataReference file) =>
+        public static List<DataContainerReference> GetContainerAssociations(DataReference file, IReadDataModel project) =>
             new List<DataContainerReference>((List<DataContainerReference>)file.Target.GetProperty("Containers"));
 
-        public static int GetReferenceCount(IQueryContext context, DataReference file) => GetContainerAssociations(context, file).Count;
+        public static long GetReferenceCount(DataReference file, IReadDataModel project) => GetContainerAssociations(file, project).Count;
     }
 }

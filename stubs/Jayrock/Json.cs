@@ -14,9 +14,8 @@ namespace Jayrock.Json
     }
 
     /// <summary>A JSON array.</summary>
-    public class JsonArray : ArrayList
+    public class JsonArray : System.Collections.Generic.List<object>
     {
-        public new object[] ToArray() => base.ToArray();
     }
 
     /// <summary>The JSON null.</summary>
