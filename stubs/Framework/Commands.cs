@@ -102,7 +102,10 @@ namespace Ansys.Core.Commands
     /// <summary>The context of the command being run, for code that is handed none.</summary>
     public static class CurrentContext
     {
-        public static HostContext Context { get; set; }
+        private static HostContext current;
+        /// <summary>The host's own context, for code that runs outside any command (such as notification handlers).</summary>
+        public static HostContext Root { get; set; }
+        public static HostContext Context { get => current ?? Root; set => current = value; }
         public static IFullContext AsCommandContext => Context;
         public static IQueryContext AsQueryContext => Context;
         public static IFullContext AsWriteContext => Context;
@@ -171,6 +174,7 @@ namespace Ansys.Core.Commands
                     value = Activator.CreateInstance(memberType);
                 else
                     continue;
+                if (arguments != null && IsOutput(memberType)) arguments[member.Name] = value;
                 if (member is FieldInfo f) f.SetValue(command, value); else ((PropertyInfo)member).SetValue(command, value);
             }
             Run(context, command);

@@ -95,7 +95,8 @@ namespace Ansys.Core.DataModel.ProjectSystem
                 foreach (var name in dynamic.PropertyNames) values[name] = dynamic.GetProperty(name);
             else
                 foreach (var member in target.GetType().GetFields().Cast<System.Reflection.MemberInfo>().Concat(target.GetType().GetProperties()))
-                    if (member is System.Reflection.FieldInfo || ((System.Reflection.PropertyInfo)member).GetIndexParameters().Length == 0)
+                    if (member.DeclaringType != typeof(DataObject) && member.DeclaringType != typeof(PropertyObject)
+                        && (member is System.Reflection.FieldInfo || ((System.Reflection.PropertyInfo)member).GetIndexParameters().Length == 0))
                         values[member.Name] = target.GetProperty(member.Name);
             return new ReadOnlyDictionary<string, object>(values);
         }

@@ -1,0 +1,137 @@
+// Stand-in for the host framework itself: a project with its commands, loading an add-in as the
+// host does, cells created from the add-in's cell templates, and a journal of host verbs.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Ansys.Core.Commands;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.ProjectSchematic.Queries;
+
+namespace Ansys.Core.Addins
+{
+    using Project = Ansys.Core.DataModel.ProjectSystem.Project;
+
+    /// <summary>The stand-in host: one project, the add-ins loaded into it, and the verbs of a journal.</summary>
+    public class Host
+    {
+        public Host(string projectDirectory)
+        {
+            Project = new Project(projectDirectory);
+            Commands = new CommandManager();
+            Context = new HostContext(Project, Commands);
+            CurrentContext.Root = Context;
+        }
+
+        public Project Project { get; }
+        public CommandManager Commands { get; }
+        public HostContext Context { get; }
+        public AddinLoadContext LoadContext { get; private set; }
+        public GuiDefineContext Gui { get; private set; }
+        public Dictionary<string, DataContainerReference> Cells { get; } = new Dictionary<string, DataContainerReference>();
+
+        /// <summary>Loads an add-in as the host does: its Load, then its GUI definition.</summary>
+        public void Load(PersistableAddinBase addin)
+        {
+            LoadContext = new AddinLoadContext(Commands, Project);
+            addin.Load(LoadContext);
+            foreach (var record in LoadContext.TemplateRepository.ComponentTemplates) new TemplateEntity(record, Project.Schematic);
+            if (addin is IDefineGui gui)
+            {
+                Gui = new GuiDefineContext(addin.GetType().Assembly);
+                gui.Load(Gui);
+            }
+        }
+
+        /// <summary>Creates a cell from a cell template: the template's creating command makes its container,
+        /// and the host puts it in a new system of its own.</summary>
+        public DataContainerReference CreateCell(string name, string templateName, string componentName)
+        {
+            var template = Project.Schematic.GetDataObjectsByType<TemplateEntity>().FirstOrDefault(t => t.Name == templateName)
+                ?? throw new InvalidOperationException("No cell template " + templateName);
+            var created = new Output<DataContainerReference>();
+            Commands.Invoke(Context, template.Record.Roles["Creating"], new ArgumentDictionary { ["Name"] = name, ["CreatedContainer"] = created });
+            var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
+            system.Properties["SystemName"] = new List<string> { templateName };
+            system.Properties["SystemType"] = new List<string> { "ACP" };
+            new ComponentEntity(componentName, system, Project.Schematic) { DisplayText = componentName, ContainerReference = created.Get(), Template = template.GetDataReference() };
+            return Cells[name] = created.Get();
+        }
+
+        /// <summary>Runs a journal: one verb a line, with Key=Value arguments; prints what each line returned.</summary>
+        public void RunJournal(string path, TextWriter output)
+        {
+            var folder = Path.GetDirectoryName(Path.GetFullPath(path));
+            foreach (var raw in File.ReadAllLines(path))
+            {
+                var line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                output.WriteLine("> " + line);
+                try { output.WriteLine(Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), folder)); }
+                catch (Exception e)
+                {
+                    while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
+                    output.WriteLine("failed: " + e.Message);
+                }
+            }
+        }
+
+        private string Run(string[] words, string folder)
+        {
+            var cell = words.Length > 1 && Cells.TryGetValue(words[1], out var c) ? c : null;
+            switch (words[0])
+            {
+                case "setup":
+                    return "created " + CreateCell(words[1], "ACPSetupCellTemplate", "Setup").Name;
+                case "results":
+                    return "created " + CreateCell(words[1], "ACPResultsCellTemplate", "Results").Name;
+                case "state":
+                    return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
+                case "print":
+                    return string.Join(Environment.NewLine, Project.GetAllDataReferences(Cell(cell, words)).Select(r =>
+                        r.Name + ": " + string.Join(", ", Project.GetProperties(r).Select(p => p.Key + "=" + Show(p.Value)))));
+                case "wait":
+                    System.Threading.Thread.Sleep(int.Parse(words[1], CultureInfo.InvariantCulture));
+                    return "waited";
+                default:
+                    var arguments = new ArgumentDictionary();
+                    foreach (var word in words.Skip(1))
+                    {
+                        var index = word.IndexOf('=');
+                        if (index < 0) throw new ArgumentException("Expected Key=Value: " + word);
+                        arguments[word.Substring(0, index)] = Parse(word.Substring(index + 1), folder);
+                    }
+                    Commands.Invoke(Context, words[0], arguments);
+                    var results = arguments.Where(a => a.Value != null && a.Value.GetType().IsGenericType && a.Value.GetType().GetGenericTypeDefinition() == typeof(Output<>))
+                        .Select(a => a.Key + "=" + Show(a.Value.GetType().GetMethod("Get").Invoke(a.Value, null))).ToList();
+                    return results.Count == 0 ? "done" : string.Join(", ", results);
+            }
+        }
+
+        private static DataContainerReference Cell(DataContainerReference cell, string[] words) =>
+            cell ?? throw new ArgumentException("No cell named " + (words.Length > 1 ? words[1] : "(none)"));
+
+        private object Parse(string value, string folder)
+        {
+            if (Cells.TryGetValue(value, out var cell)) return cell;
+            if (bool.TryParse(value, out var flag)) return flag;
+            if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var number)) return number;
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var real)) return real;
+            var file = Path.Combine(folder, value);
+            return File.Exists(file) ? file : value;
+        }
+
+        private static string Show(object value)
+        {
+            switch (value)
+            {
+                case null: return "null";
+                case string s: return s;
+                case Ansys.Core.DataModel.DataReference r: return r.Type == "FileReference" ? Path.GetFileName((string)r.Target.GetProperty("Location")) : r.Name;
+                case System.Collections.IEnumerable list: return "[" + string.Join(" ", list.Cast<object>().Select(Show)) + "]";
+                default: return Convert.ToString(value, CultureInfo.InvariantCulture);
+            }
+        }
+    }
+}
