@@ -16,7 +16,7 @@ namespace ACP.Commands
 			invoke.SetSource(Source);
 			invoke.SetTypeName(TypeName);
 			invoke.SetValue(Value);
-			return ((IQueryContext)context).InvokeAsync(Name, invoke._args);
+			return ((IQueryContext)context).InvokeAsync(CreateACPParameterInvoker.Name, invoke._args);
 		}
 
 		public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string Name, bool IsOutput, string Source, string TypeName, object Value)
@@ -28,7 +28,7 @@ namespace ACP.Commands
 			invoke.SetSource(Source);
 			invoke.SetTypeName(TypeName);
 			invoke.SetValue(Value);
-			((IQueryContext)context).InvokeAsync(Name, invoke._args).Wait();
+			((IQueryContext)context).InvokeAsync(CreateACPParameterInvoker.Name, invoke._args).Wait();
 		}
 
 		public static CreateACPParameterInvoker Create()

@@ -59,7 +59,17 @@ namespace Ansys.Core.Commands
     /// <summary>The one context of the stand-in host: everything runs at once, in process.</summary>
     public class HostContext : IFullContext
     {
-        public HostContext(Project project, CommandManager commands) { Project = project; Commands = commands; }
+        private readonly System.Threading.Thread hostThread = System.Threading.Thread.CurrentThread;
+
+        public HostContext(Project project, CommandManager commands) { Project = project; Commands = commands; project.Context = this; }
+
+        /// <summary>Runs an action: at once on the host's thread; from another thread (such as the one that
+        /// receives the ACP process's notifications) it is queued, as the host queues asynchronous calls.</summary>
+        public CommandAsyncResult Dispatch(Action action)
+        {
+            if (System.Threading.Thread.CurrentThread == hostThread) { action(); return CommandAsyncResult.Done; }
+            return new CommandAsyncResult(System.Threading.Tasks.Task.Run(action));
+        }
 
         public Project Project { get; }
         public CommandManager Commands { get; }
@@ -68,8 +78,8 @@ namespace Ansys.Core.Commands
         /// <summary>Commands pretended to be invoked, as the journal records them.</summary>
         public List<ICommandBase> Journal { get; } = new List<ICommandBase>();
 
-        public CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments) { Commands.Invoke(this, name, arguments); return CommandAsyncResult.Done; }
-        public CommandAsyncResult InvokeAsync(ICommandBase command) { Commands.Run(this, command); return CommandAsyncResult.Done; }
+        public CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments) => Dispatch(() => Commands.Invoke(this, name, arguments));
+        public CommandAsyncResult InvokeAsync(ICommandBase command) => Dispatch(() => Commands.Run(this, command));
         public CommandAsyncResult InvokeAsync(InvokeConfiguration configuration, ICommandBase command) => InvokeAsync(command);
         public CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, ICommandBase command) => InvokeAsync(command);
         public void InvokeWithValidArgs(string name, ArgumentDictionary arguments) => Commands.Invoke(this, name, arguments);
@@ -232,11 +242,13 @@ namespace Ansys.Core.Commands
     {
     }
 
-    /// <summary>The result of an invocation; the stand-in host runs everything at once.</summary>
+    /// <summary>The result of an invocation: done at once on the host's thread, else a queued task.</summary>
     public class CommandAsyncResult
     {
-        internal static readonly CommandAsyncResult Done = new CommandAsyncResult();
-        public void Wait() { }
+        internal static readonly CommandAsyncResult Done = new CommandAsyncResult(null);
+        private readonly System.Threading.Tasks.Task task;
+        internal CommandAsyncResult(System.Threading.Tasks.Task task) { this.task = task; }
+        public void Wait() => task?.GetAwaiter().GetResult();
     }
 
     public class InvokeConfiguration

@@ -193,7 +193,8 @@ namespace Ansys.Core.DataModel.DataObjects
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
         private readonly string typeName;
 
-        public DynamicDataObject(ParameterAdapterTypeSpec spec, string name) : this("ParameterAdapter", name, spec.Container)
+        /// <summary>A parameter adapter; it joins its container when the container adds it.</summary>
+        public DynamicDataObject(ParameterAdapterTypeSpec spec, string name) : this("ParameterAdapter", name, null)
         {
             foreach (var property in spec.Properties) values[property] = null;
         }

@@ -344,11 +344,11 @@ namespace Ansys.Core.Persistence.Commands
     /// <summary>Saves the project: the host raises its save events around writing the project file.</summary>
     public static class SaveCommand
     {
-        public static void InvokeAsync(IProtectedContext context, string path, bool overwrite)
+        public static void InvokeAsync(IProtectedContext context, string path, bool overwrite) => ((HostContext)context.Project.Context).Dispatch(() =>
         {
             var data = new Dictionary<string, object> { ["CommandContext"] = context, ["FilePath"] = path };
             FrameworkEvents.Instance.Raise("ProjectAboutToSave", (IFullContext)context, new StandardEvent(data));
             FrameworkEvents.Instance.Raise("ProjectSaved", (IFullContext)context, new StandardEvent(data));
-        }
+        });
     }
 }

@@ -68,7 +68,7 @@ namespace Ansys.Core.Addins
                 var line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 output.WriteLine("> " + line);
-                try { output.WriteLine(Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), folder)); }
+                try { output.WriteLine(Run(Words(line), folder)); }
                 catch (Exception e)
                 {
                     while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
@@ -108,6 +108,10 @@ namespace Ansys.Core.Addins
                     return results.Count == 0 ? "done" : string.Join(", ", results);
             }
         }
+
+        /// <summary>The words of a line; a double-quoted part is one word, in which \n stands for a new line.</summary>
+        private static string[] Words(string line) =>
+            System.Text.RegularExpressions.Regex.Matches(line, "(?:\"[^\"]*\"|[^ \"])+").Select(m => m.Value.Replace("\"", "").Replace("\\n", "\n")).ToArray();
 
         private static DataContainerReference Cell(DataContainerReference cell, string[] words) =>
             cell ?? throw new ArgumentException("No cell named " + (words.Length > 1 ? words[1] : "(none)"));

@@ -59,6 +59,8 @@ namespace Ansys.Core.DataModel.ProjectSystem
         }
 
         public string ProjectDirectory { get; internal set; }
+        /// <summary>The host's context of this project.</summary>
+        public object Context { get; set; }
         public FileManager FileManager { get; }
         internal DataObjectContainer Schematic { get; }
         internal IEnumerable<DataContainerReference> Containers => containers.Where(c => c.IsAlive);
