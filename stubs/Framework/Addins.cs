@@ -298,6 +298,13 @@ namespace Ansys.Addins.Infrastructure.Events
         public event Action<object, FrameworkEventArgs> SystemFullyCreated;
         public event Action<object, FrameworkEventArgs> DesignPointChanged;
 
+        /// <summary>Drops every handler: a new host starts with none.</summary>
+        public void Reset()
+        {
+            foreach (var field in GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType == typeof(Action<object, FrameworkEventArgs>)))
+                field.SetValue(this, null);
+        }
+
         /// <summary>Raises the event of that name with the given data.</summary>
         public void Raise(string name, IFullContext context, StandardEvent information)
         {

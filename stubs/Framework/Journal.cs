@@ -22,6 +22,7 @@ namespace Ansys.Core.Addins
             Commands = new CommandManager();
             Context = new HostContext(Project, Commands);
             CurrentContext.Root = Context;
+            Ansys.Addins.Infrastructure.Events.FrameworkEvents.Instance.Reset();
         }
 
         public Project Project { get; }

@@ -1,0 +1,105 @@
+using System.IO;
+using System.Linq;
+using Ansys.Addins.Infrastructure.StaticHelpers;
+using Ansys.Core.FileManagement.Queries;
+using Xunit;
+
+namespace ACP.Tests
+{
+    public class AcpProcessTests
+    {
+        [Fact]
+        public void StartConnectsOnceAndExitSavesTheDatabase()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "parameter p1 Thickness 1.5 mm input double Plies\n"));
+                var client = IPC.Connections[cell];
+                var setup = test.SetupData(cell);
+                Assert.True(setup.StartACPExecuted);
+                var acpFile = (string)GetRegisteredFileQuery.InvokeAndWait(test.Host.Context, Path.Combine(Path.GetDirectoryName((string)setup.ACPFileReference.GetProperty<string>(test.Host.Context, "Location")), "ACP-Pre.acp")).GetProperty<string>(test.Host.Context, "Location");
+                Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(acpFile), "runACP.py")));
+
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"));
+                Assert.Same(client, IPC.Connections[cell]);
+
+                test.Invoke("ExitACP", ("Container", cell), ("Save", true));
+                Assert.False(IPC.Connections.ContainsKey(cell));
+                Assert.Contains("parameter p1 Thickness 1.5 mm input double Plies", File.ReadAllLines(acpFile));
+            }
+        }
+
+        [Fact]
+        public void ExitWithoutSaveLeavesTheDatabaseAsItWas()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("BatchMode", true), ("AppendToRunScript", "solid_model S1\n"));
+                var acpFile = test.SetupData(cell).ACPFileReference.GetProperty<string>(test.Host.Context, "Location");
+                test.Invoke("ExitACP", ("Container", cell), ("Save", false));
+                Assert.False(IPC.Connections.ContainsKey(cell));
+                Assert.DoesNotContain("solid_model S1", File.ReadAllLines(acpFile));
+            }
+        }
+
+        [Fact]
+        public void StatusAndParameterNotificationsChangeTheCell()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript",
+                    "notify status uptodate\nnotify status unit_system_changed mpa\nnotify parameter updated p1 Thickness 1.5 mm input double Plies\n"));
+                var setup = test.SetupData(cell);
+                TestHost.Eventually(() => setup.OutputsGenerated && setup.ModelDataUnitSystem == "DS_SOLV_NMM"
+                    && test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Any());
+                var parameter = test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Single();
+                Assert.Equal("1.5 [mm]", parameter.GetProperty<object>(test.Host.Context, "Value").ToString());
+
+                DataModelHelper.SetProperty(test.Host.Context, setup.GetDataReference(), "ErrorDetected", DataModel.ErrorState.Error);
+                IPC.Invoke<object>(cell, "runscript", WriteScript("notify status modified\nnotify parameter deleted Plies\n"));
+                TestHost.Eventually(() => setup.ErrorDetected == DataModel.ErrorState.NoError
+                    && !test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Any());
+            }
+        }
+
+        [Fact]
+        public void ProcessExitIsSeenByItsCode()
+        {
+            using (var test = new TestHost())
+            {
+                var failing = test.Setup("Failing");
+                test.Invoke("StartACP", ("Container", failing), ("ACPMode", "pre"), ("AppendToRunScript", "exit 3\n"));
+                TestHost.Eventually(() => test.SetupData(failing).ErrorDetected == DataModel.ErrorState.Error && !IPC.Connections.ContainsKey(failing));
+                Assert.Contains("Error: ACP terminated unexpectedly", ErrorHelper.Messages);
+
+                var closing = test.Setup("Closing");
+                test.Invoke("StartACP", ("Container", closing), ("ACPMode", "pre"), ("AppendToRunScript", "exit 0\n"));
+                TestHost.Eventually(() => !IPC.Connections.ContainsKey(closing));
+                Assert.Equal(DataModel.ErrorState.NoError, test.SetupData(closing).ErrorDetected);
+                Assert.Contains(test.Host.Context.Journal, c => c is Commands.ExitACP exit && exit.Container == closing && exit.Save);
+            }
+        }
+
+        [Fact]
+        public void FailingScriptAnswersWithItsMessage()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"));
+                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => IPC.Invoke<object>(cell, "runscript", WriteScript("fail no plies defined\n")));
+                Assert.Equal("no plies defined", error.Message);
+            }
+        }
+
+        private static string WriteScript(string text)
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, text);
+            return path;
+        }
+    }
+}
