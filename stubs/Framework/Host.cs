@@ -18,6 +18,9 @@ using Ansys.Core.DataSpecs;
 namespace Ansys.Addins.Infrastructure.DataTransfer
 {
     /// <summary>An entity that hands data to downstream cells over data connections.</summary>
+    [DataEntityMethod("AcquireDataConnection", typeof(AcquireDataConnectionCommand))]
+    [DataEntityMethod("RetrieveData", typeof(RetrieveDataCommand))]
+    [DataEntityMethod("ReleaseDataConnection", typeof(ReleaseDataConnectionCommand))]
     public abstract class DataTransferProvider : DataObject
     {
         protected DataTransferProvider(string name) : base(name, null) { }
@@ -198,8 +201,6 @@ namespace Ansys.EngineeringData
                     foreach (var data in bulk.Elements().Where(e => e.Name.LocalName == "PropertyData"))
                     {
                         var property = names.TryGetValue((string)data.Attribute("property") ?? "", out var n) ? n : (string)data.Attribute("property");
-                        var value = data.Elements().FirstOrDefault(e => e.Name.LocalName == "Data")?.Value;
-                        if (property == "Material Unique Id") { material.DataTransferID = value; continue; }
                         foreach (var parameter in data.Elements().Where(e => e.Name.LocalName == "ParameterValue"))
                         {
                             var parameterName = names.TryGetValue((string)parameter.Attribute("parameter") ?? "", out var p) ? p : property;

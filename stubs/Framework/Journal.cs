@@ -21,6 +21,7 @@ namespace Ansys.Core.Addins
             Project = new Project(projectDirectory);
             Commands = new CommandManager();
             Context = new HostContext(Project, Commands);
+            Commands.RegisterAllFromAssembly(typeof(Host).Assembly);
             CurrentContext.Root = Context;
             Ansys.Addins.Infrastructure.Events.FrameworkEvents.Instance.Reset();
         }
@@ -60,6 +61,39 @@ namespace Ansys.Core.Addins
             return Cells[name] = created.Get();
         }
 
+        /// <summary>Creates a plain upstream cell that serves a file as data of the given type.</summary>
+        public DataContainerReference CreateUpstream(string name, string type, string file, IDictionary<string, object> properties)
+        {
+            var container = new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Upstream:" + type);
+            var reference = Project.AddContainer(container, name, null);
+            var entity = new UpstreamEntity(type, name, container);
+            var transferFile = Project.FileManager.RegisterFile(file, null);
+            Project.FileManager.Associate(transferFile, reference);
+            entity.SetProperty("TransferFile", transferFile);
+            if (type == "Geometry") entity.SetProperty("GeomFileReference", transferFile);
+            entity.SetProperty("GeometryImportAnalysisType", Ansys.DesignModeler.Core.DataModel.enumAnalysisType.Threed);
+            foreach (var pair in properties)
+                entity.SetProperty(pair.Key, pair.Key == "GeometryImportAnalysisType" ? Enum.Parse(typeof(Ansys.DesignModeler.Core.DataModel.enumAnalysisType), (string)pair.Value) : pair.Value);
+            var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
+            system.Properties["SystemName"] = new List<string> { type };
+            system.Properties["SystemType"] = new List<string> { type };
+            new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference, TransferType = type, State = Ansys.ProjectSchematic.State.UpToDate };
+            Project.SetContainerSignal(reference, "Updated");
+            return Cells[name] = reference;
+        }
+
+        /// <summary>Links a source cell to a target cell (under a data type, by default the source's own), and
+        /// runs the target's source-list-changed command.</summary>
+        public void Connect(DataContainerReference source, DataContainerReference target, string type, bool connect)
+        {
+            var from = Schematic.ForContainer(Context, source);
+            var to = Schematic.ForContainer(Context, target);
+            if (type != null) from.TransferType = type;
+            if (connect && !to.Sources.Contains(from)) to.Sources.Add(from);
+            if (!connect) to.Sources.Remove(from);
+            Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
+        }
+
         /// <summary>Runs a journal: one verb a line, with Key=Value arguments; prints what each line returned.</summary>
         public void RunJournal(string path, TextWriter output)
         {
@@ -73,7 +107,7 @@ namespace Ansys.Core.Addins
                 catch (Exception e)
                 {
                     while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                    output.WriteLine("failed: " + e.Message);
+                    output.WriteLine("failed: " + e.Message); if (Environment.GetEnvironmentVariable("HOST_TRACE") != null) output.WriteLine(e);
                 }
             }
         }
@@ -87,6 +121,13 @@ namespace Ansys.Core.Addins
                     return "created " + CreateCell(words[1], "ACPSetupCellTemplate", "Setup").Name;
                 case "results":
                     return "created " + CreateCell(words[1], "ACPResultsCellTemplate", "Results").Name;
+                case "upstream":
+                    return "created " + CreateUpstream(words[1], words[2], (string)Parse(words[3], folder),
+                        words.Skip(4).ToDictionary(w => w.Substring(0, w.IndexOf('=')), w => Parse(w.Substring(w.IndexOf('=') + 1), folder))).Name;
+                case "connect":
+                case "disconnect":
+                    Connect(Cell(cell, words), Cell(Cells.TryGetValue(words[2], out var target) ? target : null, words.Skip(1).ToArray()), words.Length > 3 ? words[3] : null, words[0] == "connect");
+                    return words[0] + "ed";
                 case "state":
                     return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
                 case "print":

@@ -134,12 +134,14 @@ namespace Ansys.Core.Commands
     /// <summary>Runs a template role (refresh, update, ...) of a container's component.</summary>
     internal static class Roles
     {
-        internal static void Run(IProtectedContext context, DataContainerReference container, string role)
+        internal static void Run(IProtectedContext context, DataContainerReference container, string role, ArgumentDictionary arguments = null)
         {
             var component = Schematic.ForContainer(context, container);
             var template = component?.Template?.Target as TemplateEntity;
             if (template == null || !template.Record.Roles.TryGetValue(role, out var command) || command == null) return;
-            ((HostContext)context).Commands.Invoke((HostContext)context, command, new ArgumentDictionary { ["Container"] = container });
+            arguments = arguments ?? new ArgumentDictionary();
+            arguments["Container"] = container;
+            ((HostContext)context).Commands.Invoke((HostContext)context, command, arguments);
         }
     }
 
