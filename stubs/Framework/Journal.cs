@@ -107,7 +107,7 @@ namespace Ansys.Core.Addins
                 catch (Exception e)
                 {
                     while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                    output.WriteLine("failed: " + e.Message); if (Environment.GetEnvironmentVariable("HOST_TRACE") != null) output.WriteLine(e);
+                    output.WriteLine("failed: " + e.Message);
                 }
             }
         }

@@ -1,0 +1,48 @@
+using System.IO;
+using System.Linq;
+using Ansys.ProjectSchematic;
+using Ansys.ProjectSchematic.Queries;
+using Xunit;
+
+namespace ACP.Tests
+{
+    public class UpdateTests
+    {
+        [Fact]
+        public void UpdateWritesTheOutputsAndCreatesTheParameters()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = UpstreamTests.FedSetup(test);
+                test.Invoke("RefreshSetup", ("Container", cell));
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "parameter p1 Thickness 1.5 mm output double Plies\n"));
+                test.Invoke("ExitACP", ("Container", cell), ("Save", true));
+
+                test.Invoke("UpdateSetupCommand", ("Container", cell));
+                var setup = test.SetupData(cell);
+                Assert.True(setup.OutputsGenerated);
+                Assert.False(IPC.Connections.ContainsKey(cell));
+                Assert.True(File.Exists(setup.ModelEnhancementData.GetProperty<string>(test.Host.Context, "Location")));
+                Assert.Single(test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter"));
+                var component = GetMasterComponentForContainerQuery.InvokeAndWait(test.Host.Context, cell);
+                Assert.Equal(State.UpToDate, GetComponentStateQuery.InvokeAndWait(test.Host.Context, component).State);
+            }
+        }
+
+        [Fact]
+        public void UpdateWithoutOutputsMarksTheErrorOfTheRunningProcess()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = UpstreamTests.FedSetup(test);
+                test.Invoke("RefreshSetup", ("Container", cell));
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "no_outputs\n"));
+                test.Invoke("UpdateSetupCommand", ("Container", cell));
+                var setup = test.SetupData(cell);
+                Assert.Equal(DataModel.ErrorState.Error, setup.ErrorDetected);
+                Assert.False(setup.OutputsGenerated);
+                Assert.True(IPC.Connections.ContainsKey(cell));
+            }
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Ansys.Core.DataModel.ProjectSystem;
+using Ansys.ProjectSchematic;
+using Xunit;
+
+namespace ACP.Tests
+{
+    public class UpstreamTests
+    {
+        private static string Data(string file) => Path.Combine(TestHost.Root, "example", "data", file);
+
+        /// <summary>A setup cell fed with engineering data, a geometry and a mesh, as the example journal feeds it.</summary>
+        internal static DataContainerReference FedSetup(TestHost test, string name = "Setup1")
+        {
+            var none = new Dictionary<string, object>();
+            var materials = test.Host.CreateUpstream(name + "Materials", "EngineeringData", Data("material.xml"), none);
+            var plate = test.Host.CreateUpstream(name + "Plate", "Geometry", Data("geometry.step"), none);
+            var mesh = test.Host.CreateUpstream(name + "Mesh", "SimulationGeneratedMesh", Data("mesh.h5"), new Dictionary<string, object> { ["UnitSystem"] = "DS_SOLV_NMM" });
+            var setup = test.Setup(name);
+            foreach (var source in new[] { materials, plate, mesh }) test.Host.Connect(source, setup, null, true);
+            return setup;
+        }
+
+        [Fact]
+        public void RefreshCopiesTheInputsAndWritesTheMaterialApdl()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = FedSetup(test);
+                test.Invoke("RefreshSetup", ("Container", cell));
+                var setup = test.SetupData(cell);
+                var folder = Path.GetDirectoryName(setup.ModelDataTransfer.GetProperty<string>(test.Host.Context, "Location"));
+                Assert.Equal("DS_SOLV_NMM", setup.ModelDataUnitSystem);
+                Assert.Equal(Path.Combine(folder, "geometry.step"), Assert.Single(setup.GeometryDataTransfers).GetProperty<string>(test.Host.Context, "Location"));
+                var apdl = File.ReadAllText(Path.Combine(folder, "material.apdl"));
+                Assert.Contains("! GUID b1f3ad6e-6f7c-4c1a-9d0a-4b3c1d2e5f60", apdl);
+                Assert.Contains("! Material 1 = Epoxy Carbon UD", apdl);
+                Assert.Contains("MP,EX,1,121000000000", apdl);
+            }
+        }
+
+        [Fact]
+        public void TwoDimensionalGeometryDisablesTheCell()
+        {
+            using (var test = new TestHost())
+            {
+                var plate = test.Host.CreateUpstream("Plate", "Geometry", Data("geometry.step"), new Dictionary<string, object> { ["GeometryImportAnalysisType"] = "Twod" });
+                var cell = test.Setup();
+                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => test.Host.Connect(plate, cell, null, true));
+                Assert.Contains("\"Analysis Type\" set to 2D", error.Message);
+                Assert.True(test.SetupData(cell).GeometryIs2D);
+            }
+        }
+    }
+}
