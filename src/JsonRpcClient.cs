@@ -465,12 +465,20 @@ namespace ACP
                 {
                     var reader = new StringReader(System.Text.Encoding.UTF8.GetString(task.Result));
                     var notification = ParseRequest(reader);
+                    try
+                    {
                     handler(this, new NotificationEventArgs
                     {
                         Method = notification.Method,
                         Args = notification.Args,
                         Id = notification.UniqueId
                     });
+                    }
+                    catch (Exception ex)
+                    {
+                        // A handler that fails is reported like a failed call, not lost in the poller's task.
+                        ExceptionOccured?.Invoke(this, new ExceptionEventArgs { Exception = ex });
+                    }
                 }
             }
         }

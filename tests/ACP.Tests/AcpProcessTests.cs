@@ -66,6 +66,32 @@ namespace ACP.Tests
         }
 
         [Fact]
+        public void SavingAndRefreshingNotificationsRunTheHostsSaveAndTheCellsRefresh()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = UpstreamTests.FedSetup(test);
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript",
+                    "parameter p1 Thickness 1.5 mm input double Plies\nnotify status saving\nnotify status refreshing\n"));
+                var setup = test.SetupData(cell);
+                var acpFile = setup.ACPFileReference.GetProperty<string>(test.Host.Context, "Location");
+                TestHost.Eventually(() => File.ReadAllText(acpFile).Contains("parameter p1") && setup.ModelDataTransfer != null);
+            }
+        }
+
+        [Fact]
+        public void UnknownUnitSystemIsReportedAsTheCellsError()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "notify status unit_system_changed parsec\n"));
+                TestHost.Eventually(() => test.SetupData(cell).ErrorDetected == DataModel.ErrorState.Error);
+                Assert.Null(test.SetupData(cell).ModelDataUnitSystem);
+            }
+        }
+
+        [Fact]
         public void ProcessExitIsSeenByItsCode()
         {
             using (var test = new TestHost())
