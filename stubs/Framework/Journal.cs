@@ -48,14 +48,15 @@ namespace Ansys.Core.Addins
 
         /// <summary>Creates a cell from a cell template: the template's creating command makes its container,
         /// and the host puts it in a new system of its own.</summary>
-        public DataContainerReference CreateCell(string name, string templateName, string componentName)
+        public DataContainerReference CreateCell(string name, string templateName, string componentName, string systemName)
         {
             var template = Project.Schematic.GetDataObjectsByType<TemplateEntity>().FirstOrDefault(t => t.Name == templateName)
                 ?? throw new InvalidOperationException("No cell template " + templateName);
             var created = new Output<DataContainerReference>();
             Commands.Invoke(Context, template.Record.Roles["Creating"], new ArgumentDictionary { ["Name"] = name, ["CreatedContainer"] = created });
-            var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
-            system.Properties["SystemName"] = new List<string> { templateName };
+            var count = Project.Schematic.GetDataObjectsByType<SystemEntity>().Count(s => s.Name.StartsWith(systemName));
+            var system = new SystemEntity(count == 0 ? systemName : systemName + " " + count, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
+            system.Properties["SystemName"] = new List<string> { systemName };
             system.Properties["SystemType"] = new List<string> { "ACP" };
             new ComponentEntity(componentName, system, Project.Schematic) { DisplayText = componentName, ContainerReference = created.Get(), Template = template.GetDataReference() };
             return Cells[name] = created.Get();
@@ -71,6 +72,7 @@ namespace Ansys.Core.Addins
             Project.FileManager.Associate(transferFile, reference);
             entity.SetProperty("TransferFile", transferFile);
             if (type == "Geometry") entity.SetProperty("GeomFileReference", transferFile);
+            entity.SetProperty("AuxiliaryFiles", new DataReferenceSet(new[] { transferFile }));
             entity.SetProperty("GeometryImportAnalysisType", Ansys.DesignModeler.Core.DataModel.enumAnalysisType.Threed);
             foreach (var pair in properties)
                 entity.SetProperty(pair.Key, pair.Key == "GeometryImportAnalysisType" ? Enum.Parse(typeof(Ansys.DesignModeler.Core.DataModel.enumAnalysisType), (string)pair.Value) : pair.Value);
@@ -88,8 +90,11 @@ namespace Ansys.Core.Addins
         {
             var from = Schematic.ForContainer(Context, source);
             var to = Schematic.ForContainer(Context, target);
-            if (type != null) from.TransferType = type;
+            if (type != null) to.LinkTypes[from] = type;
             if (connect && !to.Sources.Contains(from)) to.Sources.Add(from);
+            // A model (mesh) linked to a cell is shared into the cell's system as its Model component.
+            if (connect && (type ?? from.TransferType) == "SimulationGeneratedMesh" && !to.System.ContainsContainers.Contains(source))
+                new ComponentEntity("Model", to.System, Project.Schematic) { DisplayText = "Model", ContainerReference = source, State = from.State };
             if (!connect) to.Sources.Remove(from);
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
         }
@@ -118,9 +123,9 @@ namespace Ansys.Core.Addins
             switch (words[0])
             {
                 case "setup":
-                    return "created " + CreateCell(words[1], "ACPSetupCellTemplate", "Setup").Name;
+                    return "created " + CreateCell(words[1], "ACPSetupCellTemplate", "Setup", "ACP-Pre").Name;
                 case "results":
-                    return "created " + CreateCell(words[1], "ACPResultsCellTemplate", "Results").Name;
+                    return "created " + CreateCell(words[1], "ACPResultsCellTemplate", "Results", "ACP-Post").Name;
                 case "upstream":
                     return "created " + CreateUpstream(words[1], words[2], (string)Parse(words[3], folder),
                         words.Skip(4).ToDictionary(w => w.Substring(0, w.IndexOf('=')), w => Parse(w.Substring(w.IndexOf('=') + 1), folder))).Name;

@@ -58,7 +58,9 @@ namespace Ansys.Core.Commands
         public DataReference Template;
         public State State = State.Unfulfilled;
         public List<ComponentEntity> Sources = new List<ComponentEntity>();
-        /// <summary>For an upstream component: the data type that each source provides.</summary>
+        /// <summary>The data type a source provides over its link, where the link names one.</summary>
+        public Dictionary<ComponentEntity, string> LinkTypes = new Dictionary<ComponentEntity, string>();
+        /// <summary>For an upstream component: the data type that it provides.</summary>
         public string TransferType;
     }
 
@@ -165,7 +167,7 @@ namespace Ansys.ProjectSchematic.Queries
             if (component == null) return result;
             foreach (var source in component.Sources.Where(s => s.ContainerReference != null))
             {
-                var type = source.TransferType ?? source.ContainerReference.Type;
+                var type = component.LinkTypes.TryGetValue(source, out var linkType) ? linkType : source.TransferType ?? source.ContainerReference.Type;
                 if (!result.TryGetValue(type, out var list)) result[type] = list = new List<DataContainerReference>();
                 list.Add(source.ContainerReference);
             }
@@ -213,7 +215,7 @@ namespace Ansys.ProjectSchematic.Queries
         public static ComponentState InvokeAndWait(IQueryContext context, DataReference component)
         {
             var entity = Schematic.Of(component);
-            var state = new ComponentState(entity.State);
+            var state = new ComponentState(entity.Template == null ? entity.State : HostState(context, entity));
             if (entity.Template?.Target is TemplateEntity template && template.Record.Roles.TryGetValue("Status", out var query) && query != null && entity.ContainerReference != null)
             {
                 var output = new Output<ComponentState>();
@@ -224,6 +226,16 @@ namespace Ansys.ProjectSchematic.Queries
         }
 
         public static ComponentState InvokeAndWait(DataReference component) => InvokeAndWait(CurrentContext.AsQueryContext, component);
+
+        /// <summary>What the host itself knows of a cell: no inputs, updated since its last change, refreshed, or neither.</summary>
+        private static State HostState(IQueryContext context, ComponentEntity entity)
+        {
+            var project = context.Project;
+            var container = entity.ContainerReference;
+            if (entity.Sources.Count == 0) return State.Unfulfilled;
+            if (project.HasSignal(container, "Updated") || project.HasSignal(container, "OutputsGenerated")) return State.UpToDate;
+            return project.HasSignal(container, "Refreshed") ? State.NeedsUpdate : State.RefreshRequired;
+        }
     }
 
     public static class GetUniqueSystemDirectoryNameForContainerQuery

@@ -22,7 +22,7 @@ namespace ACP.Tests
 
         public Host Host { get; }
 
-        public DataContainerReference Setup(string name = "Setup1") => Host.CreateCell(name, "ACPSetupCellTemplate", "Setup");
+        public DataContainerReference Setup(string name = "Setup1") => Host.CreateCell(name, "ACPSetupCellTemplate", "Setup", "ACP-Pre");
 
         public DataModel.SetupDataObject SetupData(DataContainerReference cell) => DataModel.Utilities.GetSetupDataObjectFromContainerRef(Host.Context, cell);
 

@@ -44,5 +44,26 @@ namespace ACP.Tests
                 Assert.True(IPC.Connections.ContainsKey(cell));
             }
         }
+
+        [Fact]
+        public void ResultsCellReadsTheSetupThroughTheSolutionAndUpdates()
+        {
+            using (var test = new TestHost())
+            {
+                var setupCell = UpstreamTests.FedSetup(test);
+                test.Invoke("UpdateSetupCommand", ("Container", setupCell));
+                var solution = test.Host.CreateUpstream("Solution", "MAPDLSolution", Path.Combine(TestHost.Root, "example", "data", "solution.rst"), new System.Collections.Generic.Dictionary<string, object>());
+                test.Host.Connect(setupCell, solution, "EnhancedModelData", true);
+                var cell = test.Host.CreateCell("Results1", "ACPResultsCellTemplate", "Results", "ACP-Post");
+                foreach (var source in new[] { "Setup1Materials", "Setup1Mesh", "Solution" }) test.Host.Connect(test.Host.Cells[source], cell, null, true);
+
+                test.Invoke("RefreshResults", ("Container", cell));
+                test.Invoke("UpdateResultsCommand", ("Container", cell));
+                var results = DataModel.Utilities.GetResultsDataObjectFromContainerRef(test.Host.Context, cell);
+                Assert.EndsWith("ACP-Pre.acp", results.ACPPreFileReference.GetProperty<string>(test.Host.Context, "Location"));
+                Assert.EndsWith("solution.rst", Assert.Single(results.ResultsDataTransfers).GetProperty<string>(test.Host.Context, "Location"));
+                Assert.True(results.OutputsGenerated);
+            }
+        }
     }
 }
