@@ -22,6 +22,7 @@ namespace Ansys.Core.Addins
             Commands = new CommandManager();
             Context = new HostContext(Project, Commands);
             Commands.RegisterAllFromAssembly(typeof(Host).Assembly);
+            Commands.RegisterContainerMethod("Upstream:SimulationGeneratedMesh", "GetCADUnitsSystem", typeof(GetCADUnitsSystemCommand));
             CurrentContext.Root = Context;
             Ansys.Addins.Infrastructure.Events.FrameworkEvents.Instance.Reset();
         }
@@ -99,6 +100,41 @@ namespace Ansys.Core.Addins
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
         }
 
+        /// <summary>Creates a plain downstream cell linked to a source cell, which acquires a data connection
+        /// to the source's entity of the given type, as a downstream cell does when it is linked; the data type
+        /// it asks for names, for a file entity, the property that receives the file.</summary>
+        public DataContainerReference CreateDownstream(string name, DataContainerReference source, string type, string dataType)
+        {
+            var container = new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Downstream:" + type);
+            var reference = Project.AddContainer(container, name, null);
+            var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
+            var component = new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference };
+            var from = Schematic.ForContainer(Context, source);
+            component.Sources.Add(from);
+            component.LinkTypes[from] = type;
+            var entity = Project.GetDataReferencesByType(source, type).First();
+            var key = new Output<Guid>();
+            Context.InvokeMethodAndWait(entity, "AcquireDataConnection", new ArgumentDictionary { ["DataType"] = dataType, ["ConnectionKey"] = key });
+            var consumer = new Ansys.Core.DataModel.DataObjects.DynamicDataObject("DataConsumer", name, container);
+            consumer.SetProperty("Entity", entity);
+            consumer.SetProperty("ConnectionKey", key.Get());
+            return Cells[name] = reference;
+        }
+
+        /// <summary>A downstream cell's retrieve or release of its data connection.</summary>
+        private string Transfer(DataContainerReference downstream, string method)
+        {
+            var consumer = Project.GetDataReferencesByType(downstream, "DataConsumer").Single().Target;
+            var data = new Output<Ansys.Core.DataModel.DataReference>();
+            var entity = (Ansys.Core.DataModel.DataReference)consumer.GetProperty("Entity");
+            Context.InvokeMethodAndWait(entity, method, new ArgumentDictionary { ["ConnectionKey"] = consumer.GetProperty("ConnectionKey"), ["Data"] = data });
+            if (method != "RetrieveData") return "released";
+            var retrieved = data.Get();
+            var file = retrieved == null || retrieved.Type == "FileReference" || !retrieved.Target.HasProperty("TransferFile") ? retrieved : retrieved.Target.GetProperty("TransferFile");
+            consumer.SetProperty("Data", file);
+            return "retrieved " + Show(file);
+        }
+
         /// <summary>Runs a journal: one verb a line, with Key=Value arguments; prints what each line returned.</summary>
         public void RunJournal(string path, TextWriter output)
         {
@@ -108,7 +144,7 @@ namespace Ansys.Core.Addins
                 var line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 output.WriteLine("> " + line);
-                try { output.WriteLine(Run(Words(line), folder)); }
+                try { output.WriteLine(RunLine(line, folder)); }
                 catch (Exception e)
                 {
                     while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
@@ -117,8 +153,10 @@ namespace Ansys.Core.Addins
             }
         }
 
-        private string Run(string[] words, string folder)
+        /// <summary>Runs one line of a journal (paths relative to the folder) and says what it returned.</summary>
+        public string RunLine(string line, string folder = ".")
         {
+            var words = Words(line);
             var cell = words.Length > 1 && Cells.TryGetValue(words[1], out var c) ? c : null;
             switch (words[0])
             {
@@ -133,6 +171,12 @@ namespace Ansys.Core.Addins
                 case "disconnect":
                     Connect(Cell(cell, words), Cell(Cells.TryGetValue(words[2], out var target) ? target : null, words.Skip(1).ToArray()), words.Length > 3 ? words[3] : null, words[0] == "connect");
                     return words[0] + "ed";
+                case "downstream":
+                    return "acquired " + CreateDownstream(words[1], Cell(Cells.TryGetValue(words[2], out var upstream) ? upstream : null, words.Skip(1).ToArray()), words[3], words.Length > 4 ? words[4] : words[3]).Name;
+                case "retrieve":
+                    return Transfer(Cell(cell, words), "RetrieveData");
+                case "release":
+                    return Transfer(Cell(cell, words), "ReleaseDataConnection");
                 case "state":
                     return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
                 case "print":

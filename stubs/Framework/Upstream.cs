@@ -64,6 +64,16 @@ namespace Ansys.Core.Commands
 {
     using Ansys.Core.DataModel.ProjectSystem;
 
+    /// <summary>A model cell's unit system: the UnitSystem of its mesh.</summary>
+    public class GetCADUnitsSystemCommand : ICommand
+    {
+        [Parameter] public DataContainerReference Model;
+        [Parameter(IsReturnValue = true)] public Output<string> UnitsSystem;
+
+        public void Execute(IFullContext context) =>
+            UnitsSystem.Set((string)context.Project.GetDataReferencesByType(Model, "SimulationGeneratedMesh")[0].Target.GetProperty("UnitSystem"));
+    }
+
     /// <summary>The geometry editor's activation: a plain upstream geometry cell needs no editor, so none is running.</summary>
     [Command("ActivateDM", Namespace = "DesignModeler")]
     public class ActivateGeometryEditorCommand : ICommand

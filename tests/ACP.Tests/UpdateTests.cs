@@ -65,5 +65,48 @@ namespace ACP.Tests
                 Assert.True(results.OutputsGenerated);
             }
         }
+
+        [Fact]
+        public void DownstreamConsumersReceiveTheSetupsOutputs()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = UpstreamTests.FedSetup(test);
+                var solid = test.Host.CreateDownstream("Solid", cell, "SolidSectionData", "InputFile");
+                var shell = test.Host.CreateDownstream("Shell", cell, "EnhancedModelData", "EnhancedModelData");
+                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => test.Invoke("UpdateSetupCommand", ("Container", cell)));
+                Assert.Contains("Solid models not generated for downstream systems", error.Message);
+
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "solid_model S1\n"));
+                test.Invoke("ExitACP", ("Container", cell), ("Save", true));
+                var output = new Ansys.Core.Commands.Output<Ansys.Core.DataModel.DataReference>();
+                test.Invoke("GenerateData", ("Container", cell), ("OutputFile", output));
+                Assert.EndsWith("ACPCompositeDefinitions.h5", output.Get().GetProperty<string>(test.Host.Context, "Location"));
+
+                Assert.Equal("retrieved S1.cdb", test.Host.RunLine("retrieve Solid"));
+                Assert.Equal("retrieved ACPCompositeDefinitions.h5", test.Host.RunLine("retrieve Shell"));
+                Assert.Equal("released", test.Host.RunLine("release Solid"));
+            }
+        }
+
+        [Fact]
+        public void UnitsSystemComesFromTheSetupElseFromTheModelCell()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                var units = new Ansys.Core.Commands.Output<string>();
+                Assert.Throws<System.InvalidOperationException>(() => test.Invoke("GetUnitsSystem", ("Setup", cell), ("UnitsSystem", units)));
+
+                var mesh = test.Host.CreateUpstream("Mesh", "SimulationGeneratedMesh", Path.Combine(TestHost.Root, "example", "data", "mesh.h5"), new System.Collections.Generic.Dictionary<string, object> { ["UnitSystem"] = "DS_SOLV_MKS" });
+                test.Host.Connect(mesh, cell, null, true);
+                test.Invoke("GetUnitsSystem", ("Setup", cell), ("UnitsSystem", units));
+                Assert.Equal("DS_SOLV_MKS", units.Get());
+
+                test.SetupData(cell).ModelDataUnitSystem = "DS_SOLV_NMM";
+                test.Invoke("GetUnitsSystem", ("Setup", cell), ("UnitsSystem", units));
+                Assert.Equal("DS_SOLV_NMM", units.Get());
+            }
+        }
     }
 }
