@@ -53,5 +53,41 @@ namespace ACP.Tests
                 Assert.True(test.SetupData(cell).GeometryIs2D);
             }
         }
+
+        [Fact]
+        public void UpstreamSetupSwitchesToSharedModeAndIsImported()
+        {
+            using (var test = new TestHost())
+            {
+                var first = FedSetup(test, "First");
+                test.Invoke("UpdateSetupCommand", ("Container", first));
+                var second = test.Setup("Second");
+                test.Host.Connect(first, second, "ACPSetupData", true);
+                test.Host.Connect(test.Host.Cells["FirstMesh"], second, null, true);
+
+                test.Invoke("RefreshSetup", ("Container", second));
+                var setup = test.SetupData(second);
+                Assert.Equal(DataModel.ACPMode.Shared, setup.ACPMode);
+                Assert.EndsWith("ACP-Pre-Imported.acp", setup.ACPPreFileReference.GetProperty<string>(test.Host.Context, "Location"));
+            }
+        }
+
+        [Fact]
+        public void RefreshOfARunningProcessRewritesItsRunScript()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = test.Setup();
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"));
+                var runScript = Path.Combine(Path.GetDirectoryName(test.SetupData(cell).ACPFileReference.GetProperty<string>(test.Host.Context, "Location")), "runACP.py");
+                Assert.DoesNotContain("import_model", File.ReadAllText(runScript));
+
+                var mesh = test.Host.CreateUpstream("Mesh", "SimulationGeneratedMesh", Data("mesh.h5"), new Dictionary<string, object> { ["UnitSystem"] = "DS_SOLV_NMM" });
+                test.Host.Connect(mesh, cell, null, true);
+                test.Invoke("RefreshSetup", ("Container", cell));
+                Assert.Contains("'import_model':{'path':u'", File.ReadAllText(runScript));
+                Assert.True(IPC.Connections.ContainsKey(cell));
+            }
+        }
     }
 }
