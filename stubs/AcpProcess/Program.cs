@@ -123,7 +123,7 @@ namespace AcpProcess
             var values = Regex.Match(replaced, @"'parameters':\{(.*?)\}");
             foreach (Match value in Regex.Matches(values.Groups[1].Value, @"'([^']*)':'([^']*)'"))
             {
-                var parameter = parameters.FirstOrDefault(p => p[0] == value.Groups[1].Value);
+                var parameter = parameters.FirstOrDefault(p => p[0] == value.Groups[1].Value || p[6] == value.Groups[1].Value);
                 if (parameter != null) parameter[2] = value.Groups[2].Value.Trim();
             }
             if (first) Run(text.Substring(open.Index + open.Length).Split('\n'));

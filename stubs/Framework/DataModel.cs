@@ -117,6 +117,7 @@ namespace Ansys.Core.DataModel
             if (value == null || type.IsInstanceOfType(value)) return value ?? (type.IsValueType ? Activator.CreateInstance(type) : null);
             if (type.IsEnum) return value is string s ? Enum.Parse(type, s) : Enum.ToObject(type, value);
             if (type == typeof(string)) return value.ToString();
+            if (type == typeof(List<string>) && value is string list) return list.Split(',').ToList();
             return System.Convert.ChangeType(value, Nullable.GetUnderlyingType(type) ?? type, System.Globalization.CultureInfo.InvariantCulture);
         }
 

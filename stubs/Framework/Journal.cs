@@ -135,6 +135,31 @@ namespace Ansys.Core.Addins
             return "retrieved " + Show(file);
         }
 
+        /// <summary>The project's parameters: name, the entity property it stands for, value and usage.</summary>
+        public IEnumerable<string> Parameters() =>
+            Project.Schematic.GetDataEntitiesByType("Parameter").Select(p =>
+            {
+                var entity = (Ansys.Core.DataModel.DataReference)p.Target.GetProperty("Entity");
+                var property = (string)p.Target.GetProperty("Property");
+                var value = entity == null ? null : entity.Target.GetProperty(property);
+                return p.Name + " " + p.Target.GetProperty("DisplayText") + " = " + Show(value) + " (" + p.Target.GetProperty("Usage") + ")";
+            }).ToList();
+
+        /// <summary>Sets an input parameter's value, as a user does in the project's parameter table.</summary>
+        public void SetParameter(string name, string text)
+        {
+            var parameter = Project.Schematic.GetDataEntitiesByType("Parameter").FirstOrDefault(p => p.Name == name || (string)p.Target.GetProperty("DisplayText") == name)
+                ?? throw new ArgumentException("No parameter " + name);
+            if ((Ansys.ParameterManager.Data.ParameterUsage)parameter.Target.GetProperty("Usage") != Ansys.ParameterManager.Data.ParameterUsage.Input)
+                throw new InvalidOperationException("Parameter " + name + " is an output");
+            var entity = (Ansys.Core.DataModel.DataReference)parameter.Target.GetProperty("Entity");
+            var property = (string)parameter.Target.GetProperty("Property");
+            var current = entity.Target.GetProperty(property);
+            entity.Target.SetProperty(property, current is Ansys.Core.DataModel.Quantity quantity
+                ? new Ansys.Core.DataModel.Quantity(double.Parse(text, CultureInfo.InvariantCulture), quantity.Unit)
+                : Ansys.Core.DataModel.PropertyValues.Convert(text, current?.GetType() ?? typeof(string)));
+        }
+
         /// <summary>Runs a journal: one verb a line, with Key=Value arguments; prints what each line returned.</summary>
         public void RunJournal(string path, TextWriter output)
         {
@@ -177,6 +202,11 @@ namespace Ansys.Core.Addins
                     return Transfer(Cell(cell, words), "RetrieveData");
                 case "release":
                     return Transfer(Cell(cell, words), "ReleaseDataConnection");
+                case "parameters":
+                    return string.Join(Environment.NewLine, Parameters());
+                case "set":
+                    SetParameter(words[1], words[2]);
+                    return "set";
                 case "state":
                     return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
                 case "print":

@@ -59,7 +59,7 @@ namespace ACP.Tests
                 Assert.Equal("1.5 [mm]", parameter.GetProperty<object>(test.Host.Context, "Value").ToString());
 
                 DataModelHelper.SetProperty(test.Host.Context, setup.GetDataReference(), "ErrorDetected", DataModel.ErrorState.Error);
-                IPC.Invoke<object>(cell, "runscript", WriteScript("notify status modified\nnotify parameter deleted Plies\n"));
+                IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("notify status modified\nnotify parameter deleted Plies\n"));
                 TestHost.Eventually(() => setup.ErrorDetected == DataModel.ErrorState.NoError
                     && !test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Any());
             }
@@ -116,16 +116,9 @@ namespace ACP.Tests
             {
                 var cell = test.Setup();
                 test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"));
-                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => IPC.Invoke<object>(cell, "runscript", WriteScript("fail no plies defined\n")));
+                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("fail no plies defined\n")));
                 Assert.Equal("no plies defined", error.Message);
             }
-        }
-
-        private static string WriteScript(string text)
-        {
-            var path = Path.GetTempFileName();
-            File.WriteAllText(path, text);
-            return path;
         }
     }
 }

@@ -40,6 +40,13 @@ namespace ACP.Tests
             Assert.True(condition());
         }
 
+        public static string WriteScript(string text)
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, text);
+            return path;
+        }
+
         public void Dispose()
         {
             foreach (var cell in Host.Cells.Values) IPC.Disconnect(cell, true);
