@@ -286,10 +286,13 @@ namespace Ansys.Core.DataModel.DataObjects
         {
             foreach (var original in source.GetAllDataObjects())
             {
-                if (destination.GetAllDataObjects().Any(o => o.TypeName == original.TypeName && o.Name == original.Name)) continue;
-                var copy = (DataObject)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
-                foreach (var field in AllFields(original.GetType())) field.SetValue(copy, Copy(field.GetValue(original)));
+                var existing = destination.GetAllDataObjects().FirstOrDefault(o => o.TypeName == original.TypeName && o.Name == original.Name);
+                var copy = existing ?? (DataObject)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
+                foreach (var field in AllFields(original.GetType()).Where(f => f.DeclaringType != typeof(DataObject) && f.DeclaringType != typeof(PropertyObject)))
+                    field.SetValue(copy, Copy(field.GetValue(original)));
+                if (existing != null) continue;
                 typeof(DataObject).GetField("reference", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(copy, new DataReference(copy));
+                copy.Name = original.Name;
                 destination.AddDataObject(copy);
             }
         }

@@ -69,6 +69,9 @@ namespace Ansys.Core.Addins
             var container = new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Upstream:" + type);
             var reference = Project.AddContainer(container, name, null);
             var entity = new UpstreamEntity(type, name, container);
+            var templateName = properties.TryGetValue("Template", out var given) ? (string)given : type + "CellTemplate";
+            properties.Remove("Template");
+            var template = new TemplateEntity(new ComponentTemplateRecord(templateName), Project.Schematic);
             var transferFile = Project.FileManager.RegisterFile(file, null);
             Project.FileManager.Associate(transferFile, reference);
             entity.SetProperty("TransferFile", transferFile);
@@ -80,7 +83,9 @@ namespace Ansys.Core.Addins
             var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
             system.Properties["SystemName"] = new List<string> { type };
             system.Properties["SystemType"] = new List<string> { type };
-            new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference, TransferType = type, State = Ansys.ProjectSchematic.State.UpToDate };
+            if (properties.TryGetValue("AnalysisType", out var analysis)) system.Properties["AnalysisType"] = new List<string> { (string)analysis };
+            properties.Remove("AnalysisType");
+            new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference, TransferType = type, State = Ansys.ProjectSchematic.State.UpToDate, Template = template.GetDataReference() };
             Project.SetContainerSignal(reference, "Updated");
             return Cells[name] = reference;
         }
@@ -91,6 +96,8 @@ namespace Ansys.Core.Addins
         {
             var from = Schematic.ForContainer(Context, source);
             var to = Schematic.ForContainer(Context, target);
+            var dataType = type ?? from.TransferType ?? source.Type;
+            if (connect && !CanUseTransfer(from, to, dataType)) throw new InvalidOperationException(target.Name + " does not take " + dataType + " from " + source.Name);
             if (type != null) to.LinkTypes[from] = type;
             if (connect && !to.Sources.Contains(from)) to.Sources.Add(from);
             // A model (mesh) linked to a cell is shared into the cell's system as its Model component.
@@ -160,6 +167,52 @@ namespace Ansys.Core.Addins
                 : Ansys.Core.DataModel.PropertyValues.Convert(text, current?.GetType() ?? typeof(string)));
         }
 
+        /// <summary>Asks the target's template whether it takes the data type from the source, as the host does before it links them.</summary>
+        private bool CanUseTransfer(ComponentEntity from, ComponentEntity to, string dataType)
+        {
+            if (!(to.Template?.Target is TemplateEntity template) || !template.Record.Roles.TryGetValue("CanUseTransfer", out var query)) return true;
+            var canUse = new Output<List<string>>();
+            Commands.Invoke(Context, query, new ArgumentDictionary
+            {
+                ["SourceComponentTemplate"] = from.Template, ["TargetComponentTemplate"] = to.Template, ["TransferName"] = dataType,
+                ["SourceSystemProperties"] = from.System.Properties, ["TargetSystemProperties"] = to.System.Properties,
+                ["TransferDataTypes"] = new List<string> { dataType }, ["CanUseDataTypes"] = canUse
+            });
+            return canUse.Get()?.Contains(dataType) == true;
+        }
+
+        /// <summary>Duplicates a cell: the host makes the new system, and the cell's duplicate command its container.</summary>
+        public DataContainerReference Duplicate(DataContainerReference source, string name)
+        {
+            var component = Schematic.ForContainer(Context, source);
+            var template = (TemplateEntity)component.Template.Target;
+            var created = new Output<DataContainerReference>();
+            var properties = new Dictionary<string, List<string>>(component.System.Properties) { ["UniqueSystemDirectoryName"] = new List<string> { name } };
+            Commands.Invoke(Context, template.Record.Roles["Duplicate"], new ArgumentDictionary
+            {
+                ["Name"] = name, ["Container"] = source, ["AllSystemProperties"] = properties,
+                ["UpstreamContainerMap"] = new Dictionary<DataContainerReference, DataContainerReference>(), ["CreatedContainer"] = created
+            });
+            var system = new SystemEntity(component.System.Name + " Copy", Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
+            foreach (var pair in component.System.Properties) system.Properties[pair.Key] = pair.Value;
+            var copy = new ComponentEntity(component.Name, system, Project.Schematic) { DisplayText = component.DisplayText, ContainerReference = created.Get(), Template = component.Template };
+            copy.Sources.AddRange(component.Sources);
+            foreach (var pair in component.LinkTypes) copy.LinkTypes[pair.Key] = pair.Value;
+            return Cells[name] = created.Get();
+        }
+
+        /// <summary>Deletes a cell: its delete command runs, then the host removes its system and container.</summary>
+        public void Delete(DataContainerReference cell)
+        {
+            var component = Schematic.ForContainer(Context, cell);
+            Roles.Run(Context, cell, "Delete");
+            foreach (var other in Schematic.Components(Context)) other.Sources.Remove(component);
+            foreach (var part in component.System.Components.ToList()) Project.Schematic.DeleteDataObject(part.Target);
+            Project.Schematic.DeleteDataObject(component.System);
+            Project.DeleteContainer(cell);
+            Cells.Remove(Cells.First(c => c.Value == cell).Key);
+        }
+
         /// <summary>Runs a journal: one verb a line, with Key=Value arguments; prints what each line returned.</summary>
         public void RunJournal(string path, TextWriter output)
         {
@@ -207,6 +260,11 @@ namespace Ansys.Core.Addins
                 case "set":
                     SetParameter(words[1], words[2]);
                     return "set";
+                case "duplicate":
+                    return "created " + Duplicate(Cell(cell, words), words[2]).Name;
+                case "delete":
+                    Delete(Cell(cell, words));
+                    return "deleted";
                 case "state":
                     return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
                 case "print":

@@ -210,12 +210,8 @@ namespace Ansys.Core.DataModel.ProjectSystem
         internal void Disassociate(DataReference file, DataContainerReference container) =>
             ((List<DataContainerReference>)file.Target.GetProperty("Containers")).Remove(container);
 
-        internal void Unregister(DataReference file, bool deleteFile)
-        {
-            var location = (string)file.Target.GetProperty("Location");
-            files.DeleteDataObject(file.Target);
-            if (deleteFile && File.Exists(location)) File.Delete(location);
-        }
+        /// <summary>Drops a file from the project; the file stays on disk for the caller to back up.</summary>
+        internal void Unregister(DataReference file) => files.DeleteDataObject(file.Target);
 
         /// <summary>Copies a file into the project's backup folder.</summary>
         public void BackupFile(string path)

@@ -316,7 +316,7 @@ namespace Ansys.Core.FileManagement.Commands
 
     public static class UnregisterFileCommand
     {
-        public static void InvokeAndWait(IProtectedContext context, DataReference file, bool deleteFile, bool force) => context.Project.FileManager.Unregister(file, deleteFile);
+        public static void InvokeAndWait(IProtectedContext context, DataReference file, bool removeFromProject, bool force) => context.Project.FileManager.Unregister(file);
     }
 }
 
