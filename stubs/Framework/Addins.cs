@@ -120,7 +120,9 @@ namespace Ansys.Core.Commands
         public ComponentTemplateRecord SetComponentPropertyDataQuery(Type query) => Role("PropertyData", query);
         public ComponentTemplateRecord SetRefreshCommand(Type command) => Role("Refresh", command);
         public ComponentTemplateRecord SetComponentImageName(string name) => Role("Image", name);
-        public void SetRequiredInputTypes(IEnumerable<IEnumerable<RequiredInput>> inputs) { }
+        /// <summary>The data types a cell needs from its sources before it can be used.</summary>
+        public List<string> RequiredInputs { get; } = new List<string>();
+        public void SetRequiredInputTypes(IEnumerable<IEnumerable<RequiredInput>> inputs) => RequiredInputs.AddRange(inputs.First().Select(i => i.Type));
     }
 
     public class TemplateRepository
@@ -154,6 +156,7 @@ namespace Ansys.Core.Commands
                 var record = context.TemplateRepository.AddComponentTemplate((string)element.Attribute("name"));
                 foreach (var role in element.Elements("Role")) record.Roles[(string)role.Attribute("name")] = (string)role.Attribute("value");
                 record.SetOutputTypes(element.Elements("OutputTypes").Select(o => o.Elements("Type").Select(t => t.Value).ToList()));
+                record.RequiredInputs.AddRange(element.Elements("RequiredInputs").Elements("Type").Select(t => t.Value));
             }
             foreach (var element in root.Descendants("SystemTemplate"))
             {

@@ -59,6 +59,9 @@ namespace Ansys.Core.Addins
             var system = new SystemEntity(count == 0 ? systemName : systemName + " " + count, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
             system.Properties["SystemName"] = new List<string> { systemName };
             system.Properties["SystemType"] = new List<string> { "ACP" };
+            // The system's Model cell stays empty until a mesh is linked to the cell.
+            var model = Project.AddContainer(new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Model"), name + " Model", null);
+            new ComponentEntity("Model", system, Project.Schematic) { DisplayText = "Model", ContainerReference = model };
             new ComponentEntity(componentName, system, Project.Schematic) { DisplayText = componentName, ContainerReference = created.Get(), Template = template.GetDataReference() };
             return Cells[name] = created.Get();
         }
@@ -100,9 +103,9 @@ namespace Ansys.Core.Addins
             if (connect && !CanUseTransfer(from, to, dataType)) throw new InvalidOperationException(target.Name + " does not take " + dataType + " from " + source.Name);
             if (type != null) to.LinkTypes[from] = type;
             if (connect && !to.Sources.Contains(from)) to.Sources.Add(from);
-            // A model (mesh) linked to a cell is shared into the cell's system as its Model component.
-            if (connect && (type ?? from.TransferType) == "SimulationGeneratedMesh" && !to.System.ContainsContainers.Contains(source))
-                new ComponentEntity("Model", to.System, Project.Schematic) { DisplayText = "Model", ContainerReference = source, State = from.State };
+            // A model (mesh) linked to a cell is shared into the cell's system as its Model cell.
+            var model = to.System.Components.Select(Schematic.Of).FirstOrDefault(c => c.Name == "Model");
+            if (connect && dataType == "SimulationGeneratedMesh" && model != null) model.ContainerReference = source;
             if (!connect) to.Sources.Remove(from);
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
         }
@@ -213,6 +216,54 @@ namespace Ansys.Core.Addins
             Cells.Remove(Cells.First(c => c.Value == cell).Key);
         }
 
+        /// <summary>Runs a GUI operation of the add-in on a selected cell, if the operation is enabled for it.</summary>
+        public string RunGuiOperation(DataContainerReference cell, string operation)
+        {
+            var type = Gui.Operations.Values.FirstOrDefault(t => t.Name == operation) ?? throw new ArgumentException("No GUI operation " + operation);
+            var view = new Ansys.ProjectSchematic.View.ProjectSchematicView { Selection = cell };
+            var instance = Activator.CreateInstance(type);
+            var information = new GuiInformationContext(Context, view);
+            ((IGuiOperationContainer)instance).GuiItemCallBack(information);
+            if (!information.Visible || !information.Enabled) return information.Visible ? "disabled" : "hidden";
+            ((IGuiOperation)instance).Invoke(new GuiOperationContext(Context, view));
+            return "done";
+        }
+
+        /// <summary>Raises a framework event with the data the host gives it.</summary>
+        public void Raise(string name, DataContainerReference cell, params (string, object)[] data)
+        {
+            var values = new Dictionary<string, object> { ["CommandContext"] = Context };
+            var component = cell == null ? null : Schematic.ForContainer(Context, cell);
+            if (component != null)
+            {
+                values["System"] = component.System.GetDataReference();
+                values["DataContainers"] = component.System.ContainsContainers.ToList().AsReadOnly();
+            }
+            foreach (var (key, value) in data) values[key] = value;
+            var information = name == "SystemFullyCreated" ? new Ansys.Addins.Infrastructure.Events.SystemFullyCreatedEvent(values)
+                : name == "EntityModified" ? new Ansys.Addins.Infrastructure.Events.StandardDataEvent(values)
+                : new Ansys.Addins.Infrastructure.Events.StandardEvent(values);
+            Ansys.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(name, Context, information);
+        }
+
+        /// <summary>Sets properties of a cell's main entity, as a user does in its properties view, and raises EntityModified.</summary>
+        public void Modify(DataContainerReference cell, IDictionary<string, object> values)
+        {
+            var entity = Project.GetAllDataReferences(cell).First(r => r.Type == "SetupDataObject" || r.Type == "ResultsDataObject" || r.Target is UpstreamEntity);
+            foreach (var pair in values) entity.Target.SetProperty(pair.Key, pair.Value);
+            Raise("EntityModified", null, ("Container", cell), ("Entity", entity), ("Properties", values.Keys.ToList().AsReadOnly()));
+        }
+
+        /// <summary>The properties of a cell's main entity that its applicability filters leave visible.</summary>
+        public IEnumerable<string> VisibleProperties(DataContainerReference cell)
+        {
+            var entity = Project.GetAllDataReferences(cell).First(r => r.Type == "SetupDataObject" || r.Type == "ResultsDataObject");
+            var specs = entity.Target.GetType().GetFields().Where(f => f.GetCustomAttributes(typeof(Ansys.Core.DataSpecs.SpecAttribute), true).Length > 0)
+                .ToDictionary(f => f.Name, f => new Ansys.Core.DataSpecs.DataSpec { Exposure = ((Ansys.Core.DataSpecs.SpecAttribute)f.GetCustomAttributes(typeof(Ansys.Core.DataSpecs.SpecAttribute), true)[0]).Exposure });
+            Factory<IApplicabilityEvaluator>.Create(cell.Type)?.Apply(Context, entity, specs);
+            return specs.Where(s => s.Value.Exposure != Ansys.Core.DataSpecs.ExposureLevel.Hide).Select(s => s.Key).ToList();
+        }
+
         /// <summary>Runs a journal: one verb a line, with Key=Value arguments; prints what each line returned.</summary>
         public void RunJournal(string path, TextWriter output)
         {
@@ -265,6 +316,21 @@ namespace Ansys.Core.Addins
                 case "delete":
                     Delete(Cell(cell, words));
                     return "deleted";
+                case "gui":
+                    return RunGuiOperation(Cell(cell, words), words[2]);
+                case "answer":
+                    if (words[1] == "refresh") Ansys.UI.UIHelpers.RefreshAnswer = words[2] == "yes";
+                    else FileDialog.Answer = words[2] == "cancel" ? null : (string)Parse(words[2], folder);
+                    return "answer set";
+                case "event":
+                    if (words[1] == "DesignPointChanged") Project.FileManager.DesignPointWorkDirectoryName = words[2];
+                    Raise(words[1], words.Length > 2 && Cells.TryGetValue(words[2], out var eventCell) ? eventCell : null);
+                    return "raised";
+                case "modify":
+                    Modify(Cell(cell, words), words.Skip(2).ToDictionary(w => w.Substring(0, w.IndexOf('=')), w => Parse(w.Substring(w.IndexOf('=') + 1), folder)));
+                    return "modified";
+                case "properties":
+                    return string.Join(" ", VisibleProperties(Cell(cell, words)));
                 case "state":
                     return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
                 case "print":

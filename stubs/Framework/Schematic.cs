@@ -44,6 +44,8 @@ namespace Ansys.Core.Commands
         public string DisplayText;
         public string UniqueDirectoryName;
         public SystemPropertyDictionary Properties = new SystemPropertyDictionary();
+        public bool IsParametric;
+        public Dictionary<string, string> Attributes = new Dictionary<string, string>();
         public List<DataReference> Components = new List<DataReference>();
         public IEnumerable<DataContainerReference> ContainsContainers => Components.Select(c => Schematic.Of(c).ContainerReference).Where(c => c != null).ToList();
     }
@@ -215,9 +217,10 @@ namespace Ansys.ProjectSchematic.Queries
         public static ComponentState InvokeAndWait(IQueryContext context, DataReference component)
         {
             var entity = Schematic.Of(component);
-            var state = new ComponentState(entity.Template == null ? entity.State : HostState(context, entity));
+            var state = new ComponentState(entity.State);
             if (entity.Template?.Target is TemplateEntity template && template.Record.Roles.TryGetValue("Status", out var query) && query != null && entity.ContainerReference != null)
             {
+                state.State = HostState(context, entity, template.Record);
                 var output = new Output<ComponentState>();
                 context.InvokeAsync(query, new ArgumentDictionary { ["Container"] = entity.ContainerReference, ["DefaultState"] = state, ["State"] = output });
                 return output.Get() ?? state;
@@ -227,12 +230,13 @@ namespace Ansys.ProjectSchematic.Queries
 
         public static ComponentState InvokeAndWait(DataReference component) => InvokeAndWait(CurrentContext.AsQueryContext, component);
 
-        /// <summary>What the host itself knows of a cell: no inputs, updated since its last change, refreshed, or neither.</summary>
-        private static State HostState(IQueryContext context, ComponentEntity entity)
+        /// <summary>What the host itself knows of a cell: inputs missing, updated since its last change, refreshed, or neither.</summary>
+        private static State HostState(IQueryContext context, ComponentEntity entity, ComponentTemplateRecord template)
         {
             var project = context.Project;
             var container = entity.ContainerReference;
-            if (entity.Sources.Count == 0) return State.Unfulfilled;
+            var sources = GetSourcesForContainerQuery.InvokeAndWait(context, container);
+            if (sources.Count == 0 || template.RequiredInputs.Any(type => !sources.ContainsKey(type))) return State.Unfulfilled;
             if (project.HasSignal(container, "Updated") || project.HasSignal(container, "OutputsGenerated")) return State.UpToDate;
             return project.HasSignal(container, "Refreshed") ? State.NeedsUpdate : State.RefreshRequired;
         }
