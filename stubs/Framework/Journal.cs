@@ -105,7 +105,7 @@ namespace Ansys.Core.Addins
             if (connect && !to.Sources.Contains(from)) to.Sources.Add(from);
             // A model (mesh) linked to a cell is shared into the cell's system as its Model cell.
             var model = to.System.Components.Select(Schematic.Of).FirstOrDefault(c => c.Name == "Model");
-            if (connect && dataType == "SimulationGeneratedMesh" && model != null) model.ContainerReference = source;
+            if (connect && dataType == "SimulationGeneratedMesh" && model != null) { model.ContainerReference = source; model.State = from.State; }
             if (!connect) to.Sources.Remove(from);
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
         }

@@ -286,16 +286,22 @@ namespace Ansys.Core.FileManagement.Queries
         public static IReadOnlyDictionary<string, object> InvokeAndWait(IQueryContext context, DataReference entity) => context.Project.GetProperties(entity);
     }
 
-    /// <summary>The file that stands for a file of the project in a design point's folder.</summary>
+    /// <summary>The file that stands for a file of the project in another design point's folder (dp0, dp1, ...):
+    /// the host copies it there and registers it.</summary>
     public static class GetDesignPointFileQuery
     {
         public static DataReference InvokeAndWait(IQueryContext context, DataReference file, string designPointDirectoryName)
         {
             var fileManager = context.Project.FileManager;
             var location = (string)file.Target.GetProperty("Location");
-            var root = Path.Combine(context.Project.ProjectDirectory, fileManager.DesignPointWorkDirectoryName);
-            if (designPointDirectoryName == null || !location.StartsWith(root)) return file;
-            var target = Path.Combine(context.Project.ProjectDirectory, designPointDirectoryName) + location.Substring(root.Length);
+            var parts = Path.GetRelativePath(context.Project.ProjectDirectory, location).Split(new[] { Path.DirectorySeparatorChar }, 2);
+            if (designPointDirectoryName == null || parts.Length < 2 || !parts[0].StartsWith("dp")) return file;
+            var target = Path.Combine(context.Project.ProjectDirectory, designPointDirectoryName, parts[1]);
+            if (!File.Exists(target) && File.Exists(location))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(location, target);
+            }
             return fileManager.GetRegisteredFile(target) ?? fileManager.RegisterFile(target, (DataReference)file.Target.GetProperty("FileType"));
         }
     }
