@@ -54,11 +54,11 @@ namespace AcpProcess
             }
             using (socket = new PairSocket())
             {
-                socket.Bind("tcp://127.0.0.1:" + port);
+                Bind(port);
                 Notify("hello");
                 try { ReadRunScript(true); }
                 catch (ScriptFailure e) { Console.Error.WriteLine(e.Message); }
-                catch (ExitRequest e) { return e.Code; }
+                catch (ExitRequest e) { return Exit(e.Code); }
                 while (true)
                 {
                     var message = socket.ReceiveMultipartMessage();
@@ -74,7 +74,7 @@ namespace AcpProcess
                     var reply = new JObject { ["jsonrpc"] = "2.0", ["id"] = request["id"] };
                     try { reply["result"] = Answer(method, arguments); }
                     catch (ScriptFailure e) { reply["error"] = new JObject { ["code"] = 1, ["message"] = e.Message }; }
-                    catch (ExitRequest e) { return e.Code; }
+                    catch (ExitRequest e) { return Exit(e.Code); }
                     var answer = new NetMQMessage();
                     answer.Append(id);
                     answer.AppendEmptyFrame();
@@ -82,6 +82,23 @@ namespace AcpProcess
                     socket.SendMultipartMessage(answer);
                 }
             }
+        }
+
+        /// <summary>Binds the port; the add-in has just let go of it, and the system may not have freed it yet.</summary>
+        private static void Bind(int port)
+        {
+            for (var attempt = 0; ; attempt++)
+            {
+                try { socket.Bind("tcp://127.0.0.1:" + port); return; }
+                catch (NetMQ.NetMQException) when (attempt < 50) { System.Threading.Thread.Sleep(100); }
+            }
+        }
+
+        /// <summary>Exits with the code, once the messages already sent (the handshake among them) have had time to go out.</summary>
+        private static int Exit(int code)
+        {
+            System.Threading.Thread.Sleep(500);
+            return code;
         }
 
         private static JToken Answer(string method, JToken[] arguments)

@@ -154,6 +154,10 @@ namespace Ansys.Core.Commands
         internal Type FindContainerMethod(DataContainerReference container, string method) =>
             containerMethods.TryGetValue((container.Type, method), out var type) ? type : throw new InvalidOperationException("No method " + method + " on container type " + container.Type);
 
+        /// <summary>Whether the creating command of that name makes containers of the type.</summary>
+        public bool Creates(string name, string containerType) =>
+            commands.TryGetValue(name, out var type) && type.GetProperty("ContainerType")?.GetValue(Activator.CreateInstance(type)) as string == containerType;
+
         public bool IsRegistered(string name) => commands.ContainsKey(name);
 
         internal Type FindMethod(DataReference entity, string method) =>

@@ -40,6 +40,8 @@ namespace Ansys.Addins.Infrastructure.DataTransfer
         }
 
         internal Guid Acquire(string transferDataType) => AcquireDataConnection(transferDataType);
+        public override void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Save(DataConnections, dataPairs);
+        public override void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Load(DataConnections, dataPairs);
         internal DataReference Retrieve(Guid key) => DataConnections.ContainsKey(key) ? TransferDataObject : null;
         internal void Release(Guid key) => DataConnections.Remove(key);
     }

@@ -14,7 +14,7 @@ namespace Ansys.Core.Addins
     using Project = Ansys.Core.DataModel.ProjectSystem.Project;
 
     /// <summary>The stand-in host: one project, the add-ins loaded into it, and the verbs of a journal.</summary>
-    public class Host
+    public partial class Host
     {
         public Host(string projectDirectory)
         {
@@ -31,12 +31,14 @@ namespace Ansys.Core.Addins
         public CommandManager Commands { get; }
         public HostContext Context { get; }
         public AddinLoadContext LoadContext { get; private set; }
+        public PersistableAddinBase Addin { get; private set; }
         public GuiDefineContext Gui { get; private set; }
         public Dictionary<string, DataContainerReference> Cells { get; } = new Dictionary<string, DataContainerReference>();
 
         /// <summary>Loads an add-in as the host does: its Load, then its GUI definition.</summary>
         public void Load(PersistableAddinBase addin)
         {
+            Addin = addin;
             LoadContext = new AddinLoadContext(Commands, Project);
             addin.Load(LoadContext);
             foreach (var record in LoadContext.TemplateRepository.ComponentTemplates) new TemplateEntity(record, Project.Schematic);
@@ -55,6 +57,12 @@ namespace Ansys.Core.Addins
                 ?? throw new InvalidOperationException("No cell template " + templateName);
             var created = new Output<DataContainerReference>();
             Commands.Invoke(Context, template.Record.Roles["Creating"], new ArgumentDictionary { ["Name"] = name, ["CreatedContainer"] = created });
+            return AddSystem(name, template, systemName, componentName, created.Get());
+        }
+
+        /// <summary>Puts a cell into a new system of its own, beside an empty Model cell.</summary>
+        private DataContainerReference AddSystem(string name, TemplateEntity template, string systemName, string componentName, DataContainerReference cell)
+        {
             var count = Project.Schematic.GetDataObjectsByType<SystemEntity>().Count(s => s.Name.StartsWith(systemName));
             var system = new SystemEntity(count == 0 ? systemName : systemName + " " + count, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
             system.Properties["SystemName"] = new List<string> { systemName };
@@ -62,8 +70,8 @@ namespace Ansys.Core.Addins
             // The system's Model cell stays empty until a mesh is linked to the cell.
             var model = Project.AddContainer(new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Model"), name + " Model", null);
             new ComponentEntity("Model", system, Project.Schematic) { DisplayText = "Model", ContainerReference = model };
-            new ComponentEntity(componentName, system, Project.Schematic) { DisplayText = componentName, ContainerReference = created.Get(), Template = template.GetDataReference() };
-            return Cells[name] = created.Get();
+            new ComponentEntity(componentName, system, Project.Schematic) { DisplayText = componentName, ContainerReference = cell, Template = template.GetDataReference() };
+            return Cells[name] = cell;
         }
 
         /// <summary>Creates a plain upstream cell that serves a file as data of the given type.</summary>
@@ -99,14 +107,9 @@ namespace Ansys.Core.Addins
         {
             var from = Schematic.ForContainer(Context, source);
             var to = Schematic.ForContainer(Context, target);
-            var dataType = type ?? from.TransferType ?? source.Type;
-            if (connect && !CanUseTransfer(from, to, dataType)) throw new InvalidOperationException(target.Name + " does not take " + dataType + " from " + source.Name);
-            if (type != null) to.LinkTypes[from] = type;
-            if (connect && !to.Sources.Contains(from)) to.Sources.Add(from);
-            // A model (mesh) linked to a cell is shared into the cell's system as its Model cell.
-            var model = to.System.Components.Select(Schematic.Of).FirstOrDefault(c => c.Name == "Model");
-            if (connect && dataType == "SimulationGeneratedMesh" && model != null) { model.ContainerReference = source; model.State = from.State; }
-            if (!connect) to.Sources.Remove(from);
+            if (connect && !CanUseTransfer(from, to, type ?? from.TransferType ?? source.Type)) throw new InvalidOperationException(target.Name + " does not take " + (type ?? from.TransferType ?? source.Type) + " from " + source.Name);
+            if (connect) Link(source, target, type);
+            else to.Sources.Remove(from);
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
         }
 
@@ -168,6 +171,17 @@ namespace Ansys.Core.Addins
             entity.Target.SetProperty(property, current is Ansys.Core.DataModel.Quantity quantity
                 ? new Ansys.Core.DataModel.Quantity(double.Parse(text, CultureInfo.InvariantCulture), quantity.Unit)
                 : Ansys.Core.DataModel.PropertyValues.Convert(text, current?.GetType() ?? typeof(string)));
+        }
+
+        /// <summary>Makes the link itself; a model (mesh) linked to a cell is shared into the cell's system as its Model cell.</summary>
+        private void Link(DataContainerReference source, DataContainerReference target, string type)
+        {
+            var from = Schematic.ForContainer(Context, source);
+            var to = Schematic.ForContainer(Context, target);
+            if (type != null) to.LinkTypes[from] = type;
+            if (!to.Sources.Contains(from)) to.Sources.Add(from);
+            var model = to.System.Components.Select(Schematic.Of).FirstOrDefault(c => c.Name == "Model");
+            if ((type ?? from.TransferType) == "SimulationGeneratedMesh" && model != null) { model.ContainerReference = source; model.State = from.State; }
         }
 
         /// <summary>Asks the target's template whether it takes the data type from the source, as the host does before it links them.</summary>
@@ -331,6 +345,11 @@ namespace Ansys.Core.Addins
                     return "modified";
                 case "properties":
                     return string.Join(" ", VisibleProperties(Cell(cell, words)));
+                case "save":
+                    return "saved " + SaveProject(words.Length > 1 ? (string)Parse(words[1], folder) : null);
+                case "open":
+                    OpenProject((string)Parse(words[1], folder));
+                    return "opened " + string.Join(" ", Cells.Keys);
                 case "state":
                     return GetComponentStateQuery.InvokeAndWait(Context, GetMasterComponentForContainerQuery.InvokeAndWait(Context, Cell(cell, words))).ToString();
                 case "print":

@@ -3,6 +3,7 @@
 // data type a downstream cell asks for (engineering data, geometry, mesh, solution).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ansys.Addins.Infrastructure.DataTransfer;
 using Ansys.Core.DataModel;
 using Ansys.Core.DataModel.DataObjects;
@@ -17,6 +18,22 @@ namespace Ansys.Core.Commands
     {
         public UpstreamEntity(string type, string name, DataObjectContainer container) : base(type, name, container) { }
         internal Dictionary<Guid, string> Connections { get; } = new Dictionary<Guid, string>();
+
+        public override void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Save(Connections, dataPairs);
+        public override void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Load(Connections, dataPairs);
+    }
+
+    /// <summary>The data connections of an entity as the project file keeps them: key to data type.</summary>
+    internal static class DataConnectionStore
+    {
+        internal static void Save(Dictionary<Guid, string> connections, IDictionary<string, object> dataPairs) =>
+            dataPairs["DataConnections"] = connections.ToDictionary(c => c.Key.ToString(), c => (object)c.Value);
+
+        internal static void Load(Dictionary<Guid, string> connections, IReadOnlyDictionary<string, object> dataPairs)
+        {
+            if (dataPairs.TryGetValue("DataConnections", out var saved))
+                foreach (var pair in (Dictionary<string, object>)saved) connections[Guid.Parse(pair.Key)] = (string)pair.Value;
+        }
     }
 
     public class AcquireDataConnectionCommand : ICommand
