@@ -131,12 +131,11 @@ namespace Ansys.Core.Commands
             foreach (var type in assembly.GetTypes().Where(t => !t.IsAbstract))
             {
                 var command = type.GetCustomAttribute<CommandAttribute>();
-                var query = type.GetCustomAttribute<QueryAttribute>();
-                var name = command?.Name ?? query?.Name ?? ((command != null || query != null) ? type.Name : null);
-                if (name == null) continue;
+                if (command == null) continue;
+                var name = command.Name ?? type.Name;
                 commands[name] = type;
                 if (!commands.ContainsKey(type.Name)) commands[type.Name] = type;
-                var ns = command?.Namespace ?? query?.Namespace;
+                var ns = command.Namespace;
                 if (!string.IsNullOrEmpty(ns)) commands[ns + "." + name] = type;
             }
         }
@@ -224,14 +223,11 @@ namespace Ansys.Core.Commands
         public ExposureLevel Exposure { get; set; }
     }
 
+    /// <summary>A query: a command that only reads.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class QueryAttribute : Attribute
+    public class QueryAttribute : CommandAttribute
     {
-        public QueryAttribute() { }
-        public QueryAttribute(string name) { Name = name; }
-        public string Name { get; }
-        public string Namespace { get; set; }
-        public ExposureLevel Exposure { get; set; }
+        public QueryAttribute(string name) : base(name) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true)]

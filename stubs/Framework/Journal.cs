@@ -346,7 +346,7 @@ namespace Ansys.Core.Addins
                 case "properties":
                     return string.Join(" ", VisibleProperties(Cell(cell, words)));
                 case "save":
-                    return "saved " + SaveProject(words.Length > 1 ? (string)Parse(words[1], folder) : null);
+                    return "saved " + SaveProject(words.Length > 1 ? words[1] : null);
                 case "open":
                     OpenProject((string)Parse(words[1], folder));
                     return "opened " + string.Join(" ", Cells.Keys);

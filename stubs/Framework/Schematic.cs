@@ -57,6 +57,7 @@ namespace Ansys.Core.Commands
         public string DisplayText;
         public SystemEntity System;
         public DataContainerReference ContainerReference;
+        public DataContainerReference DataContainer => ContainerReference;
         public DataReference Template;
         public State State = State.Unfulfilled;
         public List<ComponentEntity> Sources = new List<ComponentEntity>();

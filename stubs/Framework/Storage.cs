@@ -30,7 +30,9 @@ namespace Ansys.Core.Addins
         public string SaveProject(string folder)
         {
             Raise("ProjectAboutToSave", null, ("FilePath", folder));
-            if (folder != null && Path.GetFullPath(folder) != Path.GetFullPath(Project.ProjectDirectory)) MoveProject(Path.GetFullPath(folder));
+            // A relative folder is one beside the project's own.
+            folder = folder == null ? null : Path.GetFullPath(folder, Path.GetDirectoryName(Path.GetFullPath(Project.ProjectDirectory)));
+            if (folder != null && folder != Path.GetFullPath(Project.ProjectDirectory)) MoveProject(folder);
             var containers = new XElement("Containers");
             var cells = Schematic.Components(Context).Where(c => c.Template != null && c.ContainerReference.IsAlive
                 && (c.ContainerReference.Type.StartsWith("Upstream:") || ((TemplateEntity)c.Template.Target).Record.Roles.ContainsKey("Creating"))).ToList();
