@@ -325,10 +325,10 @@ namespace Ansys.Addins.Infrastructure.StaticHelpers
     public static class ErrorHelper
     {
         /// <summary>Messages published to the user, in order.</summary>
-        public static List<string> Messages { get; } = new List<string>();
+        public static System.Collections.Concurrent.ConcurrentQueue<string> Messages { get; } = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
-        public static void PublishErrorMessage(string message) { Messages.Add("Error: " + message); Console.WriteLine("Error: " + message); }
-        public static void PublishInfoMessage(string message) { Messages.Add("Info: " + message); Console.WriteLine("Info: " + message); }
+        public static void PublishErrorMessage(string message) { Messages.Enqueue("Error: " + message); Console.WriteLine("Error: " + message); }
+        public static void PublishInfoMessage(string message) { Messages.Enqueue("Info: " + message); Console.WriteLine("Info: " + message); }
     }
 
     public static class DataModelHelper

@@ -107,7 +107,8 @@ namespace Ansys.Core.Addins
         {
             var from = Schematic.ForContainer(Context, source);
             var to = Schematic.ForContainer(Context, target);
-            if (connect && !CanUseTransfer(from, to, type ?? from.TransferType ?? source.Type)) throw new InvalidOperationException(target.Name + " does not take " + (type ?? from.TransferType ?? source.Type) + " from " + source.Name);
+            var dataType = type ?? from.TransferType ?? source.Type;
+            if (connect && !CanUseTransfer(from, to, dataType)) throw new InvalidOperationException(target.Name + " does not take " + dataType + " from " + source.Name);
             if (connect) Link(source, target, type);
             else to.Sources.Remove(from);
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
