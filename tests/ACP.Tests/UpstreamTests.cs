@@ -89,5 +89,20 @@ namespace ACP.Tests
                 Assert.True(IPC.Connections.ContainsKey(cell));
             }
         }
+
+        [Fact]
+        public void UnlinkingASourceReleasesItsConnection()
+        {
+            using (var test = new TestHost())
+            {
+                var cell = FedSetup(test);
+                var connections = test.Host.Project.Bind<DataModel.UpstreamConnectionsObject>(test.Host.Project.GetDataReferencesByType(cell, "ACPUpstreamConnectionsObject").Single());
+                var mesh = test.Host.Cells["Setup1Mesh"];
+                Assert.True(connections.FindConnection("SimulationGeneratedMesh", mesh));
+                test.Host.Connect(mesh, cell, null, false);
+                Assert.False(connections.FindConnection("SimulationGeneratedMesh", mesh));
+                Assert.True(connections.FindConnection("EngineeringData", test.Host.Cells["Setup1Materials"]));
+            }
+        }
     }
 }
