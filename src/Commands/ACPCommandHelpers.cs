@@ -40,7 +40,7 @@ namespace ACP.Commands
         /// <param name="containerReference">The current container</param>
         internal static void CleanupPreFileIfRequired(IFullContext context, DataContainerReference containerReference)
         {
-            // The pre file is only tracked on setup containers in manual mode.
+            // The pre file is only tracked on setup containers in shared mode.
             if (containerReference.Type == "ACP.Addin:SetupContainer")
             {
                 DataReference setup = (Utilities.GetSetupDataObjectFromContainerRef(context, containerReference)).GetDataReference();
@@ -50,7 +50,7 @@ namespace ACP.Commands
                     DataReference reference = DataModelHelper.GetProperty<DataReference>(context, setup, "ACPPreFileReference");
                     if (reference != null)
                     {
-                        // Unregister the pre file after each run in manual mode
+                        // Unregister the pre file after each run in shared mode
                         Utilities.UnregisterAndBackupFile(context, reference, containerReference, null);
                         // The reference is cleared after the backup so that a later call finds
                         // null and does nothing.
