@@ -105,8 +105,6 @@ namespace Ansys.Core.Commands
         public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type) => Project.GetDataReferencesByType(container, type);
         public IDisposable ContainerReadLock(DataContainerReference container) => new Lock();
         public IDisposable ContainerWriteLock(DataContainerReference container) => new Lock();
-
-        private sealed class Lock : IDisposable { public void Dispose() { } }
     }
 
     /// <summary>The context of the command being run, for code that is handed none.</summary>
@@ -325,9 +323,9 @@ namespace Ansys.Core.Commands
 
     public static class ListOperations
     {
-        public static bool IsEmpty<T>(IEnumerable<T> items) => items == null || !items.Any();
+        public static bool IsEmpty<T>(IEnumerable<T> items) => Ansys.Utilities.HostExtensions.IsEmpty(items);
         public static T First<T>(IEnumerable<T> items) => items.First();
-        public static T TryFirst<T>(IEnumerable<T> items) => items == null ? default(T) : items.FirstOrDefault();
+        public static T TryFirst<T>(IEnumerable<T> items) => Ansys.Utilities.HostExtensions.TryFirst(items);
     }
 }
 

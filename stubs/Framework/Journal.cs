@@ -89,13 +89,13 @@ namespace Ansys.Core.Addins
             if (type == "Geometry") entity.SetProperty("GeomFileReference", transferFile);
             entity.SetProperty("AuxiliaryFiles", new DataReferenceSet(new[] { transferFile }));
             entity.SetProperty("GeometryImportAnalysisType", Ansys.DesignModeler.Core.DataModel.enumAnalysisType.Threed);
-            foreach (var pair in properties)
-                entity.SetProperty(pair.Key, pair.Key == "GeometryImportAnalysisType" ? Enum.Parse(typeof(Ansys.DesignModeler.Core.DataModel.enumAnalysisType), (string)pair.Value) : pair.Value);
             var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
             system.Properties["SystemName"] = new List<string> { type };
             system.Properties["SystemType"] = new List<string> { type };
             if (properties.TryGetValue("AnalysisType", out var analysis)) system.Properties["AnalysisType"] = new List<string> { (string)analysis };
             properties.Remove("AnalysisType");
+            foreach (var pair in properties)
+                entity.SetProperty(pair.Key, pair.Key == "GeometryImportAnalysisType" ? Enum.Parse(typeof(Ansys.DesignModeler.Core.DataModel.enumAnalysisType), (string)pair.Value) : pair.Value);
             new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference, TransferType = type, State = Ansys.ProjectSchematic.State.UpToDate, Template = template.GetDataReference() };
             Project.SetContainerSignal(reference, "Updated");
             return Cells[name] = reference;
@@ -122,10 +122,8 @@ namespace Ansys.Core.Addins
             var container = new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Downstream:" + type);
             var reference = Project.AddContainer(container, name, null);
             var system = new SystemEntity(name, Project.Schematic) { DisplayText = name, UniqueDirectoryName = name };
-            var component = new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference };
-            var from = Schematic.ForContainer(Context, source);
-            component.Sources.Add(from);
-            component.LinkTypes[from] = type;
+            new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference };
+            Link(source, reference, type);
             var entity = Project.GetDataReferencesByType(source, type).First();
             var key = new Output<Guid>();
             Context.InvokeMethodAndWait(entity, "AcquireDataConnection", new ArgumentDictionary { ["DataType"] = dataType, ["ConnectionKey"] = key });
