@@ -10,13 +10,16 @@
 //
 // The database (.acp file) and the scripts hold statements of this stand-in's own small language,
 // one a line; lines starting with '#' and the Python lines of runACP.py are not statements:
-//   parameter <id> <name> <value> <unit> <usage> <type> <group>
-//                           declares a parameter or changes it (unit "-" for none)
+//   parameter <id> <name> <value> <unit> <usage> <type> [<group>]
+//                           declares a parameter or changes it (unit "-" for none); the group is
+//                           sent as null when absent: the add-in finds the parameter under its
+//                           group, else under its id, and names it after its id
 //   delete_parameter <id>   removes a parameter
 //   solid_model <name>      defines a solid model: wbupdate writes <name>.cdb and <name>.h5 in the ACP folder
 //   no_outputs              wbupdate replies [false, []] and writes nothing
 //   notify <method> <args>  sends a notification, e.g. "notify status saving",
-//                           "notify status unit_system_changed mpa", "notify parameter deleted p1"
+//                           "notify status unit_system_changed mpa", "notify parameter deleted p1";
+//                           the word null is sent as null
 //   fail <message>          the running script fails with this message
 //   exit <code>             the process exits with this code
 using System;
@@ -159,9 +162,9 @@ namespace AcpProcess
                 switch (words[0])
                 {
                     case "parameter":
-                        if (words.Length != 8) throw new ScriptFailure("A parameter needs id, name, value, unit, usage, type and group: " + line);
+                        if (words.Length < 7 || words.Length > 8) throw new ScriptFailure("A parameter needs id, name, value, unit, usage, type and may have a group: " + line);
                         parameters.RemoveAll(p => p[0] == words[1]);
-                        parameters.Add(words.Skip(1).ToArray());
+                        parameters.Add(words.Skip(1).Concat(new string[8 - words.Length]).ToArray());
                         break;
                     case "delete_parameter":
                         parameters.RemoveAll(p => p[0] == words[1]);
@@ -188,7 +191,7 @@ namespace AcpProcess
         }
 
         private static JToken Value(string word) =>
-            double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? new JValue(number) : new JValue(word);
+            word == "null" ? JValue.CreateNull() : double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? new JValue(number) : new JValue(word);
 
         private static void Notify(string method, params JToken[] arguments)
         {
@@ -204,7 +207,7 @@ namespace AcpProcess
         private static void Save()
         {
             var header = File.Exists(database) ? File.ReadAllLines(database).TakeWhile(l => !l.StartsWith("parameter") && !l.StartsWith("solid_model")) : new string[0];
-            var lines = header.Concat(parameters.Select(p => "parameter " + string.Join(" ", p))).Concat(solidModels.Select(s => "solid_model " + s));
+            var lines = header.Concat(parameters.Select(p => "parameter " + string.Join(" ", p.Where(w => w != null)))).Concat(solidModels.Select(s => "solid_model " + s));
             File.WriteAllLines(database, lines);
         }
 

@@ -333,9 +333,18 @@ namespace Ansys.Addins.Infrastructure.StaticHelpers
 
     public static class DataModelHelper
     {
-        public static T GetProperty<T>(IQueryContext context, DataReference reference, string name) => reference.GetProperty<T>(context, name);
-        public static void SetProperty(IQueryContext context, DataReference reference, string name, object value) => reference.SetProperty(context, name, value);
-        public static void SetProperty<T>(IQueryContext context, DataReference reference, string name, T value) => reference.SetProperty(context, name, value);
+        /// <summary>A property the entity does not have reads as its type's default.</summary>
+        public static T GetProperty<T>(IQueryContext context, DataReference reference, string name) =>
+            Declared(reference, name) ? reference.GetProperty<T>(context, name) : PropertyValues.Convert<T>(reference.Target.Created.TryGetValue(name, out var value) ? value : null);
+
+        /// <summary>Sets a property, creating it when the entity does not have it.</summary>
+        public static void SetProperty<T>(IQueryContext context, DataReference reference, string name, T value)
+        {
+            if (Declared(reference, name)) reference.SetProperty(context, name, value);
+            else reference.Target.Created[name] = value;
+        }
+
+        private static bool Declared(DataReference reference, string name) => reference.Target is Ansys.Core.DataModel.DataObjects.DynamicDataObject || reference.Target.HasProperty(name);
         public static T TryBind<T>(IQueryContext context, DataReference reference) where T : class => context.Project.Bind<T>(reference);
     }
 

@@ -73,6 +73,8 @@ namespace Ansys.Core.Commands
 
         public Project Project { get; }
         public CommandManager Commands { get; }
+        /// <summary>The host whose context this is.</summary>
+        internal Ansys.Core.Addins.Host Host { get; set; }
         public FileManager FileManager => Project.FileManager;
         public IFullContext RootContext => this;
         /// <summary>Commands pretended to be invoked, as the journal records them.</summary>

@@ -147,6 +147,8 @@ namespace Ansys.Core.DataModel.DataObjects
 
         public string Name { get; internal set; }
         internal bool IsAlive { get; set; } = true;
+        /// <summary>Properties created on this entity beyond the ones its type declares.</summary>
+        internal Dictionary<string, object> Created { get; } = new Dictionary<string, object>();
         internal virtual string TypeName => GetType().GetCustomAttribute<DataEntityAttribute>()?.Name ?? GetType().Name;
 
         public DataReference GetDataReference() => reference;

@@ -342,16 +342,13 @@ namespace Ansys.Core.Persistence.Migration
 
 namespace Ansys.Core.Persistence.Commands
 {
-    using Ansys.Addins.Infrastructure.Events;
-
-    /// <summary>Saves the project: the host raises its save events around writing the project file.</summary>
+    /// <summary>Saves the project as the journal's save does: the project file, between the save events.</summary>
     public static class SaveCommand
     {
-        public static void InvokeAsync(IProtectedContext context, string path, bool overwrite) => ((HostContext)context.Project.Context).Dispatch(() =>
+        public static void InvokeAsync(IProtectedContext context, string path, bool overwrite)
         {
-            var data = new Dictionary<string, object> { ["CommandContext"] = context, ["FilePath"] = path };
-            FrameworkEvents.Instance.Raise("ProjectAboutToSave", (IFullContext)context, new StandardEvent(data));
-            FrameworkEvents.Instance.Raise("ProjectSaved", (IFullContext)context, new StandardEvent(data));
-        });
+            var host = ((HostContext)context.Project.Context).Host;
+            host.Context.Dispatch(() => host.SaveProject(path));
+        }
     }
 }

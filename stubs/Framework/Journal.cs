@@ -20,7 +20,7 @@ namespace Ansys.Core.Addins
         {
             Project = new Project(projectDirectory);
             Commands = new CommandManager();
-            Context = new HostContext(Project, Commands);
+            Context = new HostContext(Project, Commands) { Host = this };
             Commands.RegisterAllFromAssembly(typeof(Host).Assembly);
             Commands.RegisterContainerMethod("Upstream:SimulationGeneratedMesh", "GetCADUnitsSystem", typeof(GetCADUnitsSystemCommand));
             CurrentContext.Root = Context;
@@ -94,9 +94,11 @@ namespace Ansys.Core.Addins
             system.Properties["SystemType"] = new List<string> { type };
             if (properties.TryGetValue("AnalysisType", out var analysis)) system.Properties["AnalysisType"] = new List<string> { (string)analysis };
             properties.Remove("AnalysisType");
-            foreach (var pair in properties)
-                entity.SetProperty(pair.Key, pair.Key == "GeometryImportAnalysisType" ? Enum.Parse(typeof(Ansys.DesignModeler.Core.DataModel.enumAnalysisType), (string)pair.Value) : pair.Value);
+            foreach (var pair in properties) entity.SetProperty(pair.Key, PropertyValue(pair.Key, pair.Value));
             new ComponentEntity(type, system, Project.Schematic) { DisplayText = type, ContainerReference = reference, TransferType = type, State = Ansys.ProjectSchematic.State.UpToDate, Template = template.GetDataReference() };
+            // A solution's system holds the simulation model that its section data links land on.
+            if (type == "MechanicalSolution")
+                new ComponentEntity("Model", system, Project.Schematic) { DisplayText = "Model", ContainerReference = Project.AddContainer(new Ansys.Core.DataModel.DataObjects.DataObjectContainer("Ansys.Simulation.Core.Addin:SimulationModel"), name + " Model", null) };
             Project.SetContainerSignal(reference, "Updated");
             return Cells[name] = reference;
         }
@@ -110,7 +112,7 @@ namespace Ansys.Core.Addins
             var dataType = type ?? from.TransferType ?? source.Type;
             if (connect && !CanUseTransfer(from, to, dataType)) throw new InvalidOperationException(target.Name + " does not take " + dataType + " from " + source.Name);
             if (connect) Link(source, target, type);
-            else to.Sources.Remove(from);
+            else Receiver(to, type).Sources.Remove(from);
             Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
         }
 
@@ -176,12 +178,16 @@ namespace Ansys.Core.Addins
         private void Link(DataContainerReference source, DataContainerReference target, string type)
         {
             var from = Schematic.ForContainer(Context, source);
-            var to = Schematic.ForContainer(Context, target);
+            var to = Receiver(Schematic.ForContainer(Context, target), type);
             if (type != null) to.LinkTypes[from] = type;
             if (!to.Sources.Contains(from)) to.Sources.Add(from);
             var model = to.System.Components.Select(Schematic.Of).FirstOrDefault(c => c.Name == "Model");
             if ((type ?? from.TransferType) == "SimulationGeneratedMesh" && model != null) { model.ContainerReference = source; model.State = from.State; }
         }
+
+        /// <summary>The component a link lands on: section data linked to a solution goes to its system's Model cell.</summary>
+        private static ComponentEntity Receiver(ComponentEntity to, string type) =>
+            to.TransferType == "MechanicalSolution" && (type == "EnhancedModelData" || type == "SolidSectionData") ? to.System.Components.Select(Schematic.Of).First(c => c.Name == "Model") : to;
 
         /// <summary>Asks the target's template whether it takes the data type from the source, as the host does before it links them.</summary>
         private bool CanUseTransfer(ComponentEntity from, ComponentEntity to, string dataType)
@@ -259,18 +265,30 @@ namespace Ansys.Core.Addins
             Ansys.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(name, Context, information);
         }
 
-        /// <summary>Sets properties of a cell's main entity, as a user does in its properties view, and raises EntityModified.</summary>
+        /// <summary>The entity a cell's properties view shows: the answer of its template's PropertyData query, else its upstream entity.</summary>
+        private Ansys.Core.DataModel.DataReference PropertiesEntity(DataContainerReference cell)
+        {
+            var entity = new Output<Ansys.Core.DataModel.DataReference>();
+            Roles.Run(Context, cell, "PropertyData", new ArgumentDictionary { ["PropertiesEntity"] = entity });
+            return entity.Get() ?? Project.GetAllDataReferences(cell).First(r => r.Target is UpstreamEntity);
+        }
+
+        /// <summary>A property value as the journal gives it; an analysis type names its enum value.</summary>
+        private static object PropertyValue(string name, object value) =>
+            name == "GeometryImportAnalysisType" ? Enum.Parse(typeof(Ansys.DesignModeler.Core.DataModel.enumAnalysisType), (string)value) : value;
+
+        /// <summary>Sets properties of a cell's entity, as a user does in its properties view, and raises EntityModified.</summary>
         public void Modify(DataContainerReference cell, IDictionary<string, object> values)
         {
-            var entity = Project.GetAllDataReferences(cell).First(r => r.Type == "SetupDataObject" || r.Type == "ResultsDataObject" || r.Target is UpstreamEntity);
-            foreach (var pair in values) entity.Target.SetProperty(pair.Key, pair.Value);
+            var entity = PropertiesEntity(cell);
+            foreach (var pair in values) entity.Target.SetProperty(pair.Key, PropertyValue(pair.Key, pair.Value));
             Raise("EntityModified", null, ("Container", cell), ("Entity", entity), ("Properties", values.Keys.ToList().AsReadOnly()));
         }
 
-        /// <summary>The properties of a cell's main entity that its applicability filters leave visible.</summary>
+        /// <summary>The properties of a cell's entity that its applicability filters leave visible.</summary>
         public IEnumerable<string> VisibleProperties(DataContainerReference cell)
         {
-            var entity = Project.GetAllDataReferences(cell).First(r => r.Type == "SetupDataObject" || r.Type == "ResultsDataObject");
+            var entity = PropertiesEntity(cell);
             var specs = entity.Target.GetType().GetFields().Where(f => f.GetCustomAttributes(typeof(Ansys.Core.DataSpecs.SpecAttribute), true).Length > 0)
                 .ToDictionary(f => f.Name, f => new Ansys.Core.DataSpecs.DataSpec { Exposure = ((Ansys.Core.DataSpecs.SpecAttribute)f.GetCustomAttributes(typeof(Ansys.Core.DataSpecs.SpecAttribute), true)[0]).Exposure });
             Factory<IApplicabilityEvaluator>.Create(cell.Type)?.Apply(Context, entity, specs);

@@ -64,6 +64,8 @@ namespace Ansys.Core.DataModel.ProjectSystem
         public FileManager FileManager { get; }
         internal DataObjectContainer Schematic { get; }
         internal IEnumerable<DataContainerReference> Containers => containers.Where(c => c.IsAlive);
+        /// <summary>The number of the last parameter made (P1, P2, ...): no number is handed out twice.</summary>
+        internal int LastParameterNumber { get; set; }
 
         public DataContainerReference AddContainer(DataContainerObject containerObject, string name, ContainerKey key)
         {

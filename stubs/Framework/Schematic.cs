@@ -104,7 +104,7 @@ namespace Ansys.Core.Commands
         /// <summary>Creates a project parameter on an entity's property.</summary>
         public static void InvokeAndWait(IProtectedContext context, DataReference entity, string property, bool isOutput, bool isReadOnly, object displayText, string name)
         {
-            var parameter = new DynamicDataObject("Parameter", "P" + (context.Project.Schematic.GetDataEntitiesByType("Parameter").Count() + 1), context.Project.Schematic);
+            var parameter = new DynamicDataObject("Parameter", "P" + ++context.Project.LastParameterNumber, context.Project.Schematic);
             parameter.SetProperty("DisplayText", name);
             parameter.SetProperty("Usage", isOutput ? Ansys.ParameterManager.Data.ParameterUsage.Output : Ansys.ParameterManager.Data.ParameterUsage.Input);
             parameter.SetProperty("Entity", entity);

@@ -53,7 +53,7 @@ namespace Ansys.Core.Addins
                     new XAttribute("property", p.GetProperty("Property"))));
             var path = Path.Combine(Project.ProjectDirectory, ProjectFile);
             new XDocument(new XElement("Project", new XAttribute("framework-version", FrameworkVersion),
-                new XAttribute("persistable-model-version", Addin.Version), containers, new XElement("Links", links), new XElement("Parameters", parameters))).Save(path);
+                new XAttribute("persistable-model-version", Addin.Version), containers, new XElement("Links", links), new XElement("Parameters", new XAttribute("last-number", Project.LastParameterNumber), parameters))).Save(path);
             Raise("ProjectSaved", null, ("FilePath", path));
             return path;
         }
@@ -83,6 +83,7 @@ namespace Ansys.Core.Addins
             }
             foreach (var link in root.Element("Links")?.Elements("Link") ?? Enumerable.Empty<XElement>())
                 Link(Cells[(string)link.Attribute("source")], Cells[(string)link.Attribute("target")], (string)link.Attribute("type"));
+            Project.LastParameterNumber = (int?)root.Element("Parameters")?.Attribute("last-number") ?? 0;
             foreach (var saved in root.Element("Parameters")?.Elements("Parameter") ?? Enumerable.Empty<XElement>())
             {
                 var parameter = new DynamicDataObject("Parameter", (string)saved.Attribute("name"), Project.Schematic);

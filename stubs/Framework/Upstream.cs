@@ -10,17 +10,26 @@ using Ansys.Core.DataModel.DataObjects;
 
 namespace Ansys.Core.Commands
 {
-    /// <summary>The upstream entity of a plain upstream cell: its TransferFile and the properties the journal gave it.</summary>
+    /// <summary>The upstream entity of a plain upstream cell: its TransferFile and the properties the journal gave it;
+    /// beside it, a TransferData entity whose ConnectionKeys are the keys of the connections acquired from it.</summary>
     [DataEntityMethod("AcquireDataConnection", typeof(AcquireDataConnectionCommand))]
     [DataEntityMethod("RetrieveData", typeof(RetrieveDataCommand))]
     [DataEntityMethod("ReleaseDataConnection", typeof(ReleaseDataConnectionCommand))]
     public class UpstreamEntity : DynamicDataObject
     {
-        public UpstreamEntity(string type, string name, DataObjectContainer container) : base(type, name, container) { }
+        public UpstreamEntity(string type, string name, DataObjectContainer container) : base(type, name, container) =>
+            new DynamicDataObject("TransferData", name, container).SetProperty("ConnectionKeys", ConnectionKeys);
+
         internal Dictionary<Guid, string> Connections { get; } = new Dictionary<Guid, string>();
+        internal List<Guid> ConnectionKeys { get; } = new List<Guid>();
 
         public override void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Save(Connections, dataPairs);
-        public override void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Load(Connections, dataPairs);
+
+        public override void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context)
+        {
+            DataConnectionStore.Load(Connections, dataPairs);
+            ConnectionKeys.AddRange(Connections.Keys);
+        }
     }
 
     /// <summary>The data connections of an entity as the project file keeps them: key to data type.</summary>
@@ -46,7 +55,9 @@ namespace Ansys.Core.Commands
         {
             if (Entity.Target is DataTransferProvider provider) { ConnectionKey.Set(provider.Acquire(DataType)); return; }
             var key = Guid.NewGuid();
-            ((UpstreamEntity)Entity.Target).Connections[key] = DataType;
+            var upstream = (UpstreamEntity)Entity.Target;
+            upstream.Connections[key] = DataType;
+            upstream.ConnectionKeys.Add(key);
             ConnectionKey.Set(key);
         }
     }
@@ -72,7 +83,12 @@ namespace Ansys.Core.Commands
         public void Execute(IFullContext context)
         {
             if (Entity.Target is DataTransferProvider provider) provider.Release(ConnectionKey);
-            else ((UpstreamEntity)Entity.Target).Connections.Remove(ConnectionKey);
+            else
+            {
+                var upstream = (UpstreamEntity)Entity.Target;
+                upstream.Connections.Remove(ConnectionKey);
+                upstream.ConnectionKeys.Remove(ConnectionKey);
+            }
         }
     }
 }

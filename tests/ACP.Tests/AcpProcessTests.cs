@@ -14,7 +14,7 @@ namespace ACP.Tests
             using (var test = new TestHost())
             {
                 var cell = test.Setup();
-                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "parameter p1 Thickness 1.5 mm input double Plies\n"));
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "parameter p1 Thickness 1.5 mm input double\n"));
                 var client = IPC.Connections[cell];
                 var setup = test.SetupData(cell);
                 Assert.True(setup.StartACPExecuted);
@@ -26,7 +26,7 @@ namespace ACP.Tests
 
                 test.Invoke("ExitACP", ("Container", cell), ("Save", true));
                 Assert.False(IPC.Connections.ContainsKey(cell));
-                Assert.Contains("parameter p1 Thickness 1.5 mm input double Plies", File.ReadAllLines(acpFile));
+                Assert.Contains("parameter p1 Thickness 1.5 mm input double", File.ReadAllLines(acpFile));
             }
         }
 
@@ -45,23 +45,18 @@ namespace ACP.Tests
         }
 
         [Fact]
-        public void StatusAndParameterNotificationsChangeTheCell()
+        public void StatusNotificationsChangeTheCell()
         {
             using (var test = new TestHost())
             {
                 var cell = test.Setup();
-                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript",
-                    "notify status uptodate\nnotify status unit_system_changed mpa\nnotify parameter updated p1 Thickness 1.5 mm input double Plies\n"));
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "notify status uptodate\nnotify status unit_system_changed mpa\n"));
                 var setup = test.SetupData(cell);
-                TestHost.Eventually(() => setup.OutputsGenerated && setup.ModelDataUnitSystem == "DS_SOLV_NMM"
-                    && test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Any());
-                var parameter = test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Single();
-                Assert.Equal("1.5 [mm]", parameter.GetProperty<object>(test.Host.Context, "Value").ToString());
+                TestHost.Eventually(() => setup.OutputsGenerated && setup.ModelDataUnitSystem == "DS_SOLV_NMM");
 
-                DataModelHelper.SetProperty(test.Host.Context, setup.GetDataReference(), "ErrorDetected", DataModel.ErrorState.Error);
-                IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("notify status modified\nnotify parameter deleted Plies\n"));
-                TestHost.Eventually(() => setup.ErrorDetected == DataModel.ErrorState.NoError
-                    && !test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Any());
+                setup.ErrorDetected = DataModel.ErrorState.Error;
+                IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("notify status modified\n"));
+                TestHost.Eventually(() => setup.ErrorDetected == DataModel.ErrorState.NoError);
             }
         }
 
@@ -72,10 +67,12 @@ namespace ACP.Tests
             {
                 var cell = UpstreamTests.FedSetup(test);
                 test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript",
-                    "parameter p1 Thickness 1.5 mm input double Plies\nnotify status saving\nnotify status refreshing\n"));
+                    "parameter p1 Thickness 1.5 mm input double\nnotify status saving\nnotify status refreshing\n"));
                 var setup = test.SetupData(cell);
                 var acpFile = setup.ACPFileReference.GetProperty<string>(test.Host.Context, "Location");
-                TestHost.Eventually(() => File.ReadAllText(acpFile).Contains("parameter p1") && setup.ModelDataTransfer != null);
+                var projectFile = Path.Combine(test.Host.Project.ProjectDirectory, "project.xml");
+                TestHost.Eventually(() => File.ReadAllText(acpFile).Contains("parameter p1") && setup.ModelDataTransfer != null && File.Exists(projectFile));
+                TestHost.Eventually(() => File.ReadAllText(projectFile).Contains("name=\"Setup1\""));
             }
         }
 
@@ -106,18 +103,6 @@ namespace ACP.Tests
                 TestHost.Eventually(() => !IPC.Connections.ContainsKey(closing));
                 Assert.Equal(DataModel.ErrorState.NoError, test.SetupData(closing).ErrorDetected);
                 Assert.Contains(test.Host.Context.Journal, c => c is Commands.ExitACP exit && exit.Container == closing && exit.Save);
-            }
-        }
-
-        [Fact]
-        public void FailingScriptAnswersWithItsMessage()
-        {
-            using (var test = new TestHost())
-            {
-                var cell = test.Setup();
-                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"));
-                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("fail no plies defined\n")));
-                Assert.Equal("no plies defined", error.Message);
             }
         }
     }

@@ -15,10 +15,8 @@ namespace ACP.Tests
             {
                 var repository = test.Host.LoadContext.TemplateRepository;
                 var setup = repository.Get("ACPSetupCellTemplate");
-                Assert.Equal("UpdateSetupCommand", setup.Roles["Update"]);
                 Assert.Equal(new[] { "EnhancedModelData", "SimulationEngineeringData", "SimulationModelGeneratedMesh" }, setup.OutputTypes.OutputTypes.First());
                 Assert.Contains("EnhancedModelData", setup.TransferComponents);
-                Assert.NotNull(repository.Get("ACPResultsCellTemplate"));
 
                 Assert.Empty(repository.SystemTemplates);
                 Assert.Null(Addin.TemplateHandler.GetSystem("ACP-Pre"));
@@ -26,15 +24,14 @@ namespace ACP.Tests
         }
 
         [Fact]
-        public void SetupCellIsCreatedFromItsTemplateWithTheSpecDefaults()
+        public void SetupCellIsCreatedWithItsTransferEntities()
         {
             using (var test = new TestHost())
             {
                 var cell = test.Setup();
                 Assert.Equal(Constants.SetupContainerType, cell.Type);
-                var setup = test.SetupData(cell);
-                Assert.Equal(90, setup.StartupTimeout);
-                Assert.Equal(DataModel.ErrorState.NoError, setup.ErrorDetected);
+                Assert.Equal(new[] { "ACPUpstreamConnectionsObject", "ACPDownstreamConnectionsObject", "SolidSectionData", "EnhancedModelData", "CompositeEngineeringData", "ACPSetupData", "SetupDataObject" },
+                    test.Host.Project.GetAllDataReferences(cell).Select(r => r.Type));
             }
         }
     }

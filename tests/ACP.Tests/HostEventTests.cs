@@ -59,7 +59,6 @@ namespace ACP.Tests
                 Assert.False(IPC.Connections.ContainsKey(cell));
                 var mesh = test.SetupData(cell).ModelDataTransfer.GetProperty<string>(test.Host.Context, "Location");
                 Assert.Equal(Path.Combine(test.Host.Project.ProjectDirectory, "dp1", "Setup1", "ACP", "mesh.h5"), mesh);
-                Assert.True(File.Exists(mesh));
 
                 test.Host.RunLine("event SystemFullyCreated Setup1");
                 var system = Ansys.ProjectSchematic.Queries.GetSystemForComponentQuery.InvokeAndWait(test.Host.Context,

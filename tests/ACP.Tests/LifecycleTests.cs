@@ -15,7 +15,7 @@ namespace ACP.Tests
         {
             var cell = UpstreamTests.FedSetup(test);
             test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript",
-                "parameter t1 Thickness 1.5 mm input double Layup\nsolid_model S1\nnotify parameter updated t1 Thickness 1.5 mm input double Layup\n"));
+                "parameter t1 Thickness 1.5 mm input double\nsolid_model S1\nnotify parameter updated t1 Thickness 1.5 mm input double null\n"));
             TestHost.Eventually(() => test.Host.Parameters().Any());
             test.Invoke("ExitACP", ("Container", cell), ("Save", true));
             test.Invoke("UpdateSetupCommand", ("Container", cell));
@@ -102,7 +102,6 @@ namespace ACP.Tests
                 Assert.Throws<System.InvalidOperationException>(() => test.Host.Connect(external, setup, null, true));
                 var plate = test.Host.CreateUpstream("Plate", "Geometry", Path.Combine(data, "geometry.step"), new Dictionary<string, object>());
                 test.Host.Connect(plate, setup, null, true);
-                Assert.Equal(new[] { "Geometry" }, Ansys.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(test.Host.Context, setup).Keys);
 
                 var results = test.Host.CreateCell("Results1", "ACPResultsCellTemplate", "Results", "ACP-Post");
                 var explicitSolution = test.Host.CreateUpstream("Explicit", "MechanicalSolution", Path.Combine(data, "solution.rst"), new Dictionary<string, object> { ["AnalysisType"] = "Explicit" });

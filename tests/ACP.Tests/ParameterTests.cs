@@ -21,8 +21,8 @@ namespace ACP.Tests
                 Assert.Equal(new[] { "P1 Layup = 1.5 [mm] (Input)", "P2 Counts = 3 (Output)", "P3 Flags = True (Input)", "P4 Labels = abc (Input)" }, test.Host.Parameters());
                 Assert.Contains("Error: Unknown parameter type: matrix", ErrorHelper.Messages);
 
-                IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("notify parameter deleted Counts\n"));
-                TestHost.Eventually(() => test.Host.Parameters().Count() == 3);
+                IPC.Invoke<object>(cell, "runscript", TestHost.WriteScript("notify parameter deleted Counts\nnotify parameter updated g1 G 2 - input int Gs\n"));
+                TestHost.Eventually(() => test.Host.Parameters().Contains("P5 Gs = 2 (Input)") && test.Host.Parameters().Count() == 4);
                 test.Invoke("SynchronizeACPParameters", ("Container", cell), ("parametersACPSide", "Layup,Labels"));
                 Assert.Equal(new[] { "Layup", "Labels" }, test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter").Select(p => p.Name));
                 Assert.Equal(2, test.Host.Parameters().Count());

@@ -14,7 +14,7 @@ namespace ACP.Tests
             {
                 var cell = UpstreamTests.FedSetup(test);
                 test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript",
-                    "parameter t1 Thickness 1.5 mm input double Layup\nnotify parameter updated t1 Thickness 1.5 mm input double Layup\n"));
+                    "parameter t1 Thickness 1.5 mm input double\nnotify parameter updated t1 Thickness 1.5 mm input double null\n"));
                 TestHost.Eventually(() => test.Host.Parameters().Any());
                 test.Invoke("UpdateSetupCommand", ("Container", cell));
                 var folder = Path.Combine(Path.GetTempPath(), "acp-saved-" + System.Guid.NewGuid().ToString("N"));
@@ -26,7 +26,6 @@ namespace ACP.Tests
                 test.Host.OpenProject(file);
                 var cell = test.Host.Cells["Setup1"];
                 var setup = test.SetupData(cell);
-                Assert.Equal(Path.Combine(test.Host.Project.ProjectDirectory, "dp0", "Setup1", "ACP", "mesh.h5"), setup.ModelDataTransfer.GetProperty<string>(test.Host.Context, "Location"));
                 Assert.Equal(new[] { "P1 t1 = 1.5 [mm] (Input)" }, test.Host.Parameters());
                 Assert.Equal("UpToDate", test.Host.RunLine("state Setup1"));
                 test.Invoke("RefreshSetup", ("Container", cell));

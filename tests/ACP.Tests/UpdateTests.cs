@@ -1,7 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Ansys.ProjectSchematic;
-using Ansys.ProjectSchematic.Queries;
+using Ansys.Core.DataModel.ProjectSystem;
 using Xunit;
 
 namespace ACP.Tests
@@ -9,13 +9,13 @@ namespace ACP.Tests
     public class UpdateTests
     {
         [Fact]
-        public void UpdateWritesTheOutputsAndCreatesTheParameters()
+        public void UpdatesWriteTheOutputsAndKeepOneParameterPerAcpParameter()
         {
             using (var test = new TestHost())
             {
                 var cell = UpstreamTests.FedSetup(test);
                 test.Invoke("RefreshSetup", ("Container", cell));
-                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "parameter p1 Thickness 1.5 mm output double Plies\n"));
+                test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "parameter p1 Thickness 1.5 mm output double\n"));
                 test.Invoke("ExitACP", ("Container", cell), ("Save", true));
 
                 test.Invoke("UpdateSetupCommand", ("Container", cell));
@@ -23,9 +23,9 @@ namespace ACP.Tests
                 Assert.True(setup.OutputsGenerated);
                 Assert.False(IPC.Connections.ContainsKey(cell));
                 Assert.True(File.Exists(setup.ModelEnhancementData.GetProperty<string>(test.Host.Context, "Location")));
-                Assert.Single(test.Host.Project.GetDataReferencesByType(cell, "ParameterAdapter"));
-                var component = GetMasterComponentForContainerQuery.InvokeAndWait(test.Host.Context, cell);
-                Assert.Equal(State.UpToDate, GetComponentStateQuery.InvokeAndWait(test.Host.Context, component).State);
+                test.Invoke("UpdateSetupCommand", ("Container", cell));
+                test.Invoke("UpdateSetupCommand", ("Container", cell));
+                Assert.Equal(new[] { "P1 p1 = 1.5 [mm] (Output)" }, test.Host.Parameters());
             }
         }
 
@@ -45,24 +45,47 @@ namespace ACP.Tests
             }
         }
 
-        [Fact]
-        public void ResultsCellReadsTheSetupThroughTheSolutionAndUpdates()
+        /// <summary>An updated setup that feeds a solution of the given type, and a results cell fed by the
+        /// solution and the setup's materials and mesh, refreshed and updated.</summary>
+        private static DataContainerReference UpdatedResults(TestHost test, string solutionType)
+        {
+            var setupCell = UpstreamTests.FedSetup(test);
+            test.Invoke("UpdateSetupCommand", ("Container", setupCell));
+            var solution = test.Host.CreateUpstream("Solution", solutionType, Path.Combine(TestHost.Root, "example", "data", "solution.rst"), new Dictionary<string, object>());
+            test.Host.Connect(setupCell, solution, "EnhancedModelData", true);
+            var cell = test.Host.CreateCell("Results1", "ACPResultsCellTemplate", "Results", "ACP-Post");
+            foreach (var source in new[] { "Setup1Materials", "Setup1Mesh", "Solution" }) test.Host.Connect(test.Host.Cells[source], cell, null, true);
+            test.Invoke("RefreshResults", ("Container", cell));
+            test.Invoke("UpdateResultsCommand", ("Container", cell));
+            return cell;
+        }
+
+        [Theory]
+        [InlineData("MAPDLSolution")]
+        [InlineData("MechanicalSolution")]
+        public void ResultsCellReadsTheSetupThroughTheSolutionAndUpdates(string solutionType)
         {
             using (var test = new TestHost())
             {
-                var setupCell = UpstreamTests.FedSetup(test);
-                test.Invoke("UpdateSetupCommand", ("Container", setupCell));
-                var solution = test.Host.CreateUpstream("Solution", "MAPDLSolution", Path.Combine(TestHost.Root, "example", "data", "solution.rst"), new System.Collections.Generic.Dictionary<string, object>());
-                test.Host.Connect(setupCell, solution, "EnhancedModelData", true);
-                var cell = test.Host.CreateCell("Results1", "ACPResultsCellTemplate", "Results", "ACP-Post");
-                foreach (var source in new[] { "Setup1Materials", "Setup1Mesh", "Solution" }) test.Host.Connect(test.Host.Cells[source], cell, null, true);
-
-                test.Invoke("RefreshResults", ("Container", cell));
-                test.Invoke("UpdateResultsCommand", ("Container", cell));
-                var results = DataModel.Utilities.GetResultsDataObjectFromContainerRef(test.Host.Context, cell);
+                var results = DataModel.Utilities.GetResultsDataObjectFromContainerRef(test.Host.Context, UpdatedResults(test, solutionType));
                 Assert.EndsWith("ACP-Pre.acp", results.ACPPreFileReference.GetProperty<string>(test.Host.Context, "Location"));
+                Assert.EndsWith("geometry.step", Assert.Single(results.GeometryDataTransfers).GetProperty<string>(test.Host.Context, "Location"));
                 Assert.EndsWith("solution.rst", Assert.Single(results.ResultsDataTransfers).GetProperty<string>(test.Host.Context, "Location"));
                 Assert.True(results.OutputsGenerated);
+            }
+        }
+
+        [Fact]
+        public void DuplicateOfAResultsCellCopiesItsFilesAndCanBeDeleted()
+        {
+            using (var test = new TestHost())
+            {
+                var copy = test.Host.Duplicate(UpdatedResults(test, "MAPDLSolution"), "Results2");
+                var results = DataModel.Utilities.GetResultsDataObjectFromContainerRef(test.Host.Context, copy);
+                Assert.Equal(Path.Combine(test.Host.Project.ProjectDirectory, "dp0", "Results2", "ACP", "ACP-Post.acp"), results.ACPFileReference.GetProperty<string>(test.Host.Context, "Location"));
+                Assert.Equal("Unfulfilled", test.Host.RunLine("state Results2"));
+                test.Host.Delete(copy);
+                Assert.False(copy.IsAlive);
             }
         }
 

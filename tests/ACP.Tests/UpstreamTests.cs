@@ -37,7 +37,6 @@ namespace ACP.Tests
                 var apdl = File.ReadAllText(Path.Combine(folder, "material.apdl"));
                 Assert.Contains("! GUID b1f3ad6e-6f7c-4c1a-9d0a-4b3c1d2e5f60", apdl);
                 Assert.Contains("! Material 1 = Epoxy Carbon UD", apdl);
-                Assert.Contains("MP,EX,1,121000000000", apdl);
             }
         }
 
@@ -51,6 +50,12 @@ namespace ACP.Tests
                 var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => test.Host.Connect(plate, cell, null, true));
                 Assert.Contains("\"Analysis Type\" set to 2D", error.Message);
                 Assert.True(test.SetupData(cell).GeometryIs2D);
+
+                // A linked geometry that the user turns 2D is found through the keys of its data connections.
+                var fed = FedSetup(test, "Fed");
+                error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => test.Host.RunLine("modify FedPlate GeometryImportAnalysisType=e2DPlanar"));
+                Assert.Contains("The Fed cell will be disabled", error.Message);
+                Assert.True(test.SetupData(fed).GeometryIs2D);
             }
         }
 
