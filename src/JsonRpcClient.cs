@@ -439,8 +439,8 @@ namespace ACP
         #region Functions for handling notification
 
         /// <summary>
-        /// Called once per incoming notification on the poller thread; a handler that throws takes
-        /// down the poller thread.
+        /// Called once per incoming notification on the poller thread; a handler that throws is
+        /// reported through ExceptionOccured.
         /// </summary>
         private void HandleNotification(Task<byte[]> task)
         {
@@ -467,12 +467,12 @@ namespace ACP
                     var notification = ParseRequest(reader);
                     try
                     {
-                    handler(this, new NotificationEventArgs
-                    {
-                        Method = notification.Method,
-                        Args = notification.Args,
-                        Id = notification.UniqueId
-                    });
+                        handler(this, new NotificationEventArgs
+                        {
+                            Method = notification.Method,
+                            Args = notification.Args,
+                            Id = notification.UniqueId
+                        });
                     }
                     catch (Exception ex)
                     {

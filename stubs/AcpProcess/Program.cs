@@ -14,7 +14,6 @@
 //                           declares a parameter or changes it (unit "-" for none); the group is
 //                           sent as null when absent: the add-in finds the parameter under its
 //                           group, else under its id, and names it after its id
-//   delete_parameter <id>   removes a parameter
 //   solid_model <name>      defines a solid model: wbupdate writes <name>.cdb and <name>.h5 in the ACP folder
 //   no_outputs              wbupdate replies [false, []] and writes nothing
 //   notify <method> <args>  sends a notification, e.g. "notify status saving",
@@ -41,7 +40,7 @@ namespace AcpProcess
         private static string mode = "pre";
         private static string runScript;
         private static string database;
-        private static readonly Dictionary<string, string> inputs = new Dictionary<string, string>();
+        private static string model;
         private static readonly List<string[]> parameters = new List<string[]>();
         private static readonly List<string> solidModels = new List<string>();
         private static bool noOutputs;
@@ -124,16 +123,15 @@ namespace AcpProcess
             }
         }
 
-        /// <summary>Reads runACP.py: the database and the inputs of its db.open line, then its statements.</summary>
+        /// <summary>Reads runACP.py: the database and the model input of its db.open line, then its statements.</summary>
         private static void ReadRunScript(bool first)
         {
             var text = File.ReadAllText(runScript);
             var open = Regex.Match(text, @"db\.open\( path=u'((?:[^'\\]|\\.)*)', replace_workbench_inputs=\{(.*)\}\)");
             database = Unescape(open.Groups[1].Value);
             var replaced = open.Groups[2].Value;
-            inputs.Clear();
-            foreach (Match input in Regex.Matches(replaced, @"'(open|import_model|import_matml)':\{'path':u'((?:[^'\\]|\\.)*)'"))
-                inputs[input.Groups[1].Value] = Unescape(input.Groups[2].Value);
+            var import = Regex.Match(replaced, @"'import_model':\{'path':u'((?:[^'\\]|\\.)*)'");
+            model = import.Success ? Unescape(import.Groups[1].Value) : null;
             if (first)
             {
                 parameters.Clear();
@@ -165,9 +163,6 @@ namespace AcpProcess
                         if (words.Length < 7 || words.Length > 8) throw new ScriptFailure("A parameter needs id, name, value, unit, usage, type and may have a group: " + line);
                         parameters.RemoveAll(p => p[0] == words[1]);
                         parameters.Add(words.Skip(1).Concat(new string[8 - words.Length]).ToArray());
-                        break;
-                    case "delete_parameter":
-                        parameters.RemoveAll(p => p[0] == words[1]);
                         break;
                     case "solid_model":
                         if (!solidModels.Contains(words[1])) solidModels.Add(words[1]);
@@ -217,7 +212,7 @@ namespace AcpProcess
             if (noOutputs) return new JArray(false, new JArray());
             if (mode != "post")
             {
-                var mesh = inputs.TryGetValue("import_model", out var model) && File.Exists(model) ? model : null;
+                var mesh = model != null && File.Exists(model) ? model : null;
                 var nodes = mesh == null ? new long[0] : ReadNodeLabels(mesh);
                 var acpDirectory = Path.GetDirectoryName(database);
                 if (mesh != null) WriteOutput(Path.Combine(Path.GetDirectoryName(mesh), "ACPCompositeDefinitions.h5"), nodes);

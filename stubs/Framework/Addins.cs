@@ -32,7 +32,6 @@ namespace Ansys.Core.Addins
 
     public class AddinUnloadContext
     {
-        public AddinUnloadContext(CommandManager commandManager) { CommandManager = commandManager; }
         public CommandManager CommandManager { get; }
     }
 

@@ -29,15 +29,11 @@ namespace Ansys.Core.Commands
     public interface IQueryContext : IReadLockContainer
     {
         Project Project { get; }
-        FileManager FileManager { get; }
         CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments);
         CommandAsyncResult InvokeAsync(ICommandBase command);
         CommandAsyncResult InvokeAsync(InvokeConfiguration configuration, ICommandBase command);
         CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, ICommandBase command);
         T GetProperty<T>(DataReference reference, string name);
-        object GetProperty(DataReference reference, string name);
-        void SetProperty(DataReference reference, string name, object value);
-        string GetContainerType(DataContainerReference container);
         IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type);
         void InvokeMethodAndWait(DataReference entity, string method, ArgumentDictionary arguments);
         void InvokeMethodAndWait(DataContainerReference container, string method, ArgumentDictionary arguments);
@@ -75,7 +71,6 @@ namespace Ansys.Core.Commands
         public CommandManager Commands { get; }
         /// <summary>The host whose context this is.</summary>
         internal Ansys.Core.Addins.Host Host { get; set; }
-        public FileManager FileManager => Project.FileManager;
         public IFullContext RootContext => this;
         /// <summary>Commands pretended to be invoked, as the journal records them.</summary>
         public List<ICommandBase> Journal { get; } = new List<ICommandBase>();
@@ -100,10 +95,7 @@ namespace Ansys.Core.Commands
             Commands.Invoke(this, Commands.FindContainerMethod(container, method), arguments ?? new ArgumentDictionary());
 
         public T GetProperty<T>(DataReference reference, string name) => reference.GetProperty<T>(this, name);
-        public object GetProperty(DataReference reference, string name) => Project.GetProperty(reference, name);
-        public void SetProperty(DataReference reference, string name, object value) => reference.SetProperty(this, name, value);
         public void SetProperty<T>(DataReference reference, string name, T value) => reference.SetProperty(this, name, value);
-        public string GetContainerType(DataContainerReference container) => Project.GetContainerType(container);
         public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type) => Project.GetDataReferencesByType(container, type);
         public IDisposable ContainerReadLock(DataContainerReference container) => new Lock();
         public IDisposable ContainerWriteLock(DataContainerReference container) => new Lock();
@@ -156,8 +148,6 @@ namespace Ansys.Core.Commands
         /// <summary>Whether the creating command of that name makes containers of the type.</summary>
         public bool Creates(string name, string containerType) =>
             commands.TryGetValue(name, out var type) && type.GetProperty("ContainerType")?.GetValue(Activator.CreateInstance(type)) as string == containerType;
-
-        public bool IsRegistered(string name) => commands.ContainsKey(name);
 
         internal Type FindMethod(DataReference entity, string method) =>
             entity.Target.GetType().GetCustomAttributes<DataEntityMethodAttribute>().FirstOrDefault(a => a.MethodName == method)?.Command
@@ -262,12 +252,10 @@ namespace Ansys.Core.Commands
     public class Output<T>
     {
         private T value;
-        public bool IsSet { get; private set; }
         public T Get() => value;
         public T GetOnceSet() => value;
-        public void Set(T newValue) { value = newValue; IsSet = true; }
+        public void Set(T newValue) => value = newValue;
         public void SetIfNotNull(T newValue) { if (newValue != null) Set(newValue); }
-        public static implicit operator T(Output<T> output) => output == null ? default(T) : output.value;
     }
 
     public static class Output
@@ -313,7 +301,6 @@ namespace Ansys.Core.Commands
     public class UserReadableFailureException : Exception
     {
         public UserReadableFailureException(string message) : base(message) { }
-        public UserReadableFailureException(string message, Exception inner) : base(message, inner) { }
         public bool IncludeCallStack { get; private set; } = true;
         public DataContainerReference DataContainerReference { get; private set; }
         public Ansys.Core.Messaging.MessageType MessageType { get; private set; } = Ansys.Core.Messaging.MessageType.Error;

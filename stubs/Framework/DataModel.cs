@@ -68,7 +68,6 @@ namespace Ansys.Core.DataModel
         public string BaseName => Target.Name;
         public object DataIdentifier => Type + ":" + Name;
         public T GetProperty<T>(IQueryContext context, string name) => PropertyValues.Convert<T>(Target.GetProperty(name));
-        public void SetProperty(IQueryContext context, string name, object value) => Target.SetProperty(name, value);
         public void SetProperty<T>(IQueryContext context, string name, T value) => Target.SetProperty(name, value);
         public override string ToString() => DataIdentifier.ToString();
     }

@@ -21,7 +21,6 @@ namespace Jayrock.Json
     /// <summary>The JSON null.</summary>
     public sealed class JsonNull
     {
-        public static readonly JsonNull Value = new JsonNull();
         public static bool LogicallyEquals(object o) => o == null || o is JsonNull;
     }
 
