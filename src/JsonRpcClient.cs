@@ -93,12 +93,12 @@ namespace ACP
             // Register notification
             _pendingReplies[Guid.Empty].Task.ContinueWith(HandleNotification, _poller);
 
+            // The first message from the child completes the Guid.Empty entry; that message counts
+            // as the handshake. Taken before the poller starts, which replaces the entry on receipt.
+            var handshake = _pendingReplies[Guid.Empty].Task;
+
             // Start poller event handler
             var thread = Task.Factory.StartNew(_poller.Run, TaskCreationOptions.LongRunning);
-
-            // The first message from the child completes the Guid.Empty entry; that message counts
-            // as the handshake.
-            var handshake = _pendingReplies[Guid.Empty].Task;
 
             if (!handshake.Wait(TimeSpan.FromSeconds(timeout)))
             {
