@@ -45,8 +45,10 @@ namespace Ansys.Core.Addins
                     container.GetAllDataObjects().Select(o => new XElement("Object", new XAttribute("class-type", o.TypeName), new XAttribute("sub-name", o.Name),
                         new XAttribute("member-data", helper.ConvertDictionaryToString(Persisted(o))), Augmented(o)))));
             }
-            var links = cells.SelectMany(to => to.Sources.Select(from => new XElement("Link", new XAttribute("source", from.ContainerReference.Name),
-                new XAttribute("target", to.ContainerReference.Name), to.LinkTypes.TryGetValue(from, out var type) ? new XAttribute("type", type) : null)));
+            // A link that landed on a solution's Model cell is kept as a link to the solution, where opening lands it again.
+            var links = cells.SelectMany(to => to.System.Components.Select(Schematic.Of).Where(c => c == to || c.Name == "Model").SelectMany(receiver => receiver.Sources.Select(from =>
+                new XElement("Link", new XAttribute("source", from.ContainerReference.Name), new XAttribute("target", to.ContainerReference.Name),
+                    receiver.LinkTypes.TryGetValue(from, out var type) ? new XAttribute("type", type) : null))));
             var parameters = Project.Schematic.GetDataEntitiesByType("Parameter").Select(p => p.Target).Where(p => p.GetProperty("Entity") is DataReference e && e.IsAlive)
                 .Select(p => new XElement("Parameter", new XAttribute("name", p.Name), new XAttribute("display-text", p.GetProperty("DisplayText")), new XAttribute("usage", p.GetProperty("Usage")),
                     new XAttribute("container", ((DataReference)p.GetProperty("Entity")).Container.Name), new XAttribute("entity", ((DataReference)p.GetProperty("Entity")).Name),
