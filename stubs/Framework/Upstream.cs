@@ -17,19 +17,21 @@ namespace Ansys.Core.Commands
     [DataEntityMethod("ReleaseDataConnection", typeof(ReleaseDataConnectionCommand))]
     public class UpstreamEntity : DynamicDataObject
     {
-        public UpstreamEntity(string type, string name, DataObjectContainer container) : base(type, name, container) =>
-            new DynamicDataObject("TransferData", name, container).SetProperty("ConnectionKeys", ConnectionKeys);
+        public UpstreamEntity(string type, string name, DataObjectContainer container) : base(type, name, container) => new TransferDataEntity(this, container);
 
         internal Dictionary<Guid, string> Connections { get; } = new Dictionary<Guid, string>();
-        internal List<Guid> ConnectionKeys { get; } = new List<Guid>();
 
         public override void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Save(Connections, dataPairs);
+        public override void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) => DataConnectionStore.Load(Connections, dataPairs);
+    }
 
-        public override void ProcessAugmentedPersistedData(Ansys.Utilities.Collections.ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context)
-        {
-            DataConnectionStore.Load(Connections, dataPairs);
-            ConnectionKeys.AddRange(Connections.Keys);
-        }
+    /// <summary>The TransferData entity of a plain upstream cell: the keys of the connections acquired from its upstream entity.</summary>
+    [DataEntity("TransferData")]
+    public class TransferDataEntity : DataObject
+    {
+        private readonly UpstreamEntity upstream;
+        public TransferDataEntity(UpstreamEntity upstream, DataObjectContainer container) : base(upstream.Name, container) { this.upstream = upstream; }
+        public List<Guid> ConnectionKeys => upstream.Connections.Keys.ToList();
     }
 
     /// <summary>The data connections of an entity as the project file keeps them: key to data type.</summary>
@@ -55,9 +57,7 @@ namespace Ansys.Core.Commands
         {
             if (Entity.Target is DataTransferProvider provider) { ConnectionKey.Set(provider.Acquire(DataType)); return; }
             var key = Guid.NewGuid();
-            var upstream = (UpstreamEntity)Entity.Target;
-            upstream.Connections[key] = DataType;
-            upstream.ConnectionKeys.Add(key);
+            ((UpstreamEntity)Entity.Target).Connections[key] = DataType;
             ConnectionKey.Set(key);
         }
     }
@@ -83,12 +83,7 @@ namespace Ansys.Core.Commands
         public void Execute(IFullContext context)
         {
             if (Entity.Target is DataTransferProvider provider) provider.Release(ConnectionKey);
-            else
-            {
-                var upstream = (UpstreamEntity)Entity.Target;
-                upstream.Connections.Remove(ConnectionKey);
-                upstream.ConnectionKeys.Remove(ConnectionKey);
-            }
+            else ((UpstreamEntity)Entity.Target).Connections.Remove(ConnectionKey);
         }
     }
 }
