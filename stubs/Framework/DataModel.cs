@@ -289,7 +289,7 @@ namespace Ansys.Core.DataModel.DataObjects
             {
                 var existing = destination.GetAllDataObjects().FirstOrDefault(o => o.TypeName == original.TypeName && o.Name == original.Name);
                 var copy = existing ?? (DataObject)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
-                foreach (var field in AllFields(original.GetType()).Where(f => f.DeclaringType != typeof(DataObject) && f.DeclaringType != typeof(PropertyObject)))
+                foreach (var field in AllFields(original.GetType()).Where(f => f.DeclaringType != typeof(DataObject) && f.DeclaringType != typeof(PropertyObject) && IsProperty(f)))
                     field.SetValue(copy, Copy(field.GetValue(original)));
                 if (existing != null) continue;
                 typeof(DataObject).GetField("reference", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(copy, new DataReference(copy));
@@ -297,6 +297,9 @@ namespace Ansys.Core.DataModel.DataObjects
                 destination.AddDataObject(copy);
             }
         }
+
+        /// <summary>The host copies an entity's properties (public fields, fields behind properties, a dynamic entity's values), not its private state.</summary>
+        private static bool IsProperty(FieldInfo field) => field.IsPublic || field.Name.EndsWith("k__BackingField") || field.DeclaringType == typeof(DynamicDataObject);
 
         private static object Copy(object value) =>
             value is IList list && value.GetType().IsGenericType ? Activator.CreateInstance(value.GetType(), list) :

@@ -113,8 +113,12 @@ namespace Ansys.Core.Addins
             if (connect && !CanUseTransfer(from, to, dataType)) throw new InvalidOperationException(target.Name + " does not take " + dataType + " from " + source.Name);
             if (connect) Link(source, target, type);
             else Receiver(to, type).Sources.Remove(from);
-            Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
+            SourcesChanged(target);
         }
+
+        /// <summary>Runs a cell's source-list-changed command with its current sources.</summary>
+        private void SourcesChanged(DataContainerReference target) =>
+            Roles.Run(Context, target, "SourceListChanged", new ArgumentDictionary { ["SourceContainers"] = GetSourcesForContainerQuery.InvokeAndWait(Context, target) });
 
         /// <summary>Creates a plain downstream cell linked to a source cell, which acquires a data connection
         /// to the source's entity of the given type, as a downstream cell does when it is linked; the data type
@@ -203,7 +207,8 @@ namespace Ansys.Core.Addins
             return canUse.Get()?.Contains(dataType) == true;
         }
 
-        /// <summary>Duplicates a cell: the host makes the new system, and the cell's duplicate command its container.</summary>
+        /// <summary>Duplicates a cell: the host makes the new system, and the cell's duplicate command its container,
+        /// which then acquires connections of its own to the same sources.</summary>
         public DataContainerReference Duplicate(DataContainerReference source, string name)
         {
             var component = Schematic.ForContainer(Context, source);
@@ -220,6 +225,7 @@ namespace Ansys.Core.Addins
             var copy = new ComponentEntity(component.Name, system, Project.Schematic) { DisplayText = component.DisplayText, ContainerReference = created.Get(), Template = component.Template };
             copy.Sources.AddRange(component.Sources);
             foreach (var pair in component.LinkTypes) copy.LinkTypes[pair.Key] = pair.Value;
+            SourcesChanged(created.Get());
             return Cells[name] = created.Get();
         }
 

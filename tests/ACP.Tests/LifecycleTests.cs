@@ -23,18 +23,22 @@ namespace ACP.Tests
         }
 
         [Fact]
-        public void DuplicateCopiesTheFilesIntoTheNewCellsFolder()
+        public void DuplicateCopiesTheFilesIntoTheNewCellsFolderAndHasConnectionsOfItsOwn()
         {
             using (var test = new TestHost())
             {
                 var cell = UpdatedSetup(test);
-                var copy = test.SetupData(test.Host.Duplicate(cell, "Copy"));
+                var copyCell = test.Host.Duplicate(cell, "Copy");
+                var copy = test.SetupData(copyCell);
                 var folder = Path.Combine(test.Host.Project.ProjectDirectory, "dp0", "Copy", "ACP");
                 Assert.Equal(Path.Combine(folder, "material.xml"), Location(test, copy.EngineeringDataTransfer));
                 Assert.True(File.Exists(Path.Combine(folder, "material.apdl")));
                 Assert.Equal(Path.Combine(folder, "ACP-Pre.acp"), Location(test, copy.ACPFileReference));
                 Assert.Equal(Path.Combine(folder, "S1.cdb"), Location(test, Assert.Single(copy.CDBTransfers)));
                 Assert.Equal("DS_SOLV_NMM", copy.ModelDataUnitSystem);
+                test.Host.Delete(copyCell);
+                test.Invoke("RefreshSetup", ("Container", cell));
+                Assert.NotEmpty(test.SetupData(cell).GeometryDataTransfers);
             }
         }
 
