@@ -212,7 +212,9 @@ namespace ACP.Commands
         private static void HandleParameterNotification(string message, object[] parts, DataContainerReference container, IFullContext context)
         {
             DataObjectContainer _container = context.Project.GetContainerObject(container, Addin.ContainerKey) as DataObjectContainer;
-            // Unlike the status handler, this dereferences the container without a null check.
+            // As in the status handler, nothing is done when no container is registered.
+            if (_container == null)
+                return;
             DataContainerReference containerRef = _container.ContainerReference;
             switch (message)
             {

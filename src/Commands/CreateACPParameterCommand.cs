@@ -88,8 +88,11 @@ namespace ACP.Commands
             }
 
             // The object joins the group only after all properties are set, so the group never
-            // holds a half-filled parameter.
-            parameterGroup.AddDataObject(createdParameter);
+            // holds a half-filled parameter; the group changes under the container's write lock.
+            using (context.ContainerWriteLock(this.Container))
+            {
+                parameterGroup.AddDataObject(createdParameter);
+            }
 
             //Register the parameter with the parameter manager
             CreateParameterCommand.InvokeAndWait(context, createdParameter.GetDataReference(),

@@ -423,9 +423,8 @@ namespace ACP.Commands
                 return;
             }
 
-            // If the data arrives as another collection type, the cast yields null and the handler
-            // does nothing.
-            var properties = entityEvent.GetData("Properties") as System.Collections.ObjectModel.ReadOnlyCollection<string>;  // This can be a list or generic read only collection resulting from the event data becomming serialized and deserialized.
+            // Both a list and a read only collection are taken.
+            var properties = entityEvent.GetData("Properties") as System.Collections.Generic.IList<string>;  // This can be a list or generic read only collection resulting from the event data becomming serialized and deserialized.
             if (properties == null)
             {
                 return;
@@ -1003,9 +1002,8 @@ namespace ACP.Commands
             System.Collections.ObjectModel.ReadOnlyCollection<DataContainerReference> containers = eventInfo.GetData("DataContainers") as System.Collections.ObjectModel.ReadOnlyCollection<DataContainerReference>;
             if (containers != null)
             {
-                // Only setup containers have their connections closed when a system is deleted;
-                // results connections stay open.
-                var setupContainers = containers.Where((DataContainerReference dcr) => { return context.Project.GetContainerType(dcr) == "ACP.Addin:SetupContainer"; });
+                // Setup and results containers have their connections closed when a system is deleted.
+                var setupContainers = containers.Where((DataContainerReference dcr) => { return context.Project.GetContainerType(dcr) == "ACP.Addin:SetupContainer" || context.Project.GetContainerType(dcr) == "ACP.Addin:ResultsContainer"; });
                 foreach (DataContainerReference container in setupContainers)
                 {
                     IPC.Close(container, false);

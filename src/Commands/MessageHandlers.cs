@@ -145,10 +145,10 @@ namespace ACP.Commands
                     {
                         case "updated":
                             Console.WriteLine("Received Parameter Updated Message from ACP");
-                            // Needs the keyword plus at least two further parts. Parts without
+                            // Needs the keyword plus at least one further part. Parts without
                             // exactly one '=' are skipped, and a repeated name makes
                             // Dictionary.Add throw.
-                            if (split.Length > 2)
+                            if (split.Length > 1)
                             {
                                 var input = new Dictionary<string, string>();
                                 for(int i = 1; i < split.Length; i++)

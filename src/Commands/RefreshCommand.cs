@@ -224,16 +224,14 @@ namespace ACP.Commands
                         {
                             foreach (var refTransIDs in refEng.Value)
                             {
-                                // The match test ignores case, but string.Replace is
-                                // case-sensitive. A line that only matches with different casing
-                                // is written unchanged.
+                                // The match test and the replace both ignore case.
                                 if (line.IndexOf(refTransIDs, StringComparison.InvariantCultureIgnoreCase) == -1)
                                 {
                                     continue;
                                 }
 
                                 // Update line to include new data transfer ID
-                                line = line.Replace(refTransIDs, refEng.Key);
+                                line = line.Replace(refTransIDs, refEng.Key, StringComparison.InvariantCultureIgnoreCase);
                                 // Only the first matching previous ID of each material is replaced
                                 // per line. The outer loop still lets other materials replace
                                 // their own IDs on the same line.

@@ -495,7 +495,7 @@ namespace ACP.Commands
             {
                 Guid connectionKey;
                 DataReference upstreamContainerEntity;
-                bool shouldRunDesignModeler = true;
+                bool shouldRunDesignModeler = false;
 
                 // Dismiss if the container is one from an upstream, but not participating the GOF/OAF.
                 // This has to be checked here because the modifiedUpstreamContainerrs data takes the Geometry cells into account
@@ -561,8 +561,7 @@ namespace ACP.Commands
                     }
                 }
 
-                // Deactivation runs only if this method started DesignModeler for the source, and
-                // also when the default of true was never changed.
+                // Deactivation runs only if this method started DesignModeler for the source.
                 if (shouldRunDesignModeler)
                 {
                     DeactivateDesignModeler(context, source);

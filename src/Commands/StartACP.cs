@@ -289,7 +289,7 @@ namespace ACP.Commands
                 if (paramRefValue.IndexOf('[') > 0)
                     paramRefValue = paramRefValue.Substring(0, paramRefValue.IndexOf('[') - 1);
 
-                acpInputParameters += "'" + paramAdapterRef.Name + "':'" + paramRefValue + "', ";
+                acpInputParameters += "'" + paramAdapterRef.Name + "':'" + paramRefValue.Replace("\\", "\\\\").Replace("'", "\\'") + "', ";
             }
 
             Trace.WriteLine(String.Format("Collecting input parameters: {0}", acpInputParameters), "ACP");

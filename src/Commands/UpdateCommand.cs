@@ -75,20 +75,20 @@ namespace ACP.Commands
                 }
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 using (context.ContainerWriteLock(dataObject.Container.ContainerReference))
                 {
                     dataObject.SetProperty("ErrorDetected", ErrorState.Error);
                 }
 
-                // A failure is rethrown only when this call started the process; with a reused
-                // process the error state is recorded and the exception is swallowed.
+                // A failure is wrapped, with the original as its inner exception, when this call
+                // started the process; with a reused process it is rethrown as it is.
                 if (processId)
                 {
-                    throw new ApplicationException(Ansys.Core.Locale.Message.Format("At least one exception occurred during the update that made it impossible for ACP to complete the process. Please check the ACP log file for details."));
+                    throw new ApplicationException(Ansys.Core.Locale.Message.Format("At least one exception occurred during the update that made it impossible for ACP to complete the process. Please check the ACP log file for details."), e);
                 }
-
+                throw;
             }
             finally
             {

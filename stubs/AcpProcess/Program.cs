@@ -139,15 +139,15 @@ namespace AcpProcess
                 if (File.Exists(database)) Run(File.ReadAllLines(database));
             }
             var values = Regex.Match(replaced, @"'parameters':\{(.*?)\}");
-            foreach (Match value in Regex.Matches(values.Groups[1].Value, @"'([^']*)':'([^']*)'"))
+            foreach (Match value in Regex.Matches(values.Groups[1].Value, @"'([^']*)':'((?:[^'\\]|\\.)*)'"))
             {
                 var parameter = parameters.FirstOrDefault(p => p[0] == value.Groups[1].Value || p[6] == value.Groups[1].Value);
-                if (parameter != null) parameter[2] = value.Groups[2].Value.Trim();
+                if (parameter != null) parameter[2] = Unescape(value.Groups[2].Value).Trim();
             }
             if (first) Run(text.Substring(open.Index + open.Length).Split('\n'));
         }
 
-        private static string Unescape(string path) => path.Replace("\\\\", "\\");
+        private static string Unescape(string text) => Regex.Replace(text, @"\\(.)", "$1");
 
         /// <summary>Runs statements of the stand-in's language.</summary>
         private static void Run(IEnumerable<string> lines)

@@ -30,18 +30,25 @@ namespace ACP.Tests
         }
 
         [Fact]
-        public void UpdateWithoutOutputsMarksTheErrorOfTheRunningProcess()
+        public void UpdateWithoutOutputsFailsAndMarksTheError()
         {
             using (var test = new TestHost())
             {
                 var cell = UpstreamTests.FedSetup(test);
                 test.Invoke("RefreshSetup", ("Container", cell));
                 test.Invoke("StartACP", ("Container", cell), ("ACPMode", "pre"), ("AppendToRunScript", "no_outputs\n"));
-                test.Invoke("UpdateSetupCommand", ("Container", cell));
+                var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => test.Invoke("UpdateSetupCommand", ("Container", cell)));
+                Assert.Contains("no outputs were generated", error.Message);
                 var setup = test.SetupData(cell);
                 Assert.Equal(DataModel.ErrorState.Error, setup.ErrorDetected);
                 Assert.False(setup.OutputsGenerated);
                 Assert.True(IPC.Connections.ContainsKey(cell));
+
+                test.Invoke("ExitACP", ("Container", cell), ("Save", false));
+                File.WriteAllText(setup.ACPFileReference.GetProperty<string>(test.Host.Context, "Location"), "no_outputs\n");
+                var batch = Assert.Throws<System.ApplicationException>(() => test.Invoke("UpdateSetupCommand", ("Container", cell)));
+                Assert.Contains("no outputs were generated", batch.InnerException.Message);
+                Assert.False(IPC.Connections.ContainsKey(cell));
             }
         }
 
