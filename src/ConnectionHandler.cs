@@ -85,10 +85,10 @@ namespace ACP
         public void close()
         {
             // The reader holds the mutex while it blocks in Read and releases it only while
-            // dispatching a message. Close therefore waits until the reader is handling a message
-            // or has left its loop.
-            mutex.WaitOne();
+            // dispatching a message. Closing the socket first ends a blocked Read, so close then
+            // waits until the reader is handling a message or has left its loop.
             socket.Close();
+            mutex.WaitOne();
             mutex.ReleaseMutex();
         }
 
@@ -101,8 +101,9 @@ namespace ACP
             // Get network connection.
             NetworkStream netstream = new NetworkStream(socket);
             
-            // Continuously read connection.
+            // Continuously read connection. The mutex is held except while a message is dispatched.
             mutex.WaitOne();
+            bool held = true;
             // The loop ends when the socket disconnects or on the first exception.
             while (socket.Connected)
             {
@@ -110,10 +111,12 @@ namespace ACP
                 {
                     // Read received data and filter out terminating null characters.
                     byte[] buffer = new byte[IPC.bufferSize];
-                    // One Read is taken as one whole message of at most IPC.bufferSize bytes. The
-                    // byte count is not used, so the unused zero bytes are trimmed below.
-                    netstream.Read(buffer, 0, IPC.bufferSize);
+                    // One Read is taken as one whole message of at most IPC.bufferSize bytes, and the
+                    // unused zero bytes are trimmed below. A Read of nothing means the peer closed.
+                    if (netstream.Read(buffer, 0, IPC.bufferSize) <= 0)
+                        throw new System.IO.EndOfStreamException("Connection closed.");
                     mutex.ReleaseMutex();
+                    held = false;
                     string message = Encoding.ASCII.GetString(buffer);
                     message = message.TrimEnd(new char[] { (char)0 });
 
@@ -140,7 +143,7 @@ namespace ACP
                         if (errorHandlers != null)
                         {
                             // Remove "error" and trim.
-                            message = message.Replace("error", "").Trim();
+                            message = message.Substring("error".Length).Trim();
 
                             // Invoke error handlers.
                             var e = new ApplicationException(message);
@@ -154,7 +157,7 @@ namespace ACP
                         if (statusHandlers != null)
                         {
                             // Remove "status" and trim.
-                            message = message.Replace("status", "").Trim();
+                            message = message.Substring("status".Length).Trim();
 
                             // Invoke status message handlers.
                             statusHandlers(id, message, this);
@@ -167,7 +170,7 @@ namespace ACP
                         if (parameterHandlers != null)
                         {
                             // Remove "parameter" and trim.
-                            message = message.Replace("parameter", "").Trim();
+                            message = message.Substring("parameter".Length).Trim();
 
                             // Determine also value index from message.
                             index = message.IndexOf(',');
@@ -225,6 +228,7 @@ namespace ACP
                     }
                     // Reacquired before the Connected check and the next blocking Read.
                     mutex.WaitOne();
+                    held = true;
                 }
 
                 // Catch all exceptions that may occur upon reading the IPC connection.
@@ -239,7 +243,8 @@ namespace ACP
                     break;
                 }
             }
-            mutex.ReleaseMutex();
+            if (held)
+                mutex.ReleaseMutex();
         }
 
         /// <summary>
@@ -457,6 +462,7 @@ namespace ACP
             {
                 this.message = message;
                 this.event_.Set();
+                unbind(connection);
             }
         }
         
@@ -470,7 +476,18 @@ namespace ACP
             {
                 this.exception = ex;
                 this.event_.Set();
+                unbind(connection);
             }
+        }
+
+        /// <summary>
+        /// Unbinds the events once the reply or the error has arrived.
+        /// </summary>
+        private void unbind(ConnectionHandler connection)
+        {
+            connection.statusMessageReceived -= test;
+            connection.parameterMessageReceived -= test;
+            connection.failed -= failed;
         }
     }
 }

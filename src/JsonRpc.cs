@@ -53,10 +53,10 @@ namespace ACP
             object method = json[ "method" ];
             Method = (string)Convert.ChangeType(method, typeof(string));
 
-            // "params" must be present and an array. An object (named params) fails the cast, and
-            // a missing member leaves a null.
+            // "params" must be an array when present; an object (named params) fails the cast, and
+            // a missing member gives no arguments.
             JsonArray paramsArray = (JsonArray)json[ "params" ];
-            Args = paramsArray.ToArray();
+            Args = paramsArray == null ? new object[0] : paramsArray.ToArray();
 
             object id = json[ "id" ];
 

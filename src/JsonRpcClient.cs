@@ -97,8 +97,9 @@ namespace ACP
             // as the handshake. Taken before the poller starts, which replaces the entry on receipt.
             var handshake = _pendingReplies[Guid.Empty].Task;
 
-            // Start poller event handler
+            // Start poller event handler; once Dispose stops it, it is disposed as its loop ends.
             var thread = Task.Factory.StartNew(_poller.Run, TaskCreationOptions.LongRunning);
+            thread.ContinueWith(t => _poller.Dispose());
 
             if (!handshake.Wait(TimeSpan.FromSeconds(timeout)))
             {
@@ -248,8 +249,8 @@ namespace ACP
         /// <returns></returns>
         public T[] Unmarshal<T>(object[] array)
         {
-            // Convert.ChangeType needs IConvertible items, so nested arrays or objects throw here.
-            return Array.ConvertAll(array, item => (T)Convert.ChangeType(item, typeof(T)));
+            // Each item goes through the object overload, so nested arrays and enums convert too.
+            return Array.ConvertAll(array, item => Unmarshal<T>(item));
         }
 
         /// <summary>
@@ -353,6 +354,9 @@ namespace ACP
         /// <returns></returns>
         public virtual T Invoke<T>(string method, object[] args)
         {
+            // A disposed client's poller no longer sends, so the call would never be answered.
+            if (_disposed)
+                throw new ObjectDisposedException(GetType().Name);
             // Build the request
             JsonRpcRequest request = new JsonRpcRequest { Method = method, Args = args.Select(Marshal).ToArray(), UniqueId = GetUniqueId() };
             // Serialized on the calling thread; only the send itself moves to the poller thread.
@@ -390,8 +394,8 @@ namespace ACP
 
             try
             {
-                // Blocks the caller, with no timeout, until a reply arrives or the process exits;
-                // calling this from the poller thread deadlocks.
+                // Blocks the caller, with no timeout, until a reply arrives, the process exits or the
+                // client is disposed; calling this from the poller thread deadlocks.
                 var reader = new StringReader(System.Text.Encoding.UTF8.GetString(tcs.Task.Result));
                 var result = Unmarshal<T>(ParseResponse(reader).Result);
                 return result;
@@ -463,10 +467,10 @@ namespace ACP
                 NotificationEventHandler handler = NotificationReceived;
                 if (handler != null && EnableRaisingEvents)
                 {
-                    var reader = new StringReader(System.Text.Encoding.UTF8.GetString(task.Result));
-                    var notification = ParseRequest(reader);
                     try
                     {
+                        var reader = new StringReader(System.Text.Encoding.UTF8.GetString(task.Result));
+                        var notification = ParseRequest(reader);
                         handler(this, new NotificationEventArgs
                         {
                             Method = notification.Method,
@@ -476,7 +480,8 @@ namespace ACP
                     }
                     catch (Exception ex)
                     {
-                        // A handler that fails is reported like a failed call, not lost in the poller's task.
+                        // A notification that fails to parse, or a handler that fails, is reported like a
+                        // failed call, not lost in the poller's task.
                         ExceptionOccured?.Invoke(this, new ExceptionEventArgs { Exception = ex });
                     }
                 }
@@ -504,18 +509,22 @@ namespace ACP
             {
                 // Dispose process if the pair socket is not disposed yet
                 // In some extreme situation where Shutdown is not called in child process
-                _process.Dispose();
+                _process?.Dispose();
 
                 // The socket is removed and disposed on the poller thread, queued before StopAsync
-                // so it runs before the poller stops.
+                // so it runs before the poller stops; calls still waiting for a reply fail.
                 var dispose = new Task(() =>
                 {
                     _poller.Remove(_socket);
                     _socket.Dispose();
+                    foreach (var pending in _pendingReplies.Where(p => p.Key != Guid.Empty))
+                        pending.Value.TrySetException(new ObjectDisposedException(GetType().Name));
                 });
 
-                dispose.Start(_poller);
-                _poller.StopAsync();
+                // A client that never connected has no poller.
+                if (_poller != null)
+                    dispose.Start(_poller);
+                _poller?.StopAsync();
 
                 NotificationReceived = null;
                 ExceptionOccured = null;

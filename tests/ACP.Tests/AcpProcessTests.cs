@@ -27,6 +27,8 @@ namespace ACP.Tests
                 test.Invoke("ExitACP", ("Container", cell), ("Save", true));
                 Assert.False(IPC.Connections.ContainsKey(cell));
                 Assert.Contains("parameter p1 Thickness 1.5 mm input double", File.ReadAllLines(acpFile));
+                var call = System.Threading.Tasks.Task.Run(() => client.Invoke<object>("save", new object[0]));
+                Assert.IsType<System.ObjectDisposedException>(Assert.Throws<System.AggregateException>(() => call.Wait(10000)).InnerException);
             }
         }
 
