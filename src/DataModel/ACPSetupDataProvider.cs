@@ -70,6 +70,7 @@ namespace ACP.DataModel
 		protected bool RequiredOutputsGenerated()
 	    {
 	        DataReference sectionFile;
+	        string fileLocation;
 	        using (CurrentContext.AsQueryContext.ContainerReadLock(Container.ContainerReference))
 	        {
 	            // With two or more connections, an earlier connection has already caused the
@@ -83,10 +84,9 @@ namespace ACP.DataModel
 	            {
 	                return false;
 	            }
+	            // The location is read under the lock too, while the reference is known to be alive.
+	            fileLocation = Ansys.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, sectionFile, "Location");
 	        }
-	        // The location is read after the lock is released; only the reference is copied under
-	        // the lock.
-	        string fileLocation = Ansys.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, sectionFile, "Location");
 	        if (!string.IsNullOrEmpty(fileLocation))
 	        {
 	            return File.Exists(fileLocation);

@@ -153,8 +153,8 @@ namespace ACP.DataModel
 
 			SetupDataObject setupData = Utilities.GetSetupDataObjectFromContainerRef(context, this.Container.ContainerReference);
 			// The transfer list is copied into the entity's AuxiliaryFiles, and an empty set is
-			// used when no transfers exist.
-			DataReferenceSet files = setupData.CDBTransfers.Count > 0 ? new DataReferenceSet(setupData.CDBTransfers) : new DataReferenceSet();
+			// used when no transfers exist or the list is null.
+			DataReferenceSet files = setupData.CDBTransfers != null && setupData.CDBTransfers.Count > 0 ? new DataReferenceSet(setupData.CDBTransfers) : new DataReferenceSet();
 			DataModelHelper.SetProperty(context, dataRequest.Entity, "AuxiliaryFiles", files);
 			DataModelHelper.SetProperty(context, dataRequest.Entity, "AllowRenumbering", setupData.AllowRenumbering);
 			// Build CompositeSectionFiles DataReferenceSet
@@ -178,7 +178,7 @@ namespace ACP.DataModel
 			DataModelHelper.SetProperty(context, dataRequest.Entity, "CompositeSectionFiles", files);
 
 			// Only the first transfer file is used as the value of the dataType property.
-			if (setupData.CDBTransfers.Count > 0)
+			if (setupData.CDBTransfers != null && setupData.CDBTransfers.Count > 0)
 			{
 				DataModelHelper.SetProperty(context, dataRequest.Entity, dataType, setupData.CDBTransfers[0]);
 			}
@@ -227,6 +227,8 @@ namespace ACP.DataModel
 
 			foreach (var pair in _dataTypeToRequests)
 			{
+				// A request whose entity was not found on load has no entity to save.
+				if (pair.Value.Entity == null) continue;
 				Dictionary <string, object> entityDataContainer = new Dictionary <string, object>();
 				// Containers are saved by type and name, not by reference, and the load step
 				// resolves them again by that pair.
@@ -304,8 +306,8 @@ namespace ACP.DataModel
 					IEnumerable<DataContainerReference> entityDCRs = context.Project.GetContainersByType((string)entityDataContainer["EntityContainerType"]);
 					var entityDcrName = (string)entityDataContainer["EntityContainerName"];
 					var entityDCR = entityDCRs.FirstOrDefault(dcr => dcr.Name == entityDcrName);
-					// If the producing container cannot be found, the whole type is skipped, which
-					// leaves its connection GUIDs in the second map without a request.
+					// If the producing container cannot be found, the whole type is skipped, and
+					// its connection GUIDs are skipped with it below.
 					if (entityDCR == null) // Not Found!!
 					{
 						ErrorHelper.PublishErrorMessage(Message.Format("Some errors were detected when processing the connections of the ACP System. Please unlink and re-link all connections from and to this ACP System."));
@@ -358,9 +360,11 @@ namespace ACP.DataModel
 				foreach (var pair in connectionToDataType)
 				{
 					string guid = pair.Key;
-					// Drops the four-character "GUID" prefix added when saving.
+					// Drops the four-character "GUID" prefix added when saving. A GUID whose type
+					// has no request was skipped above and is left out.
 					guid = guid.Remove(0, 4);
-					_connectionToDataTypes[new Guid(guid)] = (string)pair.Value;
+					if (_dataTypeToRequests.ContainsKey((string)pair.Value))
+						_connectionToDataTypes[new Guid(guid)] = (string)pair.Value;
 				}
 			}
 		}

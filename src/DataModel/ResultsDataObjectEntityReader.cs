@@ -19,7 +19,7 @@ namespace ACP.DataModel
         {
             if ((entityReference.Type != TypeString))
             {
-                throw new System.ArgumentException("entityReference", ("Expected entity of type ResultsDataObject, got " + entityReference.DataIdentifier));
+                throw new System.ArgumentException(("Expected entity of type ResultsDataObject, got " + entityReference.DataIdentifier), "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

@@ -21,13 +21,13 @@ namespace ACP.DataModel
 
 		protected override IEnumerable<ApplicabilityFilter> RegisterApplicabilityFilters()
 		{
-			// The two filters have complementary predicates and the same hide action, so
-			// "AllowRenumbering" is hidden whether or not a downstream solid model is connected.
+			// The two filters have complementary predicates: "AllowRenumbering" is shown when a
+			// downstream solid model is connected and hidden otherwise.
 			yield return new ApplicabilityFilter(
 				typeof(SetupDataObject).Name,
 				HasDownstreamSolidModelConnections,
 				ExtractSetupDataObject,
-				HideOption,
+				ShowOption,
 				new List<string> { "AllowRenumbering" },
 				true
 			);

@@ -611,6 +611,7 @@ namespace ACP.DataModel
             // and each later check can turn it back to false while adding its own message. Several
             // errors can accumulate.
             ErrorPair ep = new ErrorPair(false, Message.Format("The input mesh file could not be found."));
+            IStgFileCpp file = null;
             try
             {
                 // A path that does not exist is not an exception. The initial "could not be found"
@@ -621,7 +622,7 @@ namespace ACP.DataModel
                     ep.Value = string.Empty;
 
                     // Check the global structure of the MESH CAE file
-                    IStgFileCpp file = new StgFileCppImpl();
+                    file = new StgFileCppImpl();
 
                     // The file is opened before IsStorageFile is checked, so a non-storage file is
                     // still opened here.
@@ -785,8 +786,6 @@ namespace ACP.DataModel
                         }
                         else
                         {
-                            // Only this branch closes the file itself.
-                            file.Close();
                             ep.Key = false;
                             ep.AddError(Message.Format("There is no data contained in the input mesh file"));
                         }
@@ -803,6 +802,12 @@ namespace ACP.DataModel
                 // Any exception from the storage layer replaces all collected errors with one
                 // generic failure.
                 return new ErrorPair(false, Message.Format("Unable to validate the input mesh file"));
+            }
+            finally
+            {
+                // The file is closed on every path, whatever the validation found.
+                if (file != null)
+                    file.Close();
             }
 
             return ep;
@@ -988,6 +993,7 @@ namespace ACP.DataModel
 
                 rootGroup.Close();
             }
+            file.Close();
 
             // The key joins the five units in list order. For example, m, kg, C, s with no force
             // unit gives "m,kg,C,s," and maps to MKS. Any other combination, including a file

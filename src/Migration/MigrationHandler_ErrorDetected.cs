@@ -51,13 +51,15 @@ namespace ACP.Migration
                             string[] split = methodResultMemberData.ResultObject.Split(',');
 
                             // Member data is a flat "key: value" list split on commas, so a value
-                            // containing a comma or a colon would be split incorrectly.
-                            foreach (string[] parts in split.Where(data => data.Contains("ErrorDetected")).Select(part => part.Split(':')))
+                            // containing a comma or a colon would be split incorrectly. Only the entry
+                            // whose key is ErrorDetected is taken, not ErrorDetectedLog.
+                            foreach (string[] parts in split.Where(data => data.Split(':')[0].Trim(' ', '{', '"') == "ErrorDetected").Select(part => part.Split(':')))
                             {
                                 // Values carry a leading space after the colon, e.g.
-                                // "ErrorDetected: True" gives " True"; a value already migrated
-                                // falls to the default and becomes NoError.
-                                switch (parts[1])
+                                // "ErrorDetected: True" gives " True", and the last entry's closing
+                                // brace is dropped; a value already migrated falls to the default
+                                // and becomes NoError.
+                                switch (parts[1].TrimEnd('}'))
                                 {
                                     case " False":
                                         update = true;
@@ -84,7 +86,7 @@ namespace ACP.Migration
 
                                 foreach (string data in split)
                                 {
-                                    if (!data.Contains("ErrorDetected"))
+                                    if (data.Split(':')[0].Trim(' ', '{', '"') != "ErrorDetected")
                                     {
                                         sb.Append(data);
                                     }

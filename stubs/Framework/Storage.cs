@@ -78,7 +78,9 @@ namespace Ansys.Core.Addins
                 }
                 var container = (DataObjectContainer)Addin.CreateContainer(type);
                 var reference = Project.AddContainer(container, name, null);
-                foreach (var item in element.Elements("Object")) Load(item, container, reference);
+                // What objects added to their persisted form is processed once the whole container is loaded.
+                var loaded = element.Elements("Object").Select(item => (item, entity: Load(item, container, reference))).Where(l => l.entity != null).ToList();
+                foreach (var (item, entity) in loaded) entity.ProcessAugmentedPersistedData(AugmentedOf(item), Context);
                 Addin.OnContainerLoad(container, reference, new PersistenceContext());
                 var template = Project.Schematic.GetDataObjectsByType<TemplateEntity>().First(t => t.Record.Roles.TryGetValue("Creating", out var c) && Commands.Creates(c, type));
                 AddSystem(name, template, (string)element.Attribute("system") ?? type, type == "ACP.Addin:SetupContainer" ? "Setup" : "Results", reference);
@@ -162,7 +164,7 @@ namespace Ansys.Core.Addins
             return values;
         }
 
-        private void Load(XElement element, DataObjectContainer container, DataContainerReference reference)
+        private DataObject Load(XElement element, DataObjectContainer container, DataContainerReference reference)
         {
             var type = (string)element.Attribute("class-type");
             var name = (string)element.Attribute("sub-name");
@@ -170,7 +172,7 @@ namespace Ansys.Core.Addins
                 && (t.GetCustomAttribute<DataEntityAttribute>()?.Name ?? t.Name) == type && t.GetConstructor(new[] { typeof(string), typeof(DataObjectContainer) }) != null);
             var item = entityType != null ? (DataObject)Activator.CreateInstance(entityType, name, container)
                 : type == "ParameterAdapter" ? new DynamicDataObject(type, name, container) : null;
-            if (item == null) return;
+            if (item == null) return null;
             var data = helper.ConvertStringToDictionary((string)element.Attribute("member-data") ?? "{}");
             foreach (DictionaryEntry pair in data)
             {
@@ -179,7 +181,7 @@ namespace Ansys.Core.Addins
                 if ((member != null && !(member is PropertyInfo property && !property.CanWrite)) || item is DynamicDataObject)
                     item.SetProperty(key, FromText((string)pair.Value, member == null ? typeof(object) : PropertyValues.MemberType(member), reference));
             }
-            item.ProcessAugmentedPersistedData(AugmentedOf(element), Context);
+            return item;
         }
 
         /// <summary>A value as the project file writes it; null for what it does not keep.</summary>
@@ -211,7 +213,8 @@ namespace Ansys.Core.Addins
             {
                 var items = text.Trim('[', ']').Split(';').Select(t => t.Trim()).Where(t => t.Length > 0);
                 if (type == typeof(List<string>)) return items.Select(t => (string)FromText(t, typeof(string), container)).ToList();
-                return items.Select(t => FromText(t, typeof(DataReference), container)).OfType<DataReference>().ToList();
+                var references = items.Select(t => FromText(t, typeof(DataReference), container)).OfType<DataReference>().ToList();
+                return type == typeof(DataReferenceSet) ? new DataReferenceSet(references) : references;
             }
             if (text.StartsWith("\"")) text = text.Trim('"');
             if (text.StartsWith("file:"))

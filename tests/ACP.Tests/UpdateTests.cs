@@ -104,6 +104,7 @@ namespace ACP.Tests
                 var cell = UpstreamTests.FedSetup(test);
                 var solid = test.Host.CreateDownstream("Solid", cell, "SolidSectionData", "InputFile");
                 var shell = test.Host.CreateDownstream("Shell", cell, "EnhancedModelData", "EnhancedModelData");
+                Assert.Contains("AllowRenumbering", test.Host.VisibleProperties(cell));
                 var error = Assert.Throws<Ansys.Core.Commands.UserReadableFailureException>(() => test.Invoke("UpdateSetupCommand", ("Container", cell)));
                 Assert.Contains("Solid models not generated for downstream systems", error.Message);
 
