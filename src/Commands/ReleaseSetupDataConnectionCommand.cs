@@ -32,9 +32,9 @@ namespace ACP.Commands
         public void Execute(IFullContext context)
         {
             // Binds the stored reference to the mesh entity, which then releases the connection
-            // identified by ConnectionKey.
+            // identified by ConnectionKey; an entity that no longer binds has nothing to release.
             var entity = DataModelHelper.TryBind<ACP.DataModel.ACPCDBEntity>(context, Entity);
-            entity.ReleaseDataConnection(context, ConnectionKey);
+            entity?.ReleaseDataConnection(context, ConnectionKey);
         }
     }
 }
