@@ -523,8 +523,10 @@ namespace ACP
 
                 // A client that never connected has no poller.
                 if (_poller != null)
+                {
                     dispose.Start(_poller);
-                _poller?.StopAsync();
+                    _poller.StopAsync();
+                }
 
                 NotificationReceived = null;
                 ExceptionOccured = null;

@@ -1003,7 +1003,7 @@ namespace ACP.Commands
             if (containers != null)
             {
                 // Setup and results containers have their connections closed when a system is deleted.
-                var setupContainers = containers.Where((DataContainerReference dcr) => { return context.Project.GetContainerType(dcr) == "ACP.Addin:SetupContainer" || context.Project.GetContainerType(dcr) == "ACP.Addin:ResultsContainer"; });
+                var setupContainers = containers.Where((DataContainerReference dcr) => { string type = context.Project.GetContainerType(dcr); return type == "ACP.Addin:SetupContainer" || type == "ACP.Addin:ResultsContainer"; });
                 foreach (DataContainerReference container in setupContainers)
                 {
                     IPC.Close(container, false);

@@ -49,11 +49,12 @@ namespace ACP.Migration
                             // ErrorDetectedLog (no display string UUID)
                             // New: Add Custom Data - Error Detected (No Error/Error/Warning)
                             string[] split = methodResultMemberData.ResultObject.Split(',');
+                            Func<string, bool> isErrorDetected = data => data.Split(':')[0].Trim(' ', '{', '"') == "ErrorDetected";
 
                             // Member data is a flat "key: value" list split on commas, so a value
                             // containing a comma or a colon would be split incorrectly. Only the entry
                             // whose key is ErrorDetected is taken, not ErrorDetectedLog.
-                            foreach (string[] parts in split.Where(data => data.Split(':')[0].Trim(' ', '{', '"') == "ErrorDetected").Select(part => part.Split(':')))
+                            foreach (string[] parts in split.Where(isErrorDetected).Select(part => part.Split(':')))
                             {
                                 // Values carry a leading space after the colon, e.g.
                                 // "ErrorDetected: True" gives " True", and the last entry's closing
@@ -86,7 +87,7 @@ namespace ACP.Migration
 
                                 foreach (string data in split)
                                 {
-                                    if (data.Split(':')[0].Trim(' ', '{', '"') != "ErrorDetected")
+                                    if (!isErrorDetected(data))
                                     {
                                         sb.Append(data);
                                     }
