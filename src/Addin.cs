@@ -88,7 +88,7 @@ namespace ACP
             // registered, but migrations and event handlers still are.
             if (IsACPInstalled(context))
             {
-                // load the TMPFOLDERACP templates
+                // load the ACP templates
                 TemplateHandler = TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context,
                        System.IO.Path.Combine(Ansys.Utilities.ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/ACP"), "ACPTemplates.xml"),
                        new TemplatesLoader.SystemTemplateRegistrationPredicate(AddinIsRegistered));
@@ -106,8 +106,8 @@ namespace ACP
             }
             this.eventHandlers = new ACP.Commands.FrameworkEventHandlers();
 
-            MigrationHandler_ErrorDetected handlerEMC1 = new MigrationHandler_ErrorDetected();
-            context.MigrationManager.RegisterMigrationHandler(handlerEMC1);
+            MigrationHandler_ErrorDetected handlerErrorDetected = new MigrationHandler_ErrorDetected();
+            context.MigrationManager.RegisterMigrationHandler(handlerErrorDetected);
 
             MigrationHandler_ModifyEntityProperties handlerSolidSection = new MigrationHandler_ModifyEntityProperties(
                 Owned.By<Addin>("MigrateSetupDataSolidModelRenumberingProperty"),
@@ -421,12 +421,10 @@ namespace ACP
         /// </returns>
         private bool IsACPInstalled(AddinLoadContext context)
         {
-            bool found = true;
             string acpRoot = Addin.ACPInstallDirectory;
             // Reading ACPInstallDirectory can throw UserReadableFailureException here when
             // ACP182_DIR names a missing directory.
-            found = Directory.Exists(acpRoot);
-            return found;
+            return Directory.Exists(acpRoot);
         }
     }
 }

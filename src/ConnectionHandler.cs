@@ -39,7 +39,7 @@ namespace ACP
         /// <summary>
         /// Background thread to handle messages.
         /// </summary>
-        private Thread bgsrv;
+        private Thread backgroundThread;
         
         /// <summary>
         /// Event handlers.
@@ -75,8 +75,8 @@ namespace ACP
             this.containerObject = containerObject;
             this.context = context;
             this.mutex = new Mutex();
-            this.bgsrv = new Thread(run);
-            this.bgsrv.Start();
+            this.backgroundThread = new Thread(run);
+            this.backgroundThread.Start();
         }
 
         /// <summary>
@@ -424,8 +424,8 @@ namespace ACP
             this.event_ = new System.Threading.ManualResetEvent(false);
                
             // Bind events and delegates.
-            connection.statusMessageReceived += new ConnectionHandler.StatusMessageReceivedHandler(test);
-            connection.parameterMessageReceived += new ConnectionHandler.ParameterMessageReceivedHandler(test);
+            connection.statusMessageReceived += new ConnectionHandler.StatusMessageReceivedHandler(messageReceived);
+            connection.parameterMessageReceived += new ConnectionHandler.ParameterMessageReceivedHandler(messageReceived);
             connection.failed += new ConnectionHandler.ErrorHandler(failed);
         }
         
@@ -454,7 +454,7 @@ namespace ACP
         /// <summary>
         /// Test event mechanism for a given received message.
         /// </summary>
-        private void test(string id, string message, ConnectionHandler connection)
+        private void messageReceived(string id, string message, ConnectionHandler connection)
         {
             // Status and parameter replies are matched by id; the first matching one sets the
             // event.
@@ -485,8 +485,8 @@ namespace ACP
         /// </summary>
         private void unbind(ConnectionHandler connection)
         {
-            connection.statusMessageReceived -= test;
-            connection.parameterMessageReceived -= test;
+            connection.statusMessageReceived -= messageReceived;
+            connection.parameterMessageReceived -= messageReceived;
             connection.failed -= failed;
         }
     }

@@ -22,7 +22,7 @@ namespace ACP
 	    public const string InvalidFormat="The input mesh file has an invalid format.";
 	    public const string NoData="There is no data contained in the input mesh file";
 	    public const string NoMeshesFound="No Mesh information was found in the input mesh file";
-	    public const string NoNodesLables="No node label information was found in the input file";
+	    public const string NoNodesLabels="No node label information was found in the input file";
 	    public const string NoNodesLocations="No node location information was found in the input file.";
 	    /// <summary>
 	    /// Node labels and node locations are paired one to one, so their counts must be equal.

@@ -98,8 +98,8 @@ namespace ACP
             var handshake = _pendingReplies[Guid.Empty].Task;
 
             // Start poller event handler; once Dispose stops it, it is disposed as its loop ends.
-            var thread = Task.Factory.StartNew(_poller.Run, TaskCreationOptions.LongRunning);
-            thread.ContinueWith(t => _poller.Dispose());
+            var pollerTask = Task.Factory.StartNew(_poller.Run, TaskCreationOptions.LongRunning);
+            pollerTask.ContinueWith(t => _poller.Dispose());
 
             if (!handshake.Wait(TimeSpan.FromSeconds(timeout)))
             {
@@ -270,16 +270,16 @@ namespace ACP
                     var jsonArray = (JsonArray)o;
                     // Looked up by parameter type to pick the object[] overload out of the three
                     // Unmarshal methods.
-                    var Unmarshal = GetType().GetMethod("Unmarshal", new Type[] { typeof(object[]) });
-                    var genericSpecialized = Unmarshal.MakeGenericMethod(typeof(T).GetElementType());
+                    var unmarshal = GetType().GetMethod("Unmarshal", new Type[] { typeof(object[]) });
+                    var genericSpecialized = unmarshal.MakeGenericMethod(typeof(T).GetElementType());
                     return (T)genericSpecialized.Invoke(this, new[] { jsonArray.ToArray() });
                 }
 
                 if (typeof(T).IsGenericType && typeof(T).GetGenericTypeDefinition() == typeof(IEnumerable<>))
                 {
                     var jsonArray = (JsonArray)o;
-                    var Unmarshal = GetType().GetMethod("Unmarshal", new Type[] { typeof(IEnumerable) });
-                    var genericSpecialized = Unmarshal.MakeGenericMethod(typeof(T).GetGenericArguments()[0]);
+                    var unmarshal = GetType().GetMethod("Unmarshal", new Type[] { typeof(IEnumerable) });
+                    var genericSpecialized = unmarshal.MakeGenericMethod(typeof(T).GetGenericArguments()[0]);
                     return (T)genericSpecialized.Invoke(this, new object[] { jsonArray });
                 }
 
@@ -397,8 +397,7 @@ namespace ACP
                 // Blocks the caller, with no timeout, until a reply arrives, the process exits or the
                 // client is disposed; calling this from the poller thread deadlocks.
                 var reader = new StringReader(System.Text.Encoding.UTF8.GetString(tcs.Task.Result));
-                var result = Unmarshal<T>(ParseResponse(reader).Result);
-                return result;
+                return Unmarshal<T>(ParseResponse(reader).Result);
             }
             catch (AggregateException ex)
             {

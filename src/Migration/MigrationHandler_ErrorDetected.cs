@@ -28,9 +28,9 @@ namespace ACP.Migration
 
             if (storage.Name == "Container")
             {
-                var methodResult = storage.TryReadString("container-type");
+                var containerTypeResult = storage.TryReadString("container-type");
 
-                if (methodResult.Success && (methodResult.ResultObject == "ACP.Addin:SetupContainer" || methodResult.ResultObject == "ACP.Addin:ResultsContainer"))
+                if (containerTypeResult.Success && (containerTypeResult.ResultObject == "ACP.Addin:SetupContainer" || containerTypeResult.ResultObject == "ACP.Addin:ResultsContainer"))
                 {
                     // The matched writer is edited in place, then deleted and reinserted into
                     // storage.
@@ -38,9 +38,9 @@ namespace ACP.Migration
 
                     if (writer != null)
                     {
-                        var methodResultMemberData = writer.TryReadString("member-data");
+                        var memberDataResult = writer.TryReadString("member-data");
 
-                        if (methodResultMemberData.Success)
+                        if (memberDataResult.Success)
                         {
                             var replacement = string.Empty;
                             var update = false;
@@ -48,7 +48,7 @@ namespace ACP.Migration
                             // Old: Add Custom Data - Error Detected (True/False)
                             // ErrorDetectedLog (no display string UUID)
                             // New: Add Custom Data - Error Detected (No Error/Error/Warning)
-                            string[] split = methodResultMemberData.ResultObject.Split(',');
+                            string[] split = memberDataResult.ResultObject.Split(',');
                             Func<string, bool> isErrorDetected = data => data.Split(':')[0].Trim(' ', '{', '"') == "ErrorDetected";
 
                             // Member data is a flat "key: value" list split on commas, so a value

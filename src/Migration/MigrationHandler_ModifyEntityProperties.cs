@@ -47,17 +47,17 @@ namespace ACP.Migration
                 return true;
             }
 
-            bool thisOne = false;
+            bool isModifiedType = false;
             foreach (string typeName in ClassTypes)
             {
-                thisOne = classTypeResult.ResultObject == typeName;
-                if (thisOne)
+                isModifiedType = classTypeResult.ResultObject == typeName;
+                if (isModifiedType)
                 {
                     break;
                 }
             }
 
-            if (thisOne == false)
+            if (isModifiedType == false)
             {
                 return true;
             }

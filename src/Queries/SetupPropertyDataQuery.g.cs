@@ -25,8 +25,8 @@ namespace ACP.Queries
             if (_dataTargetContainerObj_ == null)
                 return;
             var targetDataObject = _dataTargetContainerObj_.GetDataObjectsByType<ACP.DataModel.SetupDataObject>()[0];
-            var rediTargetRef = targetDataObject.GetDataReference();
-            Ansys.Core.Commands.Output.SetIfNotNull(PropertiesEntity, rediTargetRef);
+            var targetDataReference = targetDataObject.GetDataReference();
+            Ansys.Core.Commands.Output.SetIfNotNull(PropertiesEntity, targetDataReference);
         #endregion
 		}
 
