@@ -525,7 +525,7 @@ namespace ACP.DataModel
         /// <param name="context">Current protected context</param>
         /// <param name="container">Container in question</param>
         /// <returns></returns>
-        public static bool IsContainerUnfufilled(IProtectedContext context, DataContainerReference container)
+        public static bool IsContainerUnfulfilled(IProtectedContext context, DataContainerReference container)
         {
             return GetCellState(context, container) == Ansys.ProjectSchematic.State.Unfulfilled;
         }
@@ -536,10 +536,10 @@ namespace ACP.DataModel
         /// <param name="context">Current protected context</param>
         /// <param name="containers">List of containers in question</param>
         /// <returns></returns>
-        public static bool IsAnyContainerUnfufilled(IProtectedContext context, List<DataContainerReference> containers)
+        public static bool IsAnyContainerUnfulfilled(IProtectedContext context, List<DataContainerReference> containers)
         {
             // An empty list gives false.
-            return containers.Any(container => IsContainerUnfufilled(context, container));
+            return containers.Any(container => IsContainerUnfulfilled(context, container));
         }
 
         /// <summary>
@@ -548,10 +548,10 @@ namespace ACP.DataModel
         /// <param name="context">Current protected context</param>
         /// <param name="containers">List of containers in question</param>
         /// <returns></returns>
-        public static bool AreAllContainersUnfufilled(IProtectedContext context, List<DataContainerReference> containers)
+        public static bool AreAllContainersUnfulfilled(IProtectedContext context, List<DataContainerReference> containers)
         {
             // An empty list gives true, because All over no items is true.
-            return containers.All(container => IsContainerUnfufilled(context, container));
+            return containers.All(container => IsContainerUnfulfilled(context, container));
         }
 
         #endregion

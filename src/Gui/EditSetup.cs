@@ -50,7 +50,7 @@ namespace ACP.Gui
                 // See if starting upstream containers needs to happen first (i.e. all containers in this system)                
                 List<DataContainerReference> allContainers = Utilities.GetAllContainersInSystem(context.CommandContext, Utilities.GetSystemForContainer(context.CommandContext, containerRef));
                 // If the user just added the component, nothing is ready to run at this point, so inform the user.
-                if (Utilities.AreAllContainersUnfufilled(context.CommandContext, allContainers))
+                if (Utilities.AreAllContainersUnfulfilled(context.CommandContext, allContainers))
                 {
                     // Returning here skips both the refresh and the launch.
                     MessageBox.Show(UIManager.Instance.MainWindow.Window, Message.Format("Upstream data is required in order to perform this operation."), "ANSYS Workbench", MessageBoxType.OK);
@@ -79,7 +79,7 @@ namespace ACP.Gui
                     // If this setup container is unfulfilled, every component in the system is
                     // refreshed, and all but the setup container are also updated. Otherwise only
                     // this container is refreshed.
-                    if (Utilities.IsContainerUnfufilled(context.CommandContext, containerRef))
+                    if (Utilities.IsContainerUnfulfilled(context.CommandContext, containerRef))
                     {
                         statusBar.UpdateStatusMessage(Message.Format("Starting ACP....Updating Upstream Containers"));
                         foreach (DataContainerReference dcr in allContainers)

@@ -70,7 +70,7 @@ namespace ACP.Gui
                 // See if starting upstream containers needs to happen first (i.e. all containers in this system)                
                 List<DataContainerReference> allContainers = Utilities.GetAllContainersInSystem(context.CommandContext, Utilities.GetSystemForContainer(context.CommandContext, containerRef));
                 // If the user just added the component, nothing is ready to run at this point, so inform the user.
-                if (Utilities.AreAllContainersUnfufilled(context.CommandContext, allContainers))
+                if (Utilities.AreAllContainersUnfulfilled(context.CommandContext, allContainers))
                 {
                     MessageBox.Show(UIManager.Instance.MainWindow.Window, Message.Format("Upstream data is required in order to perform this operation."), "ANSYS Workbench", MessageBoxType.OK);
                     return;
