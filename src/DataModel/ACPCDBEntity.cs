@@ -93,8 +93,7 @@ namespace ACP.DataModel
 			{
 				// The key returned here is the only handle the caller has for RetrieveData and
 				// ReleaseDataConnection.
-				System.Guid key = dsConnections.AddConnection(context, objRef, dataType);
-            	return key;
+				return dsConnections.AddConnection(context, objRef, dataType);
 			}
 			else
 			{

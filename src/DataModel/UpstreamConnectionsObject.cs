@@ -479,8 +479,7 @@ namespace ACP.DataModel
                     // "Ansys.Simulation.Core.Addin:SimulationModel".
                     if (containerType.StartsWith("Ans."))
                     {
-                        string tmp = "Ansys" + containerType.Substring(3);
-                        containerType = tmp;
+                        containerType = "Ansys" + containerType.Substring(3);
                     }
 
                     var containerList = new List<DataContainerReference>(context.Project.GetContainersByType(containerType));
@@ -530,8 +529,7 @@ namespace ACP.DataModel
                     containerList.Clear();
                     if (containerType.StartsWith("Ans."))
                     {
-                        string tmp = "Ansys" + containerType.Substring(3);
-                        containerType = tmp;
+                        containerType = "Ansys" + containerType.Substring(3);
                     }
                     containerList.AddRange(context.Project.GetContainersByType(containerType));
 
@@ -572,10 +570,10 @@ namespace ACP.DataModel
                     {
                         refs = context.Project.GetAllDataReferences(valueContainerReference);
                     }
-                    var tmpEntity = (string) runDictionary["ValueEntity"];
-                    if ((version < R1301) && tmpEntity.Contains("SimulationSetupData"))
+                    var valueEntity = (string) runDictionary["ValueEntity"];
+                    if ((version < R1301) && valueEntity.Contains("SimulationSetupData"))
                     {
-                        tmpEntity = tmpEntity.Replace("SimulationSetupData", "MechanicalSetup");
+                        valueEntity = valueEntity.Replace("SimulationSetupData", "MechanicalSetup");
                     }
                     // If nothing matches, entity stays null and the connection is stored with a
                     // null Entity. A later save then dereferences Entity.Container.
@@ -585,7 +583,7 @@ namespace ACP.DataModel
                         // An exact string match wins. For R1211 and older, stored strings may use
                         // the older SimulationModel/SimulationMesh names, so the current reference
                         // string is rewritten to the old name before comparing.
-                        if (tmpEntity == reference.ToString())
+                        if (valueEntity == reference.ToString())
                         {
                             entity = reference;
                             break;
@@ -593,16 +591,16 @@ namespace ACP.DataModel
 
                         if (version <= R1211)
                         {
-                            // Previous intternal storage mechanism
-                            string st1 = reference.ToString().Replace("MechanicalModel", "SimulationModel");
-                            if (tmpEntity == st1)
+                            // Previous internal storage mechanism
+                            string oldReferenceName = reference.ToString().Replace("MechanicalModel", "SimulationModel");
+                            if (valueEntity == oldReferenceName)
                             {
                                 entity = reference;
                                 break;
                             }
 
-                            st1 = reference.ToString().Replace("MechanicalMesh", "SimulationMesh");
-                            if (tmpEntity == st1)
+                            oldReferenceName = reference.ToString().Replace("MechanicalMesh", "SimulationMesh");
+                            if (valueEntity == oldReferenceName)
                             {
                                 entity = reference;
                                 break;

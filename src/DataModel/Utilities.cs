@@ -1280,11 +1280,10 @@ namespace ACP.DataModel
             // The file type is taken from the source file, and the copy is registered with that
             // type. If no type is found, the copy stays on disk but is not registered, and null is
             // returned.
-            DataReference newFile = Ansys.Core.FileManagement.Queries.GetFileTypeOfFileQuery.InvokeAndWait(context, inputFile);
-            if (newFile != null)
+            DataReference fileType = Ansys.Core.FileManagement.Queries.GetFileTypeOfFileQuery.InvokeAndWait(context, inputFile);
+            if (fileType != null)
             {
-                DataReference file = Ansys.Core.FileManagement.Commands.RegisterFileCommand.InvokeAndWait(context, outputfile, null, newFile);
-                return file;
+                return Ansys.Core.FileManagement.Commands.RegisterFileCommand.InvokeAndWait(context, outputfile, null, fileType);
             }
 
             return null;
