@@ -69,26 +69,26 @@ namespace ACP.Commands
         /// <param name="generated">if set to <c>true</c> output has been generated for this ACP container.</param>
         internal static void SetOutputGenerationState(DataObjectContainer container, IFullContext context, bool generated)
         {
-            DataObject setup = null;
-            // The container type decides where the state lives; any other type leaves setup null
+            DataObject dataObject = null;
+            // The container type decides where the state lives; any other type leaves the data object null
             // and skips the property write.
             if (context.Project.GetContainerType(container.ContainerReference) == "ACP.Addin:SetupContainer")
             {
                 // Is a setup container
-                setup = Utilities.GetSetupDataObjectFromContainerRef(context, container.ContainerReference);
+                dataObject = Utilities.GetSetupDataObjectFromContainerRef(context, container.ContainerReference);
             }
 
             if (context.Project.GetContainerType(container.ContainerReference) == "ACP.Addin:ResultsContainer")
             {
                 // Is a results container
-                setup = Utilities.GetResultsDataObjectFromContainerRef(context, container.ContainerReference);
+                dataObject = Utilities.GetResultsDataObjectFromContainerRef(context, container.ContainerReference);
             }
 
-            if (setup != null)
+            if (dataObject != null)
             {
-                using (context.ContainerWriteLock(setup.Container.ContainerReference))
+                using (context.ContainerWriteLock(dataObject.Container.ContainerReference))
                 {
-                    setup.SetProperty("OutputsGenerated", generated);
+                    dataObject.SetProperty("OutputsGenerated", generated);
                 }
             }
 
@@ -107,24 +107,24 @@ namespace ACP.Commands
         /// </summary>
         internal static void SetErrorDetectedState(DataContainerReference containerReference, IFullContext context, DataModel.ErrorState state)
         {
-            DataObject setup = null;
+            DataObject dataObject = null;
             if (context.Project.GetContainerType(containerReference) == "ACP.Addin:SetupContainer")
             {
                 // Is a setup container
-                setup = Utilities.GetSetupDataObjectFromContainerRef(context, containerReference);
+                dataObject = Utilities.GetSetupDataObjectFromContainerRef(context, containerReference);
             }
 
             if (context.Project.GetContainerType(containerReference) == "ACP.Addin:ResultsContainer")
             {
                 // Is a results container
-                setup = Utilities.GetResultsDataObjectFromContainerRef(context, containerReference);
+                dataObject = Utilities.GetResultsDataObjectFromContainerRef(context, containerReference);
             }
 
-            if (setup != null)
+            if (dataObject != null)
             {
-                using (context.ContainerWriteLock(setup.Container.ContainerReference))
+                using (context.ContainerWriteLock(dataObject.Container.ContainerReference))
                 {
-                    setup.SetProperty("ErrorDetected", state);
+                    dataObject.SetProperty("ErrorDetected", state);
                 }
             }
         }
@@ -147,32 +147,32 @@ namespace ACP.Commands
                 // parts[5] holds the value's type name, and for "double" parts[3] holds the unit;
                 // for example, parts 2, 3 and 5 of "12.5", "mm", "double" give Quantity(12.5,
                 // "mm").
-                string unit = (string)parts[5];
-                switch (unit)
+                string typeName = (string)parts[5];
+                switch (typeName)
                 {
                     case "double":
                         value = new Quantity(((double)Convert.ChangeType(parts[2], typeof(double))),((string)parts[3]));
                         break;
                     case "int":
-                        value = (int)Convert.ChangeType(parts[2], typeof(int));
+                        value = Convert.ChangeType(parts[2], typeof(int));
                         break;
                     case "bool":
-                        value = (bool)(Convert.ChangeType(parts[2], typeof(bool)));
+                        value = Convert.ChangeType(parts[2], typeof(bool));
                         break;
                     case "string":
-                        value = (string)Convert.ChangeType(parts[2], typeof(string));
+                        value = Convert.ChangeType(parts[2], typeof(string));
                         break;
                     default:
                         // An unknown type name throws, and the notification handler turns that
                         // into a published error with the error state set.
-                        throw new ArgumentException(Message.Format("Unknown parameter type: {0}", (string)parts[5]));
+                        throw new ArgumentException(Message.Format("Unknown parameter type: {0}", typeName));
                 }
                 // Both "output" and "expression_output" in parts[4] mark the parameter as an
                 // output.
                 bool isOutput = ((string)parts[4] == "output" || (string)parts[4] == "expression_output");
                 // When parts[6] is null, the parameter id is used as the group name.
                 string groupName = (string)parts[6] ?? id;
-                CreateOrUpdateACPParameterCommand.InvokeAndWait(context, containerRef, groupName, id, isOutput, name, unit, value);
+                CreateOrUpdateACPParameterCommand.InvokeAndWait(context, containerRef, groupName, id, isOutput, name, typeName, value);
             }
         }
     }

@@ -64,12 +64,12 @@ namespace ACP.Commands
             {
                 // Only a ProcessException carries an exit code; any other exception just sets the
                 // error state and leaves the connection open.
-                ProcessException pe = ex.Exception as ProcessException;
-                if (pe != null)
+                ProcessException processException = ex.Exception as ProcessException;
+                if (processException != null)
                 {
                     // Only disconnect if indeed ACP has died
                     IPC.Disconnect(container, false);
-                    switch (pe.ExitCode)
+                    switch (processException.ExitCode)
                     {
                         // Exit code 0 is treated as a normal exit: the ACP exit is recorded with
                         // Save set and the pre file is cleaned up.
@@ -107,12 +107,12 @@ namespace ACP.Commands
         {
             // This is null when no container is registered under ContainerKey, and every case
             // except unit_system_changed then does nothing.
-            DataObjectContainer _container = context.Project.GetContainerObject(container, Addin.ContainerKey) as DataObjectContainer;
+            DataObjectContainer containerObject = context.Project.GetContainerObject(container, Addin.ContainerKey) as DataObjectContainer;
             switch (message)
             {
                 case "saving":
                     // We have to request the UI thread to save
-                    if (_container != null)
+                    if (containerObject != null)
                     {
                         // When interactive, the save is posted to the UI thread; in batch mode it
                         // runs under the container write lock.
@@ -122,7 +122,7 @@ namespace ACP.Commands
                         }
                         else
                         {
-                            using (_container.LockForWrites(context))
+                            using (containerObject.LockForWrites(context))
                             {
                                 Ansys.Core.Persistence.Commands.SaveCommand.InvokeAsync(context, null, true);
                             }
@@ -130,9 +130,9 @@ namespace ACP.Commands
                     }
                     break;
                 case "refreshing":
-                    if (_container != null)
+                    if (containerObject != null)
                     {
-                        using (_container.LockForWrites(context))
+                        using (containerObject.LockForWrites(context))
                         {
                             // Setup and results containers are refreshed with their own commands,
                             // and any other container type is ignored.
@@ -148,21 +148,21 @@ namespace ACP.Commands
                     }
                     break;
                 case "uptodate":
-                    if (_container != null)
+                    if (containerObject != null)
                     {
                         // "uptodate" clears the error state, marks outputs as generated, and
                         // releases UpdateCompleteEvent through SetOutputGenerationState.
                         ACPCommandHelpers.SetErrorDetectedState(container, context, ErrorState.NoError);
-                        ACPCommandHelpers.SetOutputGenerationState(_container, context, true);
+                        ACPCommandHelpers.SetOutputGenerationState(containerObject, context, true);
                     }
                     break;
                 case "modified":
-                    if (_container != null)
+                    if (containerObject != null)
                     {
                         ACPCommandHelpers.SetErrorDetectedState(container, context, ErrorState.NoError);
-                        using (_container.LockForWrites(context))
+                        using (containerObject.LockForWrites(context))
                         {
-                            _container.SignalModified();
+                            containerObject.SignalModified();
                         }
                     }
                     break;
@@ -171,7 +171,7 @@ namespace ACP.Commands
                     // argument even when no container is found.
                     string newUnitSystem = (string)args[0];
 
-                    if (_container != null)
+                    if (containerObject != null)
                     {
                         // Only setup containers carry the model unit system.
                         if (context.Project.GetContainerType(container) == "ACP.Addin:ResultsContainer")
@@ -191,7 +191,7 @@ namespace ACP.Commands
                             };
 
                         SetupDataObject setup = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, container);
-                        using (_container.LockForWrites(context))
+                        using (containerObject.LockForWrites(context))
                         {
                             setup.SetProperty("ModelDataUnitSystem", unitMappings[newUnitSystem.ToLowerInvariant()]);
                         }
@@ -211,11 +211,11 @@ namespace ACP.Commands
         /// <param name="context">The current context</param>
         private static void HandleParameterNotification(string message, object[] parts, DataContainerReference container, IFullContext context)
         {
-            DataObjectContainer _container = context.Project.GetContainerObject(container, Addin.ContainerKey) as DataObjectContainer;
+            DataObjectContainer containerObject = context.Project.GetContainerObject(container, Addin.ContainerKey) as DataObjectContainer;
             // As in the status handler, nothing is done when no container is registered.
-            if (_container == null)
+            if (containerObject == null)
                 return;
-            DataContainerReference containerRef = _container.ContainerReference;
+            DataContainerReference containerRef = containerObject.ContainerReference;
             switch (message)
             {
                 case "updated":

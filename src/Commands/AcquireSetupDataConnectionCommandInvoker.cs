@@ -12,20 +12,20 @@ namespace ACP.Commands
             var i = new AcquireSetupDataConnectionCommandInvoker();
             i.SetEntity(Entity);
             i.SetDataType(DataType);
-            var out2e14eb31b99843ef84809b10aa3804d2 = new Ansys.Core.Commands.Output<Guid>();
-            i.SetConnectionKey(out2e14eb31b99843ef84809b10aa3804d2);
+            var ConnectionKey = new Ansys.Core.Commands.Output<Guid>();
+            i.SetConnectionKey(ConnectionKey);
             (context as Ansys.Core.Commands.IQueryContext).InvokeAsync(AcquireSetupDataConnectionCommandInvoker.Name, i._args);
-            return out2e14eb31b99843ef84809b10aa3804d2;
+            return ConnectionKey;
         }
         public static Guid InvokeAndWait(Ansys.Core.Commands.IProtectedContext context , Ansys.Core.DataModel.DataReference Entity, string DataType)
         {
             var i = new AcquireSetupDataConnectionCommandInvoker();
             i.SetEntity(Entity);
             i.SetDataType(DataType);
-            var out2e14eb31b99843ef84809b10aa3804d2 = new Ansys.Core.Commands.Output<Guid>();
-            i.SetConnectionKey(out2e14eb31b99843ef84809b10aa3804d2);
+            var ConnectionKey = new Ansys.Core.Commands.Output<Guid>();
+            i.SetConnectionKey(ConnectionKey);
             (context as Ansys.Core.Commands.IQueryContext).InvokeAsync(AcquireSetupDataConnectionCommandInvoker.Name, i._args).Wait();
-            return out2e14eb31b99843ef84809b10aa3804d2.Get();
+            return ConnectionKey.Get();
         }
 
         public static AcquireSetupDataConnectionCommandInvoker Create()

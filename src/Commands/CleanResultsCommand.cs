@@ -37,92 +37,92 @@ namespace ACP.Commands
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
-            return context.InvokeAsync(not);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
+            return context.InvokeAsync(command);
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
             InvokeConfiguration invokeConfiguration = new InvokeConfiguration();
             invokeConfiguration.WillBeWaitedFor = true;
-            context.InvokeAsync(invokeConfiguration, not).Wait();
+            context.InvokeAsync(invokeConfiguration, command).Wait();
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, IProgressMonitor progressMonitor, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
-            return context.InvokeAsync(progressMonitor, not);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
+            return context.InvokeAsync(progressMonitor, command);
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static void InvokeAndWait(IProtectedContext context, IProgressMonitor progressMonitor, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
             InvokeConfiguration invokeConfiguration = new InvokeConfiguration();
             invokeConfiguration.WillBeWaitedFor = true;
             invokeConfiguration.ProgressMonitor = progressMonitor;
-            context.InvokeAsync(invokeConfiguration, not).Wait();
+            context.InvokeAsync(invokeConfiguration, command).Wait();
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, InvokeConfiguration invokeConfiguration, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
-            return context.InvokeAsync(invokeConfiguration, not);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
+            return context.InvokeAsync(invokeConfiguration, command);
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static void InvokeAndWait(IProtectedContext context, InvokeConfiguration invokeConfiguration, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
             invokeConfiguration = invokeConfiguration.Clone();
             invokeConfiguration.WillBeWaitedFor = true;
-            context.InvokeAsync(invokeConfiguration, not).Wait();
+            context.InvokeAsync(invokeConfiguration, command).Wait();
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static CommandAsyncResult InvokeAsync(DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
-            return CurrentContext.AsCommandContext.InvokeAsync(not);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
+            return CurrentContext.AsCommandContext.InvokeAsync(command);
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static void InvokeAndWait(DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
             InvokeConfiguration invokeConfiguration = new InvokeConfiguration();
             invokeConfiguration.WillBeWaitedFor = true;
-            CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, not).Wait();
+            CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, command).Wait();
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static CommandAsyncResult InvokeAsync(InvokeConfiguration invokeConfiguration, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
-            return CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, not);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
+            return CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, command);
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]
         public static void InvokeAndWait(InvokeConfiguration invokeConfiguration, DataContainerReference Container)
         {
-            var not = new CleanResultsCommand();
-            not.SetContainer(Container);
+            var command = new CleanResultsCommand();
+            command.SetContainer(Container);
             invokeConfiguration = invokeConfiguration.Clone();
             invokeConfiguration.WillBeWaitedFor = true;
-            CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, not).Wait();
+            CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, command).Wait();
         }
 
         [GeneratedCode("Ansys.Core.CodeGeneration", "0.0")]

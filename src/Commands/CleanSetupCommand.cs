@@ -82,7 +82,7 @@ namespace ACP.Commands
                 fileRegistered = true;
             }
 
-            string fWBRB = string.Empty;
+            string resultFileLocation = string.Empty;
             using (((IReadLockContainer)context).ContainerReadLock(setup.Container.ContainerReference))
             {
                 fileRef = setup.GetProperty("ACPFileReference") as DataReference;
@@ -99,8 +99,8 @@ namespace ACP.Commands
                 {
                     // The backup targets the result file derived from the stored location, not the
                     // stored file itself.
-                    fWBRB = ACP.DataModel.Utilities.UpdateResultFileLocation(filePath);
-                    ACP.DataModel.Utilities.UnregisterAndBackupFile(context, fWBRB, Container);
+                    resultFileLocation = ACP.DataModel.Utilities.UpdateResultFileLocation(filePath);
+                    ACP.DataModel.Utilities.UnregisterAndBackupFile(context, resultFileLocation, Container);
                 }
             }
 
@@ -125,11 +125,11 @@ namespace ACP.Commands
                 IPC.Invoke<object>(Container, "refresh", new object[] { false });
                 // The derived result file is removed only after the refresh; a failed delete is
                 // traced and does not stop the command.
-                if (!string.IsNullOrEmpty(fWBRB) && File.Exists((string)fWBRB))
+                if (!string.IsNullOrEmpty(resultFileLocation) && File.Exists(resultFileLocation))
                 {
                     try
                     {
-                        File.Delete(fWBRB);
+                        File.Delete(resultFileLocation);
                     }
                     catch (Exception exc)
                     {

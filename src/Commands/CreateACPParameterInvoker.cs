@@ -9,26 +9,26 @@ namespace ACP.Commands
 	{
 		public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container, string Name, bool IsOutput, string Source, string TypeName, object Value)
 		{
-			CreateACPParameterInvoker invoke = new CreateACPParameterInvoker();
-			invoke.SetContainer(Container);
-			invoke.SetName(Name);
-			invoke.SetIsOutput(IsOutput);
-			invoke.SetSource(Source);
-			invoke.SetTypeName(TypeName);
-			invoke.SetValue(Value);
-			return ((IQueryContext)context).InvokeAsync(CreateACPParameterInvoker.Name, invoke._args);
+			CreateACPParameterInvoker invoker = new CreateACPParameterInvoker();
+			invoker.SetContainer(Container);
+			invoker.SetName(Name);
+			invoker.SetIsOutput(IsOutput);
+			invoker.SetSource(Source);
+			invoker.SetTypeName(TypeName);
+			invoker.SetValue(Value);
+			return ((IQueryContext)context).InvokeAsync(CreateACPParameterInvoker.Name, invoker._args);
 		}
 
 		public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string Name, bool IsOutput, string Source, string TypeName, object Value)
 		{
-			CreateACPParameterInvoker invoke = new CreateACPParameterInvoker();
-			invoke.SetContainer(Container);
-			invoke.SetName(Name);
-			invoke.SetIsOutput(IsOutput);
-			invoke.SetSource(Source);
-			invoke.SetTypeName(TypeName);
-			invoke.SetValue(Value);
-			((IQueryContext)context).InvokeAsync(CreateACPParameterInvoker.Name, invoke._args).Wait();
+			CreateACPParameterInvoker invoker = new CreateACPParameterInvoker();
+			invoker.SetContainer(Container);
+			invoker.SetName(Name);
+			invoker.SetIsOutput(IsOutput);
+			invoker.SetSource(Source);
+			invoker.SetTypeName(TypeName);
+			invoker.SetValue(Value);
+			((IQueryContext)context).InvokeAsync(CreateACPParameterInvoker.Name, invoker._args).Wait();
 		}
 
 		public static CreateACPParameterInvoker Create()

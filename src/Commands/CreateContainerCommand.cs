@@ -36,19 +36,19 @@ namespace ACP.Commands
 
         public void Execute(IFullContext context)
         {
-            DataObjectContainer ctn = new DataObjectContainer(this.ContainerType);
+            DataObjectContainer container = new DataObjectContainer(this.ContainerType);
             // Entity types from the data transfer assembly are registered before the container is
             // added to the project.
-            ctn.AddEntityTypesFromAssembly(Assembly.GetAssembly(typeof(Ansys.Addins.Infrastructure.DataTransfer.DataTransferProvider)));
-            DataContainerReference containerRef = context.Project.AddContainer(ctn, Name, Addin.ContainerKey);
-            using (context.ContainerWriteLock(ctn.ContainerReference))
+            container.AddEntityTypesFromAssembly(Assembly.GetAssembly(typeof(Ansys.Addins.Infrastructure.DataTransfer.DataTransferProvider)));
+            DataContainerReference containerRef = context.Project.AddContainer(container, Name, Addin.ContainerKey);
+            using (context.ContainerWriteLock(container.ContainerReference))
             {
                 // The upstream connections object attaches itself to the container in its
                 // constructor, so no reference is kept.
-                new UpstreamConnectionsObject("ACPUpstreamConnectionsObject", ctn);
+                new UpstreamConnectionsObject("ACPUpstreamConnectionsObject", container);
             }
             // Changes to any entity in the container are routed to the parameter utilities.
-            ctn.EntityModified += new EntityModifiedHandler(ACPParameterUtilities.EntityInContainerModified);
+            container.EntityModified += new EntityModifiedHandler(ACPParameterUtilities.EntityInContainerModified);
             // CreatedContainer is optional; callers that pass none get no output.
             if (CreatedContainer != null)
             {
@@ -57,7 +57,7 @@ namespace ACP.Commands
 
             // Subclass content is created last, after the container is registered, so the
             // modification handler already sees it.
-            this.CreateDataObject(context, ctn);
+            this.CreateDataObject(context, container);
         }
     }
 }

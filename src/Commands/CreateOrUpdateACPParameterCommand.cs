@@ -83,17 +83,17 @@ namespace ACP.Commands
                 return;
             }
             // Else it does exist so we need to check properties.
-            Ansys.Core.DataModel.DataReference adR = Ansys.ParameterManager.Queries.GetParametersForEntityPropertyQuery.InvokeAndWait(drParameter, "Value")[0];
-            Ansys.ParameterManager.Data.ParameterUsage usg;
+            Ansys.Core.DataModel.DataReference projectParameter = Ansys.ParameterManager.Queries.GetParametersForEntityPropertyQuery.InvokeAndWait(drParameter, "Value")[0];
+            Ansys.ParameterManager.Data.ParameterUsage usage;
 
             bool hasToReCreateParameter = true;
 
-            if (adR != null)
+            if (projectParameter != null)
             {
-                using (context.ContainerReadLock(adR.Container))
+                using (context.ContainerReadLock(projectParameter.Container))
                 {
-                    usg = (Ansys.ParameterManager.Data.ParameterUsage)context.Project.GetProperty(adR, "Usage");
-                    hasToReCreateParameter = (this.NewName != this.Name) || !(this.IsOutput == (usg == Ansys.ParameterManager.Data.ParameterUsage.Input != true));
+                    usage = (Ansys.ParameterManager.Data.ParameterUsage)context.Project.GetProperty(projectParameter, "Usage");
+                    hasToReCreateParameter = (this.NewName != this.Name) || !(this.IsOutput == (usage == Ansys.ParameterManager.Data.ParameterUsage.Input != true));
                 }
             }
 

@@ -217,19 +217,19 @@ namespace ACP.Commands
                         // touched.
                         if (context.Project.GetContainerType(Container) == "ACP.Addin:SetupContainer")
                         {
-                            var sDo = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, Container);
-                            if (sDo != null)
+                            var setupData = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, Container);
+                            if (setupData != null)
                             {
-                                sDo.GeometryIs2D = true;
+                                setupData.GeometryIs2D = true;
                             }
                         }
 
                         if (context.Project.GetContainerType(Container) == "ACP.Addin:ResultsContainer")
                         {
-                            var rDo = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(context, Container);
-                            if (rDo != null)
+                            var resultsData = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(context, Container);
+                            if (resultsData != null)
                             {
-                                rDo.GeometryIs2D = true;
+                                resultsData.GeometryIs2D = true;
                             }
                         }
 

@@ -96,8 +96,8 @@ namespace ACP.Commands
             
             DataObjectContainer destObj = (DataObjectContainer)context.Project.GetContainerObject(dest, Addin.ContainerKey);
             DataObjectContainer srcObj = (DataObjectContainer)context.Project.GetContainerObject(this.Container, Addin.ContainerKey);
-            StandardDataObjectReplicator repFramework = new StandardDataObjectReplicator(srcObj, destObj, context.Project);
-            repFramework.LockAndReplicateAll(context, this.UpstreamContainerMap);
+            StandardDataObjectReplicator replicator = new StandardDataObjectReplicator(srcObj, destObj, context.Project);
+            replicator.LockAndReplicateAll(context, this.UpstreamContainerMap);
 
             // Takes the first setup or results data object; both source and destination are
             // expected to hold one, since the result is dereferenced directly.
@@ -106,7 +106,7 @@ namespace ACP.Commands
             DataReference destRef = destObj.GetAllDataObjects().FirstOrDefault(item => item is SetupDataObject || item is ResultsDataObject).GetDataReference();
 
             // copy and register files
-            DataReference by = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "EngineeringDataTransfer", string.Empty);
+            DataReference engineeringDataFile = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "EngineeringDataTransfer", string.Empty);
             // Only setup containers carry a CompositeEngineeringData reference whose transfer file
             // is repointed to the copy; the write lock is required to set it.
             if (this.ContainerType == Constants.SetupContainerType)
@@ -114,20 +114,20 @@ namespace ACP.Commands
                 using (context.ContainerWriteLock(destRef.Container))
                 {
                     DataReference dr = context.Project.GetDataReferencesByType(destRef.Container, "CompositeEngineeringData").First();
-                    context.Project.SetProperty(dr, "TransferFile", by);
+                    context.Project.SetProperty(dr, "TransferFile", engineeringDataFile);
                 }
 
                 // The APDL file sits beside the transfer file with the same base name, so its path
                 // is derived by swapping the extension, e.g. "x.xml" becomes "x.apdl". It is
                 // copied directly with overwrite, not registered.
-                if (by != null && by.IsAlive)
+                if (engineeringDataFile != null && engineeringDataFile.IsAlive)
                 {
                     // copy APDL file too
                     DataReference srcTransfer = DataModelHelper.GetProperty<DataReference>(context, srcRef, "EngineeringDataTransfer");
                     string srcTransferLocation = DataModelHelper.GetProperty<string>(context, srcTransfer, "Location");
                     srcTransferLocation = Path.ChangeExtension(srcTransferLocation, "apdl");
 
-                    string destTransferLocation = DataModelHelper.GetProperty<string>(context, by, "Location");
+                    string destTransferLocation = DataModelHelper.GetProperty<string>(context, engineeringDataFile, "Location");
                     destTransferLocation = Path.ChangeExtension(destTransferLocation, "apdl");
 
                     File.Copy(srcTransferLocation, destTransferLocation, true);
@@ -139,16 +139,16 @@ namespace ACP.Commands
             
             // The returned reference is the fallback transfer file for setup data when no pre file
             // exists.
-            DataReference reg = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "ACPFileReference", string.Empty);
+            DataReference acpFile = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "ACPFileReference", string.Empty);
             if (this.ContainerType == Constants.SetupContainerType)
             {
-                DataReference pre = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "ACPPreFileReference", string.Empty);
+                DataReference acpPreFile = CopyAndRegisterFiles(context, srcRef, destRef, destObj.ContainerReference, "ACPPreFileReference", string.Empty);
                 using (context.ContainerWriteLock(destRef.Container))
                 {
                     DataReference dr = context.Project.GetDataReferencesByType(destRef.Container, "ACPSetupData").First();
                     // Prefer the pre file reference; if that property was empty on the source, use
                     // the main file reference, which may itself be null.
-                    context.Project.SetProperty(dr, "TransferFile", pre ?? reg);
+                    context.Project.SetProperty(dr, "TransferFile", acpPreFile ?? acpFile);
                 }
             }
 

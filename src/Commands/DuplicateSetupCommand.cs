@@ -102,11 +102,11 @@ namespace ACP.Commands
                 return;
             }
             
-            Ansys.Core.DataModel.DataReference data_ref = source.GetDataReference();
-            Ansys.Core.DataModel.DataReference dest_ref = dest.GetDataReference();
+            Ansys.Core.DataModel.DataReference sourceRef = source.GetDataReference();
+            Ansys.Core.DataModel.DataReference destRef = dest.GetDataReference();
             
-            bool isCoupled = Ansys.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<bool>(context, data_ref, "IsCoupled");
-            Ansys.Addins.Infrastructure.StaticHelpers.DataModelHelper.SetProperty(context, dest_ref, "IsCoupled", isCoupled);
+            bool isCoupled = Ansys.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<bool>(context, sourceRef, "IsCoupled");
+            Ansys.Addins.Infrastructure.StaticHelpers.DataModelHelper.SetProperty(context, destRef, "IsCoupled", isCoupled);
         }
         
         protected override void RefreshCellState(Ansys.Core.Commands.IFullContext context, Ansys.Core.DataModel.ProjectSystem.DataContainerReference destinationContainerRef)
