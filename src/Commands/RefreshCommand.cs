@@ -181,7 +181,7 @@ namespace ACP.Commands
 
             // Create the a temporary file name that does not currently exist
             var workingDir = Path.GetDirectoryName(filePath);
-            var  tempFilePath = (string) null;
+            string tempFilePath = null;
             // Takes a unique name from the system temp folder but places it in the file's own
             // directory. This keeps the final File.Move on the same volume. The loop repeats until
             // the name is free there.

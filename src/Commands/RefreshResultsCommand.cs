@@ -422,13 +422,13 @@ namespace ACP.Commands
                                                     DataObject dataObject,
                                                     SourceContainerDictionary allUpstreamContainers)
         {
-            List<DataContainerReference> prePro = new List<DataContainerReference>();
-            foreach (var upperstream in allUpstreamContainers.Where(source => source.Key == "MechanicalSolution" || source.Key == "MAPDLSolution"))
+            List<DataContainerReference> preContainers = new List<DataContainerReference>();
+            foreach (var upstream in allUpstreamContainers.Where(source => source.Key == "MechanicalSolution" || source.Key == "MAPDLSolution"))
             {
-                foreach (var containerReference in upperstream.Value)
+                foreach (var containerReference in upstream.Value)
                 {
                     DataContainerReference dataReference = null;
-                    switch (upperstream.Key)
+                    switch (upstream.Key)
                     {
                         case "MechanicalSolution":
                             var solution = GetSystemForComponentQuery.InvokeAndWait(context, GetMasterComponentForContainerQuery.InvokeAndWait(context, containerReference));
@@ -460,27 +460,27 @@ namespace ACP.Commands
 
                     // When the Mechanical solution has no simulation model component,
                     // dataReference stays null and is still passed to the sources query.
-                    SourceContainerDictionary upSds = GetSourcesForContainerQuery.InvokeAndWait(context, dataReference);
-                    if (upSds.TryGetValue("EnhancedModelData", out var enhancedModelData) && enhancedModelData != null && enhancedModelData.Count > 0)
+                    SourceContainerDictionary upstreamSources = GetSourcesForContainerQuery.InvokeAndWait(context, dataReference);
+                    if (upstreamSources.TryGetValue("EnhancedModelData", out var enhancedModelData) && enhancedModelData != null && enhancedModelData.Count > 0)
                     {
                         sectionDataForPre.AddRange(enhancedModelData);
                     }
 
                     // ACP Pre
-                    if (upSds.TryGetValue("SolidSectionData", out var solidSectionData) && solidSectionData != null && solidSectionData.Count > 0)
+                    if (upstreamSources.TryGetValue("SolidSectionData", out var solidSectionData) && solidSectionData != null && solidSectionData.Count > 0)
                     {
                         sectionDataForPre.AddRange(solidSectionData);
                     }
 
                     // Look at upstream fem mesh and see if there is a section data for pre up stream it
-                    if (sectionDataForPre.Count <= 0 && upSds.TryGetValue("Geometry", out var upGeometries))
+                    if (sectionDataForPre.Count <= 0 && upstreamSources.TryGetValue("Geometry", out var upGeometries))
                     {
                         foreach (var geometry in upGeometries)
                         {
                             if (context.Project.GetContainerType(geometry) == "Ansys.FEModeler.Core.Addin:FEMSetup")
                             {
-                                upSds = GetSourcesForContainerQuery.InvokeAndWait(context, geometry);
-                                upSds.TryGetValue("SolidSectionData", out sectionDataForPre);
+                                upstreamSources = GetSourcesForContainerQuery.InvokeAndWait(context, geometry);
+                                upstreamSources.TryGetValue("SolidSectionData", out sectionDataForPre);
                             }
                         }
                     }
@@ -489,14 +489,14 @@ namespace ACP.Commands
                     // checked before being added.
                     if (sectionDataForPre != null)
                     {
-                        prePro.AddRange(sectionDataForPre);
+                        preContainers.AddRange(sectionDataForPre);
                     }
                 }
             }
 
             // With no section data upstream there is no setup to match against, so no setup object
             // is returned.
-            if (prePro.Count > 0)
+            if (preContainers.Count > 0)
             {
                 // Get the setup acp object
                 IEnumerable<DataReference> components = GetComponentsForContainerQuery.InvokeAndWait(context, dataObject.Container.ContainerReference, false);
@@ -518,7 +518,7 @@ namespace ACP.Commands
 
                 // Only model containers fed by a "SimulationGeneratedMesh" source are searched,
                 // and only components whose system base name contains "ACP-Pre" count as setup
-                // candidates. The first setup whose container is also in prePro is returned, so
+                // candidates. The first setup whose container is also in preContainers is returned, so
                 // the order of the components decides which setup wins.
                 foreach (IEnumerable<DataReference> attachedStructuredMeshComponents in result.Select(modelContainer => GetComponentsForContainerQuery.InvokeAndWait(context, modelContainer, true)))
                 {
@@ -541,7 +541,7 @@ namespace ACP.Commands
                         if (setupComponent != null)
                         {
                             DataContainerReference setupContainerRef = GetContainerForComponentQuery.InvokeAndWait(context, setupComponent);
-                            if (prePro.Contains(setupContainerRef))
+                            if (preContainers.Contains(setupContainerRef))
                             {
                                 return Utilities.GetSetupDataObjectFromContainerRef(context, setupContainerRef);
                             }

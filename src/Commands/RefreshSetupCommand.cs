@@ -74,12 +74,12 @@ namespace ACP.Commands
             SourceContainerDictionary allUpstreamContainers = GetSourcesForContainerQuery.InvokeAndWait(context, Container);
 
             // get the current wd
-            string unqiueSystemName = GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, Container);
+            string uniqueSystemName = GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, Container);
             // cwd stays null when the system has no unique directory name. It is passed unchanged
             // to CopyAndRegisterFile.
             string cwd = null;
-            if (!string.IsNullOrEmpty(unqiueSystemName))
-                cwd = context.Project.FileManager.GetActiveAddinDirectoryPath(unqiueSystemName, "ACP");
+            if (!string.IsNullOrEmpty(uniqueSystemName))
+                cwd = context.Project.FileManager.GetActiveAddinDirectoryPath(uniqueSystemName, "ACP");
 
             bool engineeringDataModified = false;
 
@@ -504,10 +504,10 @@ namespace ACP.Commands
 
                 // determine here if the upstream connected cell is part of the common OAF
                 var sourceTerminalProperties = GetSystemPropertiesForContainerInvoker.InvokeAndWait(context, source);
-                var sourcernalModelType = sourceTerminalProperties.FirstOrDefault(item => item.Key == "SystemType");
+                var sourceSystemType = sourceTerminalProperties.FirstOrDefault(item => item.Key == "SystemType");
                 // DesignModeler is activated only for sources of a different system type that feed
                 // the setup alone. Same-type sources are retrieved directly.
-                if (sourcernalModelType.Value.FirstOrDefault() != desiredDesignIndication && FilterOutUnNeededGeometry(context, source, Container))
+                if (sourceSystemType.Value.FirstOrDefault() != desiredDesignIndication && FilterOutUnNeededGeometry(context, source, Container))
                 {
                     shouldRunDesignModeler = ActivateDesignModeler(context, source, out string plugInName);
                     if (plugInName.Contains("NoGeometryFound"))

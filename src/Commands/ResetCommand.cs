@@ -129,12 +129,12 @@ namespace ACP.Commands
                     }
 
                     // Get model results files.
-                    var dataRefs2 = ((PropertyObject) dataObject).GetProperty("ResultsDataTransfers") as List<DataReference>;
-                    if (dataRefs2 != null)
+                    var resultsDataTransfers = ((PropertyObject) dataObject).GetProperty("ResultsDataTransfers") as List<DataReference>;
+                    if (resultsDataTransfers != null)
                     {
                         // Null or dead results references are skipped so that reading Location
                         // does not fail on them.
-                        list.AddRange(dataRefs2.Where(resultsReference => resultsReference != null && resultsReference.IsAlive).Select(resultsReference => 
+                        list.AddRange(resultsDataTransfers.Where(resultsReference => resultsReference != null && resultsReference.IsAlive).Select(resultsReference => 
                                                                                 DataModelHelper.GetProperty<string>(context, resultsReference, "Location")));
                     }
                 }

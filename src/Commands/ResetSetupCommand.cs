@@ -99,8 +99,8 @@ namespace ACP.Commands
                      
 
             #region GetContainerFolder
-            var s = Ansys.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, Container);
-            var targetDir = context.Project.FileManager.GetActiveAddinDirectoryPath(s, "ACP");
+            var uniqueSystemDirectoryName = Ansys.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, Container);
+            var targetDir = context.Project.FileManager.GetActiveAddinDirectoryPath(uniqueSystemDirectoryName, "ACP");
             // GetFiles searches only the top level of the folder and throws if the folder does not
             // exist.
             var pyFiles = System.IO.Directory.GetFiles(targetDir, "*.py");

@@ -27,10 +27,10 @@ namespace ACP.Commands
         {
             // Binds the referenced entity to the ACP data model type so its own RetrieveData can
             // build the setup data for this connection.
-            ACPCDBEntity fSApplicationToExecute = DataModelHelper.TryBind<ACPCDBEntity>(context, Entity);
+            ACPCDBEntity cdbEntity = DataModelHelper.TryBind<ACPCDBEntity>(context, Entity);
             // Data is assigned only when RetrieveData returns a reference, so callers may get no
             // return value.
-            Output.SetIfNotNull<DataReference>(Data, fSApplicationToExecute.RetrieveData(context, ConnectionKey));
+            Output.SetIfNotNull<DataReference>(Data, cdbEntity.RetrieveData(context, ConnectionKey));
         }
     }
 }

@@ -42,7 +42,7 @@ namespace ACP.Commands
                 .SetMessageType(MessageType.ErrorClosed).OverrideVisibility(MessageType.Info);
       }
 
-      string scdoc = "pre";
+      string acpMode = "pre";
       bool bStartACP = false;
       
       // Check type of Container
@@ -60,7 +60,7 @@ namespace ACP.Commands
 
         case "ACP.Addin:ResultsContainer":
           // Execute on Post ACP
-          scdoc = "post";
+          acpMode = "post";
           Utilities.GetResultsDataObjectFromContainerRef(context, this.Container);
           break;
       }
@@ -72,7 +72,7 @@ namespace ACP.Commands
       if (!IPC.Connections.ContainsKey(this.Container))
       {
         bStartACP = true;
-        StartACP.InvokeAndWait(context, this.Container, bStartACP, scdoc, null);
+        StartACP.InvokeAndWait(context, this.Container, bStartACP, acpMode, null);
       }
 
       try

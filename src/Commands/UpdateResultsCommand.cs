@@ -73,11 +73,11 @@ namespace ACP.Commands
             }
 
             // We want this update to happen every time...
-            var rrCommand = new RefreshResultsCommand()
+            var refreshCommand = new RefreshResultsCommand()
             {
                 Container = Container
             };
-            rrCommand.Execute(context);
+            refreshCommand.Execute(context);
 
             UpdateACP("post", _dataObject, context);
 

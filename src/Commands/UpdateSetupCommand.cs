@@ -109,16 +109,16 @@ namespace ACP.Commands
                 // link transfers from containers
                 if( container != null )
                 {
-                    EnhancedModelData modelDef = container.GetDataObjectsByType<EnhancedModelData>().TryFirst();
-                    if( modelDef != null )
+                    EnhancedModelData enhancedModelData = container.GetDataObjectsByType<EnhancedModelData>().TryFirst();
+                    if( enhancedModelData != null )
                     {
-                        modelDef.TransferDataObject = dataModelFile;
+                        enhancedModelData.TransferDataObject = dataModelFile;
                     }
 
-                    CompositeEngineeringDataProvider rcp = container.GetDataObjectsByType<CompositeEngineeringDataProvider>().TryFirst();
-                    if( rcp != null )
+                    CompositeEngineeringDataProvider engineeringDataProvider = container.GetDataObjectsByType<CompositeEngineeringDataProvider>().TryFirst();
+                    if( engineeringDataProvider != null )
                     {
-                        rcp.TransferFile = setupObj.GetProperty( "EngineeringDataTransfer" ) as DataReference;
+                        engineeringDataProvider.TransferFile = setupObj.GetProperty( "EngineeringDataTransfer" ) as DataReference;
                     }
 
                     ACPSetupDataProvider setup = container.GetDataObjectsByType<ACPSetupDataProvider>().TryFirst();
