@@ -110,11 +110,11 @@ namespace ACP.Commands
                             updated.Add(propertyName, newDr);
                         }
                     }
-                    else if (val is System.Collections.Generic.List<DataReference>)
+                    else if (val is List<DataReference>)
                     {
                         var anyChanged = false;
                         var newFiles = new List<DataReference>();
-                        var reflist = val as System.Collections.Generic.List<DataReference>;
+                        var reflist = val as List<DataReference>;
                         foreach (var refItem in reflist)
                         {
                             if (refItem != null && refItem.Type == "FileReference" && refItem.IsAlive)
@@ -315,8 +315,8 @@ namespace ACP.Commands
                     // templates of this system. Only incoming connections of these types are
                     // checked.
                     targetDataTypes.AddRange(systemObject.AdditionalInputs
-                      .Where((KeyValuePair<string, List<TemplatesLoader.ComponentInput>> pair) => { return pair.Key.StartsWith("ACPResultsCellTemplate"); })
-                      .SelectMany((KeyValuePair<string, List<TemplatesLoader.ComponentInput>> pair) => { return pair.Value; }, (KeyValuePair<string, List<TemplatesLoader.ComponentInput>> pair, TemplatesLoader.ComponentInput componentInput) => { return componentInput.TransferType; }));
+                      .Where(pair => pair.Key.StartsWith("ACPResultsCellTemplate"))
+                      .SelectMany(pair => pair.Value, (pair, componentInput) => componentInput.TransferType));
                 }
             }
 
@@ -424,7 +424,7 @@ namespace ACP.Commands
             }
 
             // Both a list and a read only collection are taken.
-            var properties = entityEvent.GetData("Properties") as System.Collections.Generic.IList<string>;  // This can be a list or generic read only collection resulting from the event data becomming serialized and deserialized.
+            var properties = entityEvent.GetData("Properties") as IList<string>;  // This can be a list or generic read only collection resulting from the event data becomming serialized and deserialized.
             if (properties == null)
             {
                 return;
@@ -712,7 +712,7 @@ namespace ACP.Commands
 
                 // Builds one upstream connection snapshot per ACP setup and results container in
                 // the project.
-                var acpUpstreamConnectionsObjects = containerList.ToDictionary((DataContainerReference containerReference) => { return containerReference; }, (DataContainerReference containerReference) => { return DataSourcesChangedCommand.GetUpstreamConnections(context, containerReference); });
+                var acpUpstreamConnectionsObjects = containerList.ToDictionary(containerReference => containerReference, containerReference => DataSourcesChangedCommand.GetUpstreamConnections(context, containerReference));
 
                 // For each ACP cell on the current project, retrieve the acp upstream connections data to see lookup the geometry import analysis type for all the connecting DM cells (assuming there is at most on setup and one results cell)
                 System.Collections.ObjectModel.ReadOnlyCollection<DataReference> transferRefs;
@@ -740,7 +740,7 @@ namespace ACP.Commands
                                 // last match decides containerToDisableOrReenable, and the same
                                 // geometry type may be added more than once, which does not change
                                 // the Contains test.
-                                foreach (var kvp in guidList.SelectMany((System.Guid connectionKey) => { return acpUpstreamConnectionsObjects; }, (System.Guid connectionKey, System.Collections.Generic.KeyValuePair<DataContainerReference, ACP.DataModel.UpstreamConnectionsObject> acpUpstreamConnectionsObject) => { return new { connectionKey, acpUpstreamConnectionsObject }; }).Where((e) => { return e.acpUpstreamConnectionsObject.Value.HasConnectionByGUID(e.connectionKey); }).Select((e) => { return e.acpUpstreamConnectionsObject; }))
+                                foreach (var kvp in guidList.SelectMany(connectionKey => acpUpstreamConnectionsObjects, (connectionKey, acpUpstreamConnectionsObject) => new { connectionKey, acpUpstreamConnectionsObject }).Where(e => e.acpUpstreamConnectionsObject.Value.HasConnectionByGUID(e.connectionKey)).Select(e => e.acpUpstreamConnectionsObject))
                                 {
                                     containerToDisableOrReenable = kvp.Key;
 
@@ -774,7 +774,7 @@ namespace ACP.Commands
                 var containerRefList = ACP.DataModel.Utilities.GetAllContainersInSystem(context, systemRef);
                 // Inside an ACP system, the first setup or results container is taken as the cell
                 // to flag.
-                foreach (var containerReference in containerRefList.Where((DataContainerReference systemContainerReference) => { return context.Project.GetContainerType(systemContainerReference) == "ACP.Addin:SetupContainer" || context.Project.GetContainerType(systemContainerReference) == "ACP.Addin:ResultsContainer"; }))
+                foreach (var containerReference in containerRefList.Where(systemContainerReference => context.Project.GetContainerType(systemContainerReference) == "ACP.Addin:SetupContainer" || context.Project.GetContainerType(systemContainerReference) == "ACP.Addin:ResultsContainer"))
                 {
                     // If enabling only, we know definitely that this is the ACP setup cell/results cell only cell. No workaround needed
                     containerToDisableOrReenable = containerReference;
@@ -861,7 +861,7 @@ namespace ACP.Commands
                         // For each ACP cell on the current project, retrieve the acp upstream connections data to see lookup the geometry import analysis type for all the connecting DM cells (assuming there is at most on setup and one results cell)
                         if (upstreamConnectionsDictionary != null)
                         {
-                            foreach (var geomRef in upstreamConnectionsDictionary.SelectMany((System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.Dictionary<DataContainerReference, ACP.DataModel.UpstreamConnections>> keyValuePair) => { return keyValuePair.Value; }, (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.Dictionary<DataContainerReference, ACP.DataModel.UpstreamConnections>> keyValuePair, System.Collections.Generic.KeyValuePair<DataContainerReference, ACP.DataModel.UpstreamConnections> valuePair) => { return ProjectSchematicHelper.GetDataReferencesByType(context, valuePair.Key, "Geometry"); }).Where((System.Collections.Generic.IEnumerable<DataReference> geomRefList) => { return geomRefList != null; }).SelectMany((System.Collections.Generic.IEnumerable<DataReference> geomRefList) => { return geomRefList; }, (System.Collections.Generic.IEnumerable<DataReference> geomRefList, DataReference reference) => { return reference; }))
+                            foreach (var geomRef in upstreamConnectionsDictionary.SelectMany(keyValuePair => keyValuePair.Value, (keyValuePair, valuePair) => ProjectSchematicHelper.GetDataReferencesByType(context, valuePair.Key, "Geometry")).Where(geomRefList => geomRefList != null).SelectMany(geomRefList => geomRefList, (geomRefList, reference) => reference))
                             {
                                 // get the geometry import analysis ype
                                 // If any one of the geometry objects has a 2D Planar profile, file will not be enabled
@@ -930,7 +930,7 @@ namespace ACP.Commands
 
             // Only connections whose container still exists are flagged, since SetShouldBackup
             // needs a live container.
-            foreach (var containerKVP in IPC.Connections.Where((KeyValuePair<DataContainerReference, JsonRpcClient> kvp) => { return kvp.Key.IsAlive; }))
+            foreach (var containerKVP in IPC.Connections.Where(kvp => kvp.Key.IsAlive))
             {
                 SetShouldBackup(context.RootContext, containerKVP.Key, true);
             }
@@ -1003,7 +1003,7 @@ namespace ACP.Commands
             if (containers != null)
             {
                 // Setup and results containers have their connections closed when a system is deleted.
-                var setupContainers = containers.Where((DataContainerReference dcr) => { string type = context.Project.GetContainerType(dcr); return type == "ACP.Addin:SetupContainer" || type == "ACP.Addin:ResultsContainer"; });
+                var setupContainers = containers.Where(dcr => { string type = context.Project.GetContainerType(dcr); return type == "ACP.Addin:SetupContainer" || type == "ACP.Addin:ResultsContainer"; });
                 foreach (DataContainerReference container in setupContainers)
                 {
                     IPC.Close(container, false);
@@ -1273,7 +1273,7 @@ namespace ACP.Commands
             }
 
             // get attributes dictionary
-            var attributesDictionary = drSystem.GetProperty<System.Collections.Generic.Dictionary<string, string>>(CurrentContext.AsQueryContext, "Attributes");
+            var attributesDictionary = drSystem.GetProperty<Dictionary<string, string>>(CurrentContext.AsQueryContext, "Attributes");
 
             // add display name to attributes IF it doesn't already exist
             var key = string.Format("{0}SystemName", "VOLATILE:");
@@ -1287,7 +1287,7 @@ namespace ACP.Commands
             }
 
             // set attributes again
-            drSystem.SetProperty<System.Collections.Generic.Dictionary<string, string>>(CurrentContext.AsWriteContext, "Attributes", attributesDictionary);
+            drSystem.SetProperty<Dictionary<string, string>>(CurrentContext.AsWriteContext, "Attributes", attributesDictionary);
         }
     }
 }
