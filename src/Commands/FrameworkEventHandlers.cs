@@ -357,7 +357,7 @@ namespace ACP.Commands
                             { "TransferDataTypes", dataTypes },
                         };
 
-                        var realTypes = new Output<List<string>>() { };
+                        var realTypes = new Output<List<string>>();
                         transferArgDict.Add("CanUseDataTypes", realTypes);
                         try
                         {
@@ -546,8 +546,8 @@ namespace ACP.Commands
                     return;
                 }
 
-                var loadModelGeometry = ProjectSchematicHelper.GetDataReferencesByType(context, setupContainer, "SetupDataObject").First();
-                var isLoadingModelGeometry = loadModelGeometry.GetProperty<bool>(context, "LoadModelGeometry");
+                var setupData = ProjectSchematicHelper.GetDataReferencesByType(context, setupContainer, "SetupDataObject").First();
+                var isLoadingModelGeometry = setupData.GetProperty<bool>(context, "LoadModelGeometry");
                 // There is nothing to check unless Load Model Geometry is on.
                 if (!isLoadingModelGeometry)
                 {
@@ -578,7 +578,7 @@ namespace ACP.Commands
                     var geoNameWithcoordinate = ACP.DataModel.Utilities.BuildNameWithCoordinate(psview, geomComponent, false);
                     var acpSetupNameWithCoordinate = ACP.DataModel.Utilities.BuildNameWithCoordinate(psview, setupComponent, false);
 
-                    loadModelGeometry.SetProperty(context, "LoadModelGeometry", false);
+                    setupData.SetProperty(context, "LoadModelGeometry", false);
                     string msg = Ansys.Core.Locale.Message.Format(
                         "The connection between the {0} and ACP {1} cell does not exist. The Load Model Geometry property has been reset. Set the property again to automatically establish the transfer connection between {0} and {1}",
                         geoNameWithcoordinate,
@@ -675,7 +675,7 @@ namespace ACP.Commands
         /// This method is used to issue the warning for 2D geometry
         /// </summary>
         /// <param name="context">The full context</param>
-        /// <param name="dataContainerReference">The ACP container whose geometry import b import analysis type needs to be checked</param>
+        /// <param name="dataContainerReference">The ACP container whose geometry import analysis type needs to be checked</param>
         /// <param name="resetTo3D">A flag to indicate if we want to revert back to 3D</param>
         /// <exception cref="UserReadableFailureException">UserReadableFailureException is thrown if GeometryImportAnalysisTypes contain a 2D geometry</exception>   
         private static void IssueWarningFor2DGeometryIfNeeded(IFullContext context, DataContainerReference dataContainerReference, bool resetTo3D)
@@ -817,7 +817,7 @@ namespace ACP.Commands
                         var setupObject = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, containerToDisableOrReenable);
                         if (setupObject != null)
                         {
-                            (setupObject).GeometryIs2D = true;
+                            setupObject.GeometryIs2D = true;
                         }
                     }
 
@@ -826,22 +826,22 @@ namespace ACP.Commands
                         var resultsObject = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(context, containerToDisableOrReenable);
                         if (resultsObject != null)
                         {
-                            (resultsObject).GeometryIs2D = true;
+                            resultsObject.GeometryIs2D = true;
                         }
                     }
                 }
 
                 string msgString = Ansys.Core.Locale.Message.Format(
-"A Geometry component has the property \"Analysis Type\" set to 2D.\nThis is not compatible with ACP.\n", new object[] { });
+"A Geometry component has the property \"Analysis Type\" set to 2D.\nThis is not compatible with ACP.\n");
 
                 if (resetTo3D)
                 {
                     msgString += Ansys.Core.Locale.Message.Format(
-"\n\nThe Geometry Import Analysis Type will be reset back to 3D.", new object[] { });
+"\n\nThe Geometry Import Analysis Type will be reset back to 3D.");
                 }
                 else if (containerToDisableOrReenable != null)
                 {
-                    msgString += Ansys.Core.Locale.Message.Format("The {0} cell will be disabled until all Geometry components have the property \"Analysis Type\" set to 3D.", new object[] { containerToDisableOrReenable.Name });
+                    msgString += Ansys.Core.Locale.Message.Format("The {0} cell will be disabled until all Geometry components have the property \"Analysis Type\" set to 3D.", containerToDisableOrReenable.Name);
                 }
 
                 throw new UserReadableFailureException(msgString).SetIncludeCallStack(false).SetMessageType(MessageType.Error);
@@ -890,7 +890,7 @@ namespace ACP.Commands
                             var setupObject = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, containerToDisableOrReenable);
                             if (setupObject != null)
                             {
-                                (setupObject).GeometryIs2D = false;
+                                setupObject.GeometryIs2D = false;
                             }
                         }
 
@@ -899,7 +899,7 @@ namespace ACP.Commands
                             var resultsObject = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(context, containerToDisableOrReenable);
                             if (resultsObject != null)
                             {
-                                (resultsObject).GeometryIs2D = false;
+                                resultsObject.GeometryIs2D = false;
                             }
                         }
                     }
@@ -1003,8 +1003,8 @@ namespace ACP.Commands
             if (containers != null)
             {
                 // Setup and results containers have their connections closed when a system is deleted.
-                var setupContainers = containers.Where(dcr => { string type = context.Project.GetContainerType(dcr); return type == "ACP.Addin:SetupContainer" || type == "ACP.Addin:ResultsContainer"; });
-                foreach (DataContainerReference container in setupContainers)
+                var acpContainers = containers.Where(dcr => { string type = context.Project.GetContainerType(dcr); return type == "ACP.Addin:SetupContainer" || type == "ACP.Addin:ResultsContainer"; });
+                foreach (DataContainerReference container in acpContainers)
                 {
                     IPC.Close(container, false);
                 }
@@ -1078,15 +1078,15 @@ namespace ACP.Commands
                     {
                         // Assumes the container holds the data object; a null result would throw
                         // here.
-                        var objs = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(ctx, container);
-                        objs.ShouldBackup = value;
+                        var dataObject = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(ctx, container);
+                        dataObject.ShouldBackup = value;
                         return;
                     }
 
                 case "ACP.Addin:ResultsContainer":
                     {
-                        var objs = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(ctx, container);
-                        objs.ShouldBackup = value;
+                        var dataObject = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(ctx, container);
+                        dataObject.ShouldBackup = value;
                         return;
                     }
             }
@@ -1104,30 +1104,30 @@ namespace ACP.Commands
                 return;
             }
 
-            DataObject setupObject = null;
+            DataObject dataObject = null;
             switch (context.Project.GetContainerType(container))
             {
                 case "ACP.Addin:SetupContainer":
                     {
-                        setupObject = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, container);
+                        dataObject = ACP.DataModel.Utilities.GetSetupDataObjectFromContainerRef(context, container);
                         break;
                     }
 
                 case "ACP.Addin:ResultsContainer":
                     {
-                        setupObject = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(context, container);
+                        dataObject = ACP.DataModel.Utilities.GetResultsDataObjectFromContainerRef(context, container);
                         break;
                     }
             }
 
-            if (setupObject == null)
+            if (dataObject == null)
             {
                 return;
             }
 
             // ACPFileReference is assumed present; the backup runs only if the file exists at its
             // Location.
-            DataReference acpFileReference = setupObject.GetDataReference().GetProperty<DataReference>(context, "ACPFileReference");
+            DataReference acpFileReference = dataObject.GetDataReference().GetProperty<DataReference>(context, "ACPFileReference");
             using (context.ContainerReadLock(acpFileReference.Container))
             {
                 string filePath = (string)context.Project.GetProperty(acpFileReference, "Location");
