@@ -861,7 +861,7 @@ namespace ACP.Commands
                         // For each ACP cell on the current project, retrieve the acp upstream connections data to see lookup the geometry import analysis type for all the connecting DM cells (assuming there is at most on setup and one results cell)
                         if (upstreamConnectionsDictionary != null)
                         {
-                            foreach (var geomRef in upstreamConnectionsDictionary.SelectMany(keyValuePair => keyValuePair.Value, (keyValuePair, valuePair) => ProjectSchematicHelper.GetDataReferencesByType(context, valuePair.Key, "Geometry")).Where(geomRefList => geomRefList != null).SelectMany(geomRefList => geomRefList, (geomRefList, reference) => reference))
+                            foreach (var geomRef in upstreamConnectionsDictionary.SelectMany(keyValuePair => keyValuePair.Value, (keyValuePair, valuePair) => ProjectSchematicHelper.GetDataReferencesByType(context, valuePair.Key, "Geometry")).Where(geomRefList => geomRefList != null).SelectMany(geomRefList => geomRefList))
                             {
                                 // get the geometry import analysis ype
                                 // If any one of the geometry objects has a 2D Planar profile, file will not be enabled

@@ -68,11 +68,11 @@ namespace ACP.Commands
         protected bool RefreshEngineeringData(IFullContext context, DataObject dataObject, SourceContainerDictionary modifiedUpstreamContainers, string cwd)
         {
             // Validate the Engineering Data connections
-            ValidataEngineeringDataConnections(context, dataObject.GetDataReference());
+            ValidateEngineeringDataConnections(context, dataObject.GetDataReference());
 
             // Flattens every changed container listed under the "EngineeringData" key. Other keys
             // are ignored, so an empty or unrelated dictionary makes the method return false.
-            var engineeringDataContainers = modifiedUpstreamContainers.Where(source => source.Key == "EngineeringData").SelectMany(source => source.Value, (source, item) => item);
+            var engineeringDataContainers = modifiedUpstreamContainers.Where(source => source.Key == "EngineeringData").SelectMany(source => source.Value);
 
             foreach (var engineeringDataContainer in engineeringDataContainers)
             {
@@ -301,7 +301,7 @@ namespace ACP.Commands
         /// Data source. The message lists each unshared source by its schematic name and
         /// coordinate.
         /// </summary>
-        private static void ValidataEngineeringDataConnections(IFullContext context, DataReference setupOrResults)
+        private static void ValidateEngineeringDataConnections(IFullContext context, DataReference setupOrResults)
         {
             List<DataContainerReference> engineeringDataContainers;
             List<DataContainerReference> acpEngineeringDataContainers;

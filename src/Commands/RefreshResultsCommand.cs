@@ -506,7 +506,7 @@ namespace ACP.Commands
 
                 List<DataContainerReference> result = sourceslist
                     .Where(keyValuePair => keyValuePair.Key == "SimulationGeneratedMesh")
-                    .SelectMany(keyValuePair => keyValuePair.Value, (keyValuePair, containerReference) => containerReference)
+                    .SelectMany(keyValuePair => keyValuePair.Value)
                     .Select(containerReference => GetMasterComponentForContainerQuery.InvokeAndWait(context, containerReference))
                     .Select(component => GetContainerForComponentQuery.InvokeAndWait(context, component))
                     .ToList();

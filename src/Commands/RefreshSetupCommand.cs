@@ -204,7 +204,7 @@ namespace ACP.Commands
             // when nothing was modified.
             using (context.ContainerWriteLock(Container))
             {
-                ((context.Project.GetContainerObject(Container, Addin.ContainerKey)) as DataObjectContainer)?.SignalRefreshed();
+                (context.Project.GetContainerObject(Container, Addin.ContainerKey) as DataObjectContainer)?.SignalRefreshed();
             }
         }
 
@@ -212,7 +212,7 @@ namespace ACP.Commands
         /// Compares the engineering-data sources of this cell with those of the upstream setup it
         /// consumes, and raises a warning-type failure when the sets differ.
         /// </summary>
-        private static void ValidataEngineeringDataConnections(IFullContext context, DataContainerReference setupContainer)
+        private static void ValidateEngineeringDataConnections(IFullContext context, DataContainerReference setupContainer)
         {
             bool matchingConnections = true;
             List<DataContainerReference> edSources = null;
@@ -274,7 +274,7 @@ namespace ACP.Commands
         {
             IEnumerable<DataContainerReference> ptsContainers =
                 modifiedUpstreamContainers.Where(source => source.Key == "ACPSetupData")
-                    .SelectMany(source => source.Value, (source, item) => item);
+                    .SelectMany(source => source.Value);
 
             foreach (var container in ptsContainers)
             {
@@ -393,7 +393,7 @@ namespace ACP.Commands
         /// True only when the geometry cell has a GeomFileReference that is registered with the
         /// project file manager and exists on disk.
         /// </summary>
-        protected bool IsGeomertyFileThere(IFullContext context, DataContainerReference geomContainer)
+        protected bool IsGeometryFileThere(IFullContext context, DataContainerReference geomContainer)
         {
             // Get the geometry
             IEnumerable<DataReference> dataRefs = context.GetDataReferencesByType(geomContainer, "Geometry");
@@ -584,7 +584,7 @@ namespace ACP.Commands
             var dataRefs = new List<DataReference>();
             // Sources without a registered geometry file on disk are skipped. A source that passes
             // but yields no proxy data aborts the whole refresh.
-            foreach (var source in allUpstreamSources.Where(source => IsGeomertyFileThere(context, source)))
+            foreach (var source in allUpstreamSources.Where(source => IsGeometryFileThere(context, source)))
             {
                 Guid connectionKey;
                 DataReference upstreamContainerEntity;
