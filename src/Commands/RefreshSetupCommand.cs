@@ -485,10 +485,7 @@ namespace ACP.Commands
             // processed.
             if (!loadModel)
             {
-                upstreamSources = upstreamSources.Where(item =>
-                {
-                    return FilterOutUnNeededGeometry(context, item, Container);
-                });
+                upstreamSources = upstreamSources.Where(item => FilterOutUnNeededGeometry(context, item, Container));
             }
 
             foreach (var source in upstreamSources)
@@ -575,10 +572,7 @@ namespace ACP.Commands
             // if not in standalone mode than processed as above
             if (! loadModel)
             {
-                allUpstreamSources = allUpstreamSources.Where(item =>
-                {
-                    return FilterOutUnNeededGeometry(context, item, Container);
-                });
+                allUpstreamSources = allUpstreamSources.Where(item => FilterOutUnNeededGeometry(context, item, Container));
             }
 
             var dataRefs = new List<DataReference>();

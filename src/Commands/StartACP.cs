@@ -449,14 +449,14 @@ namespace ACP.Commands
             streamWriter.WriteLine("# Example Vendor Ltd");
             streamWriter.WriteLine("#");
             streamWriter.WriteLine("# Product: Composite PrepPost");
-            streamWriter.WriteLine("# Version: {0}", "18.2");
-            streamWriter.WriteLine("# Revision: {0}", "30000");
+            streamWriter.WriteLine("# Version: {0}", Constants.ACPVersion);
+            streamWriter.WriteLine("# Revision: {0}", Constants.ACPRevision);
             streamWriter.WriteLine("# Written: {0}",
                 System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             streamWriter.WriteLine("#");
             streamWriter.WriteLine("import compolyx");
             streamWriter.WriteLine("db = compolyx.DB()");
-            streamWriter.WriteLine("db.file_revision = {0}", "30000");
+            streamWriter.WriteLine("db.file_revision = {0}", Constants.ACPRevision);
             streamWriter.Close();
         }
 
