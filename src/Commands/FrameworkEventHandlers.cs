@@ -575,13 +575,13 @@ namespace ACP.Commands
                     }
 
                     var psview = ACP.DataModel.Utilities.PSView;
-                    var geoNameWithcoordinate = ACP.DataModel.Utilities.BuildNameWithCoordinate(psview, geomComponent, false);
+                    var geoNameWithCoordinate = ACP.DataModel.Utilities.BuildNameWithCoordinate(psview, geomComponent, false);
                     var acpSetupNameWithCoordinate = ACP.DataModel.Utilities.BuildNameWithCoordinate(psview, setupComponent, false);
 
                     setupData.SetProperty(context, "LoadModelGeometry", false);
                     string msg = Ansys.Core.Locale.Message.Format(
                         "The connection between the {0} and ACP {1} cell does not exist. The Load Model Geometry property has been reset. Set the property again to automatically establish the transfer connection between {0} and {1}",
-                        geoNameWithcoordinate,
+                        geoNameWithCoordinate,
                         acpSetupNameWithCoordinate);
 
                     ErrorHelper.PublishInfoMessage(msg);

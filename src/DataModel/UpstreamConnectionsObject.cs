@@ -65,9 +65,9 @@ namespace ACP.DataModel
                     _typeToConnections.Add(typeConnections.Key, typeConnections.Value);
                 else
                 {
-                    foreach (var dataContainerReferenceUpstreamConnectionses in typeConnections.Value.Where(kp=>!_typeToConnections[typeConnections.Key].ContainsKey(kp.Key)))
+                    foreach (var containerConnection in typeConnections.Value.Where(kp=>!_typeToConnections[typeConnections.Key].ContainsKey(kp.Key)))
                     {
-                        _typeToConnections[typeConnections.Key].Add(dataContainerReferenceUpstreamConnectionses.Key,dataContainerReferenceUpstreamConnectionses.Value);
+                        _typeToConnections[typeConnections.Key].Add(containerConnection.Key,containerConnection.Value);
                     }
                 }
             }
@@ -327,7 +327,7 @@ namespace ACP.DataModel
         public bool HasConnectionByGUID(Guid guid)
         {
             var upstreamConnections = _typeToConnections.Values.SelectMany(connections => connections);
-            return upstreamConnections.Any(upstreamConnectionse => upstreamConnectionse.Value.Connection.Equals(guid));
+            return upstreamConnections.Any(upstreamConnection => upstreamConnection.Value.Connection.Equals(guid));
         }
 
         /// <summary>
